@@ -1,0 +1,111 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using CYBETO.FormDesigner.Common.Utils;
+using CYBETO.FormDesigner.View.Message;
+using CYBETO.FormDesigner.ViewModel;
+using CYBETO.FormDesigner.ViewModel.PropertyOptionPush;
+
+namespace CYBETO.FormDesigner.View.PropertyOptionPush
+{
+    /// <summary>
+    /// PropertyOptionPushGotoR.xaml の相互作用ロジック
+    /// </summary>
+    public partial class PropertyOptionPushGotoR
+    {
+        /// <summary>
+        /// PropertyOptionPushGotoRViewModel
+        /// </summary>
+        public PropertyOptionPushGotoRViewModel PropertyOptionPushGotoRViewModel { get; private set; }
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public PropertyOptionPushGotoR()
+        {
+            InitializeComponent();
+            PropertyOptionPushGotoRViewModel = new PropertyOptionPushGotoRViewModel();
+            Zooms.SelectedIndex = PropertyOptionPushGotoRViewModel.ZoomIndex(Zooms.Items);
+            OpenPages.SelectedIndex = PropertyOptionPushGotoRViewModel.OpenPageIndex(OpenPages.Items);
+            DataContext = PropertyOptionPushGotoRViewModel;
+            DataObject.AddPastingHandler(PageTextBox, PageTextBoxPastingEventHandler);
+        }
+
+        /// <summary>
+        ///  OKボタン押下時のイベント
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">RoutedEventArgs/param>
+        private void OKButtonClickEvent(object sender, RoutedEventArgs e)
+        {
+            var pdfHavePassword = false;
+            var error = PropertyOptionPushGotoRViewModel.ReflectCurrentXML(Zooms.SelectedItem as ListBoxItem, OpenPages.SelectedItem as ListBoxItem, ref pdfHavePassword);
+            if (error != null)
+            {
+                Error.ShowPropertyErrorMsg(error);
+                return;
+            }
+
+            if (pdfHavePassword)
+            {
+                Warn.ShowPDFWithPassword();
+            }
+
+            DialogResult = true;
+        }
+
+        /// <summary>
+        /// キャンセルボタン押下時のイベント
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">RoutedEventArgs/param>
+        private void CancelButtonClickEvent(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+        }
+
+        /// <summary>
+        /// PageTextBoxのPreviewTextInput
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">TextCompositionEventArgs/param>
+        private void PageTextBoxPreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            e.Handled = !RegexUtils.IsPageNumOnly(e.Text);
+        }
+
+        /// <summary>
+        /// PageTextBoxのペーストを無効
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">DataObjectPastingEventArgs/param>
+        private static void PageTextBoxPastingEventHandler(object sender, DataObjectPastingEventArgs e)
+        {
+            var pasteText = e.DataObject.GetData(typeof(string)) as string;
+            if (string.IsNullOrEmpty(pasteText))
+            {
+                return;
+            }
+
+            if (!RegexUtils.IsPageNumOnly(pasteText))
+            {
+                e.CancelCommand();
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>
+        ///  参照ボタン押下時のイベント
+        /// </summary>
+        /// <param name="sender">object</param>
+        /// <param name="e">RoutedEventArgs/param>
+        private void ReferenceButtonClickEvent(object sender, System.Windows.RoutedEventArgs e)
+        {
+            string pdfPath = "";
+            if (OtherSubView.ShowSelectOpenPDF(ref pdfPath))
+            {
+                PropertyOptionPushGotoRViewModel.CurrentAction.Target = pdfPath;
+            }
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Collections.Generic;
+using CYBETO.FormDesigner.ViewModel.Manager.UndoRedo;
+using CYBETO.FormDesigner.Common;
+
+namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
+{
+    /// <summary>
+    /// 引数付きのUndoRedoCommandクラス
+    /// </summary>
+    /// <typeparam name="T"></typeparam>
+    public class UndoRedoCommand<T> : IUndoRedoCommand
+    {
+        private Action<T, FrameworkElement, bool> _Action;
+        private T _UndoArg;
+        private T _RedoArg;
+        private bool _IsSpecifiedBefore;
+        private List<FrameworkElement> _SelectedControls;
+        private TabItem _CurrentTabItem;
+        private FrameworkElement _TargetControl;
+
+        public UndoRedoCommand(
+            Action<T, FrameworkElement, bool> action,
+            T undoArg,
+            T redoArg,
+            bool isSpecifiedBefore,
+            FrameworkElement control = null)
+        {
+            this._Action = action;
+            this._UndoArg = undoArg;
+            this._RedoArg = redoArg;
+            this._IsSpecifiedBefore = isSpecifiedBefore;
+            this._TargetControl = control != null ? control : UndoRedoManager.Instance.SpecifiedControl;
+
+            this._CurrentTabItem = CommonDataManager.Instance.ViewConnector.CurrentTabItem;
+            this._SelectedControls = new List<FrameworkElement>();
+            foreach (var control1 in CommonDataManager.Instance.ReadOnlySelectedControls)
+            {
+                if (!((control1?.DataContext as Model.InputFormProfiles.XMLCommonProfile) is Model.InputFormProfiles.XMLRadioChoice) ||
+                    !string.IsNullOrEmpty((control1?.DataContext as Model.InputFormProfiles.XMLRadioChoice).DisplayValue))
+                {
+                    this._SelectedControls.Add(control1);
+                }                
+            }
+        }
+
+        public void Undo()
+        {
+            this.DoAction(this._UndoArg);
+        }
+
+        public void Redo()
+        {
+            this.DoAction(this._RedoArg);
+        }
+
+        private void DoAction(T arg)
+        {
+            FrameworkElement targetControl = this._TargetControl;
+            if (targetControl == null && this._SelectedControls.Count > 0)
+            {
+                targetControl = this._SelectedControls[0];
+            }
+            this._Action(arg, targetControl, this._IsSpecifiedBefore);
+        }
+
+        public void UpdateRelationView()
+        {
+            if (this._CurrentTabItem != null)
+            {
+                CommonDataManager.Instance.ViewConnector.CurrentTabItem = this._CurrentTabItem;
+                this._CurrentTabItem.IsSelected = true;                
+            }
+            CommonDataManager.Instance.ClearSelectedControls();
+            foreach (var selectedControl in this._SelectedControls)
+            {
+                CommonDataManager.Instance.UpdateSelectedControls(selectedControl, true);
+            }
+        }
+    }
+}
