@@ -6,7 +6,6 @@ using System;
 using System.ComponentModel;
 using System.Windows.Controls;
 using CYBETO.FormDesigner.ViewModel.Manager;
-using CYBETO.FormDesigner.Common.Utils.Localize;
 using CYBETO.FormDesigner.ViewModel.PropertyOptionPush.PropertyOptionPush;
 
 namespace CYBETO.FormDesigner.ViewModel.TabProperties

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.Common.Interface;
 using CYBETO.FormDesigner.Common.Utils;
-using CYBETO.FormDesigner.Common.Utils.Localize;
 using CYBETO.FormDesigner.Model.CommonDataComponents;
 using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Model.InputFormProfiles.ComboBox;

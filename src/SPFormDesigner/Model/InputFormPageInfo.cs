@@ -9,7 +9,6 @@ using System.Xml.Linq;
 using Fluent;
 using CYBETO.FormDesigner.Common;
 using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Control.Element;
 using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Sources.Model.InputFormProfiles;
 

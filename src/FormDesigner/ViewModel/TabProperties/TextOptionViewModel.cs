@@ -2,7 +2,6 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
 {
     #region Using
     using CYBETO.FormDesigner.Common.Const;
-    using CYBETO.FormDesigner.Common.Controls;
     using CYBETO.FormDesigner.Model.InputFormProfiles;
     using CYBETO.FormDesigner.ViewModel.Manager;
     using System;

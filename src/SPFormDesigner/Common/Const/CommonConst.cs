@@ -37,12 +37,12 @@ namespace CYBETO.FormDesigner.Common.Const
         /// <summary>
         /// 枠線の最小幅
         /// </summary>
-        public static readonly Decimal MinBorderStyleWidth = 1;
+        public static readonly double MinBorderStyleWidth = 1;
 
         /// <summary>
         /// 枠線の最大幅
         /// </summary>
-        public static readonly Decimal MaxBorderStyleWidth = 100;
+        public static readonly double MaxBorderStyleWidth = 100;
 
         /// <summary>
         /// Undo/Redo管理コレクションの最大保持数
@@ -52,12 +52,12 @@ namespace CYBETO.FormDesigner.Common.Const
         /// <summary>
         /// コントロール角サイズの調節最小値
         /// </summary>
-        public static readonly Decimal MinResizeCornerSize = 1;
+        public static readonly double MinResizeCornerSize = 1;
 
         /// <summary>
         /// サイズ変更ハンドルの最小サイズ
         /// </summary>
-        public static readonly Decimal MinSizingHandleSize = 10;
+        public static readonly double MinSizingHandleSize = 10;
 
         /// <summary>
         /// 表示で使用するdpi
@@ -112,6 +112,21 @@ namespace CYBETO.FormDesigner.Common.Const
         /// コントロール枠線点線ControlAdornerの要素名。
         /// </summary>
         public static string ControlBorderDashLineName = "DashLine";
+
+        /// <summary>
+        /// 空文字列
+        /// </summary>
+        public const string EMPTY_STRING = "";
+
+        /// <summary>
+        /// 数値0
+        /// </summary>
+        public const int NumberZero = 0;
+
+        /// <summary>
+        /// 数値1
+        /// </summary>
+        public const int NumberOne = 1;
 
         /// <summary>
         /// TabOrderのControlAdornerの要素名。

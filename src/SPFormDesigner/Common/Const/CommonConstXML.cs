@@ -29,6 +29,16 @@ namespace CYBETO.FormDesigner.Common.Const
         public const string TabOrderNamespaceURI = "http://www.forms.example/pdfform/form/taborder";
 
         /// <summary>
+        /// 名前空間URI(NamespaceURIの別名)
+        /// </summary>
+        public const string Namespace = NamespaceURI;
+
+        /// <summary>
+        /// 名前空間URI(NamespaceURIの別名)
+        /// </summary>
+        public const string XMLURL = NamespaceURI;
+
+        /// <summary>
         /// モバイルレイアウトの名前空間接頭詞
         /// </summary>
         public static string MobileLayoutNamespacePrefix { get; internal set; } = "svl";
@@ -36,7 +46,7 @@ namespace CYBETO.FormDesigner.Common.Const
         /// <summary>
         /// モバイルレイアウトの名前空間URI
         /// </summary>
-        public static string MobileLayoutNamespaceURI { get; internal set; } = "http://www.forms.example/pdfform/form/layout";
+        public const string MobileLayoutNamespaceURI = "http://www.forms.example/pdfform/form/layout";
 
         /// <summary>
         /// 入力フォーム設定ファイルのルート要素名
@@ -57,6 +67,11 @@ namespace CYBETO.FormDesigner.Common.Const
         /// 入力フォーム一時領域ファイルの要素名
         /// </summary>
         public const string InputFormElementName = "InputForm";
+
+        /// <summary>
+        /// 入力フォーム一時領域ファイルの要素名(InputFormElementNameの別名)
+        /// </summary>
+        public const string XMLROOT_INPUTFORM = InputFormElementName;
 
         /// <summary>
         /// インデントの共通属性名称
@@ -956,6 +971,12 @@ namespace CYBETO.FormDesigner.Common.Const
             /// </summary>
             [XmlEnum("1")]
             Radio = 1,
+
+            /// <summary>
+            /// リストボックス
+            /// </summary>
+            [XmlEnum("0")]
+            ListBox = 0,
 
             /// <summary>
             /// チェック○ノーマル

@@ -15,7 +15,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         public override string ImageSource { get; protected set; } = "pack://application:,,,/SPFormDesigner;component/assets/Checkbox.png";
 
         [XmlIgnore]
-        public override Common.Const.CommonConstants.AddControlType AddControlType { get; protected set; } = Common.Const.CommonConstants.AddControlType.Checkbox;
+        public override global::CYBETO.FormDesigner.Common.Const.CommonConstants.AddControlType AddControlType { get; protected set; } = global::CYBETO.FormDesigner.Common.Const.CommonConstants.AddControlType.Checkbox;
 
         [XmlIgnore]
         public override string PropertyTitle { get; protected set; } = Properties.Resources.PropertyCheckbox;
@@ -26,10 +26,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         private string _LoadFontName = "";
 
         [XmlElement("Type")]
-        public override Common.Const.CommonConstXML.ProfileType Type { get; set; } = Common.Const.CommonConstXML.ProfileType.Button;
+        public override global::CYBETO.FormDesigner.Common.Const.CommonConstXML.ProfileType Type { get; set; } = global::CYBETO.FormDesigner.Common.Const.CommonConstXML.ProfileType.Button;
 
         [XmlElement("SubType")]
-        public override Common.Const.CommonConstXML.SubType SubType { get; set; } = Common.Const.CommonConstXML.SubType.Check;
+        public override global::CYBETO.FormDesigner.Common.Const.CommonConstXML.SubType SubType { get; set; } = global::CYBETO.FormDesigner.Common.Const.CommonConstXML.SubType.Check;
 
         private CheckBoxItemAttr _CheckBoxItemAttr;
         [XmlIgnore]
@@ -158,7 +158,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             if (this.CheckBoxItemAttr.CheckBoxButton.ValueSpecified)
             {
                 string newValue = this.CheckBoxItemAttr.CheckBoxButton.NewValue;
-                if (string.IsNullOrEmpty(newValue) || newValue.Length > Common.Const.CommonConstants.MaxInputTextLength)
+                if (string.IsNullOrEmpty(newValue) || newValue.Length > global::CYBETO.FormDesigner.Common.Const.CommonConstants.MaxInputTextLength)
                 {
                     this.IsReadSuccess = false;
                     return IsReadSuccess;
@@ -169,7 +169,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 this.IsReadSuccess = false;
                 return IsReadSuccess;
             }
-            if (this.CheckBoxItemAttr.DefaultValue.Length > Common.Const.CommonConstants.MaxInputTextLength)
+            if (this.CheckBoxItemAttr.DefaultValue.Length > global::CYBETO.FormDesigner.Common.Const.CommonConstants.MaxInputTextLength)
             {
                 this.IsReadSuccess = false;
                 return IsReadSuccess;
@@ -181,27 +181,27 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         private bool isEnableCaption()
         {
             string checkBoxC = this.CheckBoxItemAttr.CheckBoxButton.CheckBoxC;
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Check)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Check)
             {
                 return true;
             }
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Circle)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Circle)
             {
                 return true;
             }
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Cross)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Cross)
             {
                 return true;
             }
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Diamond)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Diamond)
             {
                 return true;
             }
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Square)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Square)
             {
                 return true;
             }
-            if (checkBoxC == Common.Const.CommonConstXML.CheckBoxCaption.Star)
+            if (checkBoxC == global::CYBETO.FormDesigner.Common.Const.CommonConstXML.CheckBoxCaption.Star)
             {
                 return true;
             }

@@ -282,19 +282,19 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     return null;
                 }
-                if (actionType == (int)CommonConstXML.ActionType.ResetForm || actionType == (int)CommonConstXML.ActionType.SubmitForm)
+                if (actionType == (int)CommonConstXML.ButtonActionTypes.ResetForm || actionType == (int)CommonConstXML.ButtonActionTypes.SubmitForm)
                 {
                     return typeof(SubmitFormAction);
                 }
-                if (actionType == (int)CommonConstXML.ActionType.GoTo || actionType == (int)CommonConstXML.ActionType.GoToR)
+                if (actionType == (int)CommonConstXML.ButtonActionTypes.GoTo || actionType == (int)CommonConstXML.ButtonActionTypes.GoToR)
                 {
                     return typeof(GoToAction);
                 }
-                if (actionType == (int)CommonConstXML.ActionType.URI)
+                if (actionType == (int)CommonConstXML.ButtonActionTypes.URI)
                 {
                     return typeof(URIAction);
                 }
-                if (actionType == (int)CommonConstXML.ActionType.Named)
+                if (actionType == (int)CommonConstXML.ButtonActionTypes.Named)
                 {
                     return typeof(NamedAction);
                 }

@@ -1,4 +1,5 @@
 using CYBETO.FormDesigner.Common.Const;
+using CYBETO.FormDesigner.Model.InputFormProfiles.TextField;
 using CYBETO.FormDesigner.Sources.View;
 using CYBETO.FormDesigner.Sources.ViewModel;
 using CYBETO.FormDesigner.View.Message;

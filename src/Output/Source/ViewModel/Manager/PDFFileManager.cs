@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using CYBETO.FormDesigner.Model.InputFormInfos;
 using CYBETO.FormDesigner.Common.Utils;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.Model.InputFormProfiles;

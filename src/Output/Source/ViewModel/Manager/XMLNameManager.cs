@@ -1,6 +1,4 @@
-using CYBETO.FormDesigner.UserControls;
 
-using CYBETO.FormDesigner.Model.InputFormInfos;
 using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Common.Utils;
 

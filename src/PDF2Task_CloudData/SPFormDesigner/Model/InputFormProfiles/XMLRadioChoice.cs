@@ -3,7 +3,6 @@ using CYBETO.FormDesigner.Common.Utils;
 using CYBETO.FormDesigner.Model.InputFormProfiles.Common;
 using CYBETO.FormDesigner.Properties;
 using CYBETO.FormDesigner.Sources.Common.Interface;
-using CYBETO.FormDesigner.View.Common;
 using CYBETO.FormDesigner.ViewModel.Manager;
 using System;
 using System.ComponentModel;

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.IO;
-using CYBETO.FormDesigner.Model.InputForm;
 using System.Xml;
 using System.Xml.Schema;
 using CYBETO.FormDesigner.Properties;
@@ -20,7 +19,6 @@ using System.Xml.XPath;
 using CYBETO.FormDesigner.Common.Helper;
 using CYBETO.FormDesigner.Model.CommonDataComponents;
 using CYBETO.FormDesigner.ViewModel.Manager;
-using CYBETO.FormDesigner.Model.CommonData.Proxy;
 using CYBETO.FormDesigner.Sources.Model.InputFormProfiles;
 using CYBETO.FormDesigner.ViewModel;
 

@@ -366,7 +366,7 @@ namespace CYBETO.FormDesigner.ViewModel
 
             string template_pwd = CommonDataManager.Instance.CommandLineInfo.PlainTextPassword;
 
-            if (PDFFileManager.Instance.Open(inputPath, template_pwd) == SKYErrorCode._SKY_SUCCESS)
+            if (PDFFileManager.Instance.Open(inputPath, template_pwd) == CommonConstStatusCode.PDFOpenResult.Success)
             {
                 PDFFileManager.Instance.ForceUpdateImageEqualTimesSize();
                 return true;

@@ -469,11 +469,11 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             switch (e.PropertyName)
             {
                 case nameof(PDFFileManager.ImageEqualTimesWidth):
-                    MaxControlCanvasPointWidth = (Decimal)data.ImageEqualTimesWidth.PixelToPoint();
+                    MaxControlCanvasPointWidth = (Decimal)UnitConversionUtils.PixelToPoint(data.ImageEqualTimesWidth);
                     ChangeEnableMovedArea();
                     break;
                 case nameof(PDFFileManager.ImageEqualTimesHeight):
-                    MaxControlCanvasPointHeight = (Decimal)data.ImageEqualTimesHeight.PixelToPoint();
+                    MaxControlCanvasPointHeight = (Decimal)UnitConversionUtils.PixelToPoint(data.ImageEqualTimesHeight);
                     ChangeEnableMovedArea();
                     break;
                 default:
@@ -543,7 +543,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             var pSX = currentXmlProfile.GetPointSX();
             // MaxControlCanvasPointWight から PointSXを減らした値(最小値CommonConstants.MinResizeCornerSize)がEnableMovedMaxControlCanvasWidthとなる。
             EnableMovedMaxControlCanvasWidth = 
-                GetEnableMovedMaxControlCanvasPos(CommonConstants.MinResizeCornerSize, MaxControlCanvasPointWidth, ref pSX);
+                GetEnableMovedMaxControlCanvasPos((decimal)CommonConstants.MinResizeCornerSize, MaxControlCanvasPointWidth, ref pSX);
             currentXmlProfile.UpdatePointSX(pSX);
 
             var height = currentXmlProfile.GetHeight();
@@ -553,7 +553,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             var pSY = currentXmlProfile.GetPointSY();
             // MaxControlCanvasPointHeight から PointSYを減らした値(最小値CommonConstants.MinResizeCornerSize)がEnableMovedMaxControlCanvasHeightとなる。
             EnableMovedMaxControlCanvasHeight =
-                GetEnableMovedMaxControlCanvasPos(CommonConstants.MinResizeCornerSize, MaxControlCanvasPointHeight, ref pSY);
+                GetEnableMovedMaxControlCanvasPos((decimal)CommonConstants.MinResizeCornerSize, MaxControlCanvasPointHeight, ref pSY);
             currentXmlProfile.UpdatePointSY(pSY);
         }
 

@@ -3,7 +3,7 @@ using System.Xml.Serialization;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.ViewModel;
 
-namespace CYBETO.FormDesigner.SPForms.Information
+namespace CYBETO.FormDesigner.Model.InputFormProfiles.TextField
 {
     /// <summary>
     /// データ型

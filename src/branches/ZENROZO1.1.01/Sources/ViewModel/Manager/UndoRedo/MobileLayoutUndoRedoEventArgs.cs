@@ -8,7 +8,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
     public class MobileLayoutUndoRedoEventArgs : EventArgs
     {
         public int Index { get; set; }
-        public Model.MobileLayoutControlTreeNode ParentNode { get; set; }
-        public Model.MobileLayoutControlTreeNode[] RelativeNodes { get; set; }
+        public global::CYBETO.FormDesigner.Model.MobileLayoutControlTreeNode ParentNode { get; set; }
+        public global::CYBETO.FormDesigner.Model.MobileLayoutControlTreeNode[] RelativeNodes { get; set; }
     }
 }

@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.Globalization;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using CYBETO.FormDesigner.Common.CommandLine;
+using CYBETO.FormDesigner.Common.Const;
+using CYBETO.FormDesigner.Common.Interface;
+using CYBETO.FormDesigner.Model;
+using CYBETO.FormDesigner.Model.CommonDataComponents;
+using CYBETO.FormDesigner.Model.InputFormProfiles;
+using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
+using CYBETO.FormDesigner.ViewModel;
+using static CYBETO.FormDesigner.Common.Const.CommonConstants;
+using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
+using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
+
+namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
+{
+    public abstract class PushActionBase : NotificationPropertyUndoRedo
+    {
+        public ButtonActionTypes ButtonActionType { get; set; }
+        public void ChangeAllSpecified(bool changedFlag) { throw new NotImplementedException(); }
+        public bool IsThereElementToOutput() { throw new NotImplementedException(); }
+        public ButtonActionTypes LastAddedActionType { get; set; }
+        public void LoadedInitialize() { throw new NotImplementedException(); }
+        public void SetSpecifiedByActionType(ButtonActionTypes type) { throw new NotImplementedException(); }
+        public string Trigger { get; }
+        public bool ValidationCheck() { throw new NotImplementedException(); }
+    }
+}

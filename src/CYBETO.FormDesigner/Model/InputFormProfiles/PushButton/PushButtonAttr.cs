@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using CYBETO.FormDesigner.ViewModel;
+
+namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
+{
+    public class PushButtonAttr : NotificationPropertyUndoRedo
+    {
+        public string Caption { get; set; }
+    }
+}
