@@ -236,7 +236,7 @@ namespace CYBETO.FormDesigner.View
                     }
                 }
 
-                return true;
+                return !isCancel;
             }
             //PDF帳票作成確認
             if (Confirm.ShowCreatePDFForm())
@@ -454,9 +454,10 @@ namespace CYBETO.FormDesigner.View
             if (RibbonMenuViewModel.SaveXMLSubSet(filePath) != CommonConstStatusCode.SaveXMLSubSetResult.Success)
             {
                 Error.ShowCouldNotCreateXMLFile();
+                isCancel = true;
                 return false;
             }
-            return false;
+            return true;
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace CYBETO.FormDesigner.Common.Utils
     public static class RegexUtils
     {
         static readonly string URLCheck = "https?://[\\w/:%#\\$&\\?\\(\\)~\\.=\\+\\-]*";
-        static readonly string PageNumOnly = @"\d";
+        static readonly string PageNumOnly = @"\A\d+\z";
         static readonly string PageFieldNameRegex = @"\d+$";
         
         /// <summary>

@@ -13,6 +13,7 @@ namespace CYBETO.FormDesigner.View.Other
         public InputPassword()
         {
             InitializeComponent();
+            Owner = Application.Current.MainWindow;
             Password = "";
         }
 
