@@ -1,34 +1,79 @@
-using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.Globalization;
 using System.Linq;
 using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
 using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using CYBETO.FormDesigner.Common.CommandLine;
-using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Common.Interface;
 using CYBETO.FormDesigner.Model;
-using CYBETO.FormDesigner.Model.CommonDataComponents;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
-using CYBETO.FormDesigner.ViewModel;
 using static CYBETO.FormDesigner.Common.Const.CommonConstants;
-using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
-using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
 
 namespace CYBETO.FormDesigner.ViewModel.Manager
 {
+    /// <summary>
+    /// 共通データ管理クラス(モバイルレイアウトの選択と選択枠)
+    /// </summary>
     public sealed partial class CommonDataManager
     {
-        public bool HasZenteNexPlugin(string pluginName) { throw new NotImplementedException(); }
-        public void RegistSelectedBorderAdornerLayer(FrameworkElement control, bool isFirst, SelectedMobileControlType type) { throw new NotImplementedException(); }
-        public void RemoveAdorner(FrameworkElement control) { throw new NotImplementedException(); }
-        public void UpdateSelectedMobileLayoutControls(MobileLayoutControlTreeNode node, bool isKeyDownControl) { throw new NotImplementedException(); }
+        #region モバイルレイアウトの選択
+
+        /// <summary>
+        /// モバイルレイアウトのノードを選択する(プレビューのコントロールを選択中コントロールに入れ、種類に合った選択枠を付ける)
+        /// </summary>
+        /// <param name="node">選択するノード</param>
+        /// <param name="isKeyDownControl">Ctrlキー押下中(追加選択)か</param>
+        public void UpdateSelectedMobileLayoutControls(MobileLayoutControlTreeNode node, bool isKeyDownControl)
+        {
+            if (node?.Control == null)
+            {
+                return;
+            }
+
+            UpdateSelectedControls(node.Control, isKeyDownControl);
+            if (ReadOnlySelectedControls.Contains(node.Control))
+            {
+                RemoveAdorner(node.Control);
+                if (!node.IsHidden)
+                {
+                    RegistSelectedBorderAdornerLayer(node.Control, ReadOnlySelectedControls.First() == node.Control, node.GetControlType());
+                }
+            }
+        }
+
+        #endregion
+
+        #region 選択枠
+
+        /// <summary>
+        /// プレビューのコントロールに選択枠を付ける
+        /// </summary>
+        /// <param name="control">対象コントロール</param>
+        /// <param name="isFirst">選択中の先頭(基準)コントロールか</param>
+        /// <param name="type">コントロールの状態(リサイズ可能ならハンドル付き)</param>
+        public void RegistSelectedBorderAdornerLayer(FrameworkElement control, bool isFirst, SelectedMobileControlType type)
+        {
+            AdornerLayer layer = control == null ? null : AdornerLayer.GetAdornerLayer(control);
+            if (layer == null)
+            {
+                return;
+            }
+            layer.Add(new SelectedBorderAdorner(control, type.HasFlag(SelectedMobileControlType.Resizable), isFirst, type));
+        }
+
+        /// <summary>
+        /// コントロールの選択枠を外す
+        /// </summary>
+        /// <param name="control">対象コントロール</param>
+        public void RemoveAdorner(FrameworkElement control)
+        {
+            AdornerLayer layer = control == null ? null : AdornerLayer.GetAdornerLayer(control);
+            Adorner[] adorners = layer?.GetAdorners(control);
+            if (adorners == null)
+            {
+                return;
+            }
+            foreach (Adorner adorner in adorners.OfType<SelectedBorderAdorner>())
+            {
+                layer.Remove(adorner);
+            }
+        }
+
+        #endregion
     }
 }

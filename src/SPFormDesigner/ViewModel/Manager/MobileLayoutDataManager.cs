@@ -37,6 +37,12 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         private MobileLayoutDataManager() {
             _initialMobileLayoutInfo = new InputFormLayout();
             _updateMobileLayoutInfo = new InputFormLayout();
+            ViewConnector = CommonDataManager.Instance.ViewConnector;
+            ViewConnector.MobileDesignChangedEvent += OnChangeMobileLayoutDesign;
+            if (CommonDataManager.Instance.HasSkyFormPlugin(CommonConstants.PLUGIN_FORMDESIGNER_MOBILELAYOUT)) {
+                CommonDataManager.Instance.InputFormInfo.AddXMLEventHandler.Add(AddXMLEventHandler);
+                CommonDataManager.Instance.InputFormInfo.RemoveXMLEventHandler.Add(RemoveXMLEventHandler);
+            }
         }  
 
         public static MobileLayoutDataManager Instance
@@ -278,12 +284,12 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
 
         private void InsertOriginalPos(ObservableCollection<ControlTreeNode> collection, MobileLayoutControlTreeNode node) {
             ControlTreeNode temp = collection.FirstOrDefault(x => x.ControlTreePos > node.ControlTreePos); 
-            int index = (temp == null) ? collection.Count - 1 : collection.IndexOf(temp) - 1;
+            int index = (temp == null) ? collection.Count : collection.IndexOf(temp);
             if (index < 0) {
                 index = 0;
             }
-			else if (index >= collection.Count) {
-				index = collection.Count - 1;
+			else if (index > collection.Count) {
+				index = collection.Count;
 			}
             collection.Insert(index, node);
         }
@@ -347,8 +353,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             }
             else if (howToRemove == InputFormInfo.HowToRemove.Page) {
                 int page = xml.Position.Page;
-                foreach (ControlTreeNode node in ViewConnector.MobileLayoutTreeRoot.ControlTreeNodes.Where(x => x.Page == xml.Position.Page).ToList()) {
-                    ViewConnector.MobileLayoutTreeRoot.ControlTreeNodes.Remove(node);
+                foreach (MobileLayoutControlTreeNode node in GetAllTreeNodes(ViewConnector.MobileLayoutTreeRoot).Where(x => x.Page == page).ToList()) {
+                    node.Clear();
                 }
             }
             else {
@@ -368,12 +374,12 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             if (destIndex < 0 || destParentNode.ControlTreeNodes.Count < destIndex) {
                 return;
             }
-            if (moveNode.Control.DataContext is XMLRadioChoice) {
+            if (moveNode.Control.DataContext is XMLRadioChoice && !moveNode.IsRadioParent) {
                 if (destParentNode != moveNode.ParentNode) {
                     return;
                 }
             }
-            if (destParentNode.Control != null && destParentNode.IsRadioParent && !(moveNode.Control.DataContext is XMLRadioChoice)) {
+            if (destParentNode.Control != null && destParentNode.IsRadioParent && (!(moveNode.Control.DataContext is XMLRadioChoice) || moveNode.IsRadioParent)) {
                 return;
             }
             if (moveNode == destParentNode) {

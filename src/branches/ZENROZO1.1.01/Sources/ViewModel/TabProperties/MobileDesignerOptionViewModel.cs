@@ -300,7 +300,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.TabProperties
             this.ControlMoveLeftCommand = this.CreateCommand(control => MoveTreeItemTo(control, CommonConstants.ControlMoveToDirection.Left), _ => this.IsSelectedNode);
             
             // Design Suiteでは選択データの監視をしない
-            if (CommonDataManager.Instance.HasZenteNexPlugin(CommonConstants.PLUGIN_FORMDESIGNER_MOBILELAYOUT))
+            if (CommonDataManager.Instance.HasSkyFormPlugin(CommonConstants.PLUGIN_FORMDESIGNER_MOBILELAYOUT))
             {
                 CommonDataManager.Instance.AddSelectedControlsCollectionChanged(this.SelectedControlsChanged);
             }
@@ -546,7 +546,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.TabProperties
             {
                 if (isChecked != node.IsHidden)
                 {
-                    if (!(node.Control.DataContext is XMLRadioChoice))
+                    if (!(node.Control.DataContext is XMLRadioChoice) || node.IsRadioParent)
                     {
                         node.IsHidden = (bool)isChecked;
                     }
@@ -557,7 +557,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.TabProperties
                     }
                     else
                     {
-                        CommonDataManager.Instance.RegistSelectedBorderAdornerLayer(node.Control, node == _selectedNodes.ElementAt(0), CommonConstants.SelectedMobileControlType.Fixed);
+                        CommonDataManager.Instance.RegistSelectedBorderAdornerLayer(node.Control, node == _selectedNodes.ElementAt(0), node.GetControlType());
                     }
                 }
             }
@@ -574,7 +574,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.TabProperties
             {
                 if (isChecked != node.IsReadonly)
                 {
-                    if (!(node.Control.DataContext is XMLRadioChoice))
+                    if (!(node.Control.DataContext is XMLRadioChoice) || node.IsRadioParent)
                     {
                         node.IsReadonly = (bool)isChecked;
                     }

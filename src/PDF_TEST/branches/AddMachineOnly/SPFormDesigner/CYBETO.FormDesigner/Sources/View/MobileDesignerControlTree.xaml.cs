@@ -33,7 +33,7 @@ namespace CYBETO.FormDesigner.View
         private AdornerLayer layer;
         private GhostAdorner ghostAdorner;
         bool IsLastNode;
-        bool IsEscaped = true;
+        bool IsEscaped = false;
         private bool IsPushUpDownKey;
         private bool IsPushLRKey;
 
@@ -183,6 +183,7 @@ namespace CYBETO.FormDesigner.View
 
         private void TreeView_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
+            this.IsDrag = true;
             if (ghostAdorner != null)
             {
                 ghostAdorner.AdornedElement.ReleaseMouseCapture();
@@ -252,6 +253,7 @@ namespace CYBETO.FormDesigner.View
                 bool isVisible = CommonDataManager.Instance.IsEditBoxVisible;
                 if (e.LeftButton == MouseButtonState.Pressed && IsDrag && !isVisible && !IsKeyDownShift() && !IsKeyDownControl())
                 {
+                    IsEscaped = false;
                     _ = DragDrop.DoDragDrop(
                         TreeView,
                         this._SelectedItems,
@@ -561,7 +563,7 @@ namespace CYBETO.FormDesigner.View
             }
             else
             {
-                droppedIndex = targetNode.ParentNode.ControlTreeNodes.IndexOf(targetNode);
+                droppedIndex = targetNode.ParentNode.ControlTreeNodes.IndexOf(targetNode) + (IsLastNode ? 1 : 0);
             }
 
             IEnumerable<TreeViewItem> Sender = dragItems.OrderByDescending(x => (x.DataContext as MobileLayoutControlTreeNode).ControlTreePos);
