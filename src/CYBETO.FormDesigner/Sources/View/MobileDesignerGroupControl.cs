@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using CYBETO.FormDesigner.Model;
 using CYBETO.FormDesigner.Sources.ViewModel;
@@ -58,6 +59,7 @@ namespace CYBETO.FormDesigner.Sources.View
             {
                 BorderBrush = Brushes.Gray,
                 BorderThickness = new Thickness(1),
+                Background = Brushes.Transparent,
                 Padding = new Thickness(InnerPadding),
                 Child = panel
             };
@@ -78,6 +80,20 @@ namespace CYBETO.FormDesigner.Sources.View
                 _Header.Children.Insert(0, _node.Control);
             }
             MobileDesignerPreviewControlFactory.CreatePreviewControls(_node, _Children);
+        }
+
+        /// <summary>
+        /// 枠内の余白や見出しのクリックでグループを選択する(配下の項目のクリックはその項目の選択になる)
+        /// </summary>
+        /// <param name="sender">イベント元</param>
+        /// <param name="e">イベント引数</param>
+        protected override void OnSelectedControl(object sender, MouseButtonEventArgs e)
+        {
+            var source = e.OriginalSource as Visual;
+            if (source == null || !_Children.IsAncestorOf(source))
+            {
+                base.OnSelectedControl(sender, e);
+            }
         }
 
         /// <summary>
@@ -112,7 +128,7 @@ namespace CYBETO.FormDesigner.Sources.View
         public override void UnhandleNodePropertyChanged()
         {
             base.UnhandleNodePropertyChanged();
-            if (_node.IsRadioParent)
+            if (_node.IsRadioParent && _node.Control != null)
             {
                 _Header.Children.Remove(_node.Control);
             }
