@@ -11,7 +11,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
     /// コンボボックス
     /// </summary>
     [System.Serializable()]
-    [XmlRoot(Namespace = "http://www.cybeto.jp/skypdf/form", ElementName = "InputForm")]
+    [XmlRoot(Namespace = CommonConstXML.NamespaceURI, ElementName = "InputForm")]
     public class XMLComboBoxProfile : XMLCommonProfile
     {
         /// <summary>

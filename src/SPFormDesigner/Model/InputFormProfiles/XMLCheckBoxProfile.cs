@@ -7,7 +7,7 @@ using CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox;
 
 namespace CYBETO.FormDesigner.Model.InputFormProfiles
 {
-    [XmlRoot(ElementName = "InputForm", Namespace = "http://www.vendor.example/pdf/form")]
+    [XmlRoot(ElementName = "InputForm", Namespace = global::CYBETO.FormDesigner.Common.Const.CommonConstXML.NamespaceURI)]
     [Serializable]
     public class XMLCheckBoxProfile : XMLCommonProfile
     {

@@ -732,7 +732,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             (v, c, f) =>
             {
                 Position.PointSYWithControl(v, c);
-            }, beforeY, value.Y, Position.PointSXSpecified, control);
+            }, beforeY, value.Y, Position.PointSYSpecified, control);
         }
 
         public virtual bool IsUpdatedPosition()

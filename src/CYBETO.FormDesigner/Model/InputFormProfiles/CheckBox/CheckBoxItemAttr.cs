@@ -17,7 +17,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
     public class CheckBoxItemAttr : NotificationPropertyUndoRedo, IXmlSerializable
     {
         /// フォームXMLの名前空間
-        private const string FormNamespace = "http://www.vendor.example/pdf/form";
+        private const string FormNamespace = CYBETO.FormDesigner.Common.Const.CommonConstXML.NamespaceURI;
 
         #region 公開プロパティ
         [XmlIgnore]

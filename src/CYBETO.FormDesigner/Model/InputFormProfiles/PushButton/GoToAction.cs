@@ -1,36 +1,200 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.Globalization;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using CYBETO.FormDesigner.Common.CommandLine;
-using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Common.Interface;
-using CYBETO.FormDesigner.Model;
-using CYBETO.FormDesigner.Model.CommonDataComponents;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
-using CYBETO.FormDesigner.ViewModel;
-using static CYBETO.FormDesigner.Common.Const.CommonConstants;
+using System.Xml.Serialization;
+using CYBETO.FormDesigner.Properties;
 using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
-using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
 
 namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
 {
+    /// <summary>
+    /// ページ移動のアクション(GoTo:この文書のページ、GoToR:別のPDFのページ)
+    /// </summary>
+    [Serializable]
     public class GoToAction : PushActionBase
     {
-        public NewWindow NewWindow { get; set; }
-        public int Page { get; }
-        public string PageString { get; set; }
-        public string Target { get; set; }
-        public void UpdatePageString(int maxPageNum) { throw new NotImplementedException(); }
-        public Zoom Zoom { get; set; }
+        #region インスタンス変数
+
+        /// <summary>
+        /// 移動先(GoTo:"0"、GoToR:PDFファイルのパス)
+        /// </summary>
+        private string _Target;
+
+        /// <summary>
+        /// 移動先ページ
+        /// </summary>
+        private int _Page;
+
+        /// <summary>
+        /// 移動先ページ(画面入力値)
+        /// </summary>
+        private string _PageString;
+
+        /// <summary>
+        /// 移動先の表示倍率
+        /// </summary>
+        private Zoom _Zoom;
+
+        /// <summary>
+        /// 移動先の表示ウインドウ
+        /// </summary>
+        private NewWindow _NewWindow;
+
+        #endregion
+
+        #region コンストラクタ
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public GoToAction()
+        {
+            _Target = "0";
+            _Page = 1;
+            _PageString = "1";
+            _Zoom = Zoom.FitWidth;
+            _NewWindow = NewWindow.CurrentWindow;
+        }
+
+        #endregion
+
+        #region プロパティ
+
+        /// <summary>
+        /// 'Target'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool TargetSpecified { get; set; }
+
+        /// <summary>
+        /// 'Page'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool PageSpecified { get; set; }
+
+        /// <summary>
+        /// 'Zoom'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool ZoomSpecified { get; set; }
+
+        /// <summary>
+        /// 'NewWindow'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool NewWindowSpecified { get; set; }
+
+        /// <summary>
+        /// 移動先(GoTo:"0"、GoToR:PDFファイルのパス)
+        /// </summary>
+        [XmlElement("Target")]
+        public string Target
+        {
+            get { return _Target; }
+            set { TargetSpecified |= SetProperty(ref _Target, value); }
+        }
+
+        /// <summary>
+        /// 移動先ページ
+        /// </summary>
+        [XmlElement("Page")]
+        public int Page
+        {
+            get { return _Page; }
+            set { PageSpecified |= SetProperty(ref _Page, value); }
+        }
+
+        /// <summary>
+        /// 移動先ページ(画面入力値。UpdatePageStringでPageに反映する)
+        /// </summary>
+        [XmlIgnore]
+        public string PageString
+        {
+            get { return _PageString; }
+            set { SetProperty(ref _PageString, value); }
+        }
+
+        /// <summary>
+        /// 移動先の表示倍率
+        /// </summary>
+        [XmlElement("Zoom")]
+        public Zoom Zoom
+        {
+            get { return _Zoom; }
+            set { ZoomSpecified |= SetProperty(ref _Zoom, value); }
+        }
+
+        /// <summary>
+        /// 移動先の表示ウインドウ(GoToRのみ)
+        /// </summary>
+        [XmlElement("NewWindow")]
+        public NewWindow NewWindow
+        {
+            get { return _NewWindow; }
+            set { NewWindowSpecified |= SetProperty(ref _NewWindow, value); }
+        }
+
+        #endregion
+
+        #region メソッド
+
+        /// <summary>
+        /// 画面入力値のページを検証してPageに反映する
+        /// </summary>
+        /// <param name="maxPageNum">移動先PDFのページ数</param>
+        public void UpdatePageString(int maxPageNum)
+        {
+            ClearError(nameof(PageString));
+            int page;
+            if (!int.TryParse(PageString, out page) || page < 1 || page > maxPageNum)
+            {
+                AddError(Resources.errorMsgInvalidPageNum, nameof(PageString));
+                return;
+            }
+            Page = page;
+        }
+
+        /// <summary>
+        /// 全てのSpecifiedの設定
+        /// </summary>
+        /// <param name="changedFlag">設定するフラグ</param>
+        public override void ChangeAllSpecified(bool changedFlag)
+        {
+            base.ChangeAllSpecified(changedFlag);
+            TargetSpecified = changedFlag;
+            PageSpecified = changedFlag;
+            ZoomSpecified = changedFlag;
+            NewWindowSpecified = changedFlag && ButtonActionType == ButtonActionTypes.GoToR;
+        }
+
+        /// <summary>
+        /// アクションの種類に応じたSpecifiedの設定(NewWindowはGoToRのみ)
+        /// </summary>
+        /// <param name="type">アクションの種類</param>
+        public override void SetSpecifiedByActionType(ButtonActionTypes type)
+        {
+            base.ChangeAllSpecified(true);
+            TargetSpecified = true;
+            PageSpecified = true;
+            ZoomSpecified = true;
+            NewWindowSpecified = type == ButtonActionTypes.GoToR;
+        }
+
+        /// <summary>
+        /// XML読込後の画面用の値の初期化
+        /// </summary>
+        public override void LoadedInitialize()
+        {
+            PageString = Page.ToString();
+        }
+
+        /// <summary>
+        /// 整合性チェック
+        /// </summary>
+        /// <returns>正しい場合はtrue</returns>
+        public override bool ValidationCheck()
+        {
+            return base.ValidationCheck() && Page >= 1 && !string.IsNullOrEmpty(Target);
+        }
+
+        #endregion
     }
 }

@@ -1,33 +1,78 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.Globalization;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using CYBETO.FormDesigner.Common.CommandLine;
-using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Common.Interface;
-using CYBETO.FormDesigner.Model;
-using CYBETO.FormDesigner.Model.CommonDataComponents;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
+using System.ComponentModel;
+using System.Xml.Serialization;
 using CYBETO.FormDesigner.ViewModel;
-using static CYBETO.FormDesigner.Common.Const.CommonConstants;
-using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
-using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
 
 namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
 {
+    /// <summary>
+    /// プッシュボタンの属性クラス(&lt;ItemAttr&gt;)
+    /// </summary>
+    [Serializable]
     public class PushButtonItemAttr : NotificationPropertyUndoRedo
     {
-        public void ChangeAllSpecified(bool changedFlag) { throw new NotImplementedException(); }
-        public PushButtonAttr PushButton { get; }
-        public void RegistXMLPropertyChangedEvents() { throw new NotImplementedException(); }
+        /// <summary>
+        /// ボタン属性
+        /// </summary>
+        private PushButtonAttr _PushButton;
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public PushButtonItemAttr()
+        {
+            _PushButton = new PushButtonAttr();
+        }
+
+        /// <summary>
+        /// 'PushButton'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool PushButtonSpecified { get; set; }
+
+        /// <summary>
+        /// ボタン属性
+        /// </summary>
+        [XmlElement("Button")]
+        public PushButtonAttr PushButton
+        {
+            get { return _PushButton; }
+            set
+            {
+                PushButtonSpecified |= SetPropertyWithUndo(
+                    (v, c, f) =>
+                    {
+                        PushButtonSpecified = f;
+                        SetProperty(ref _PushButton, v, nameof(PushButton));
+                    },
+                    ref _PushButton, value, PushButtonSpecified, nameof(PushButton));
+            }
+        }
+
+        /// <summary>
+        /// 全てのSpecifiedの設定
+        /// </summary>
+        /// <param name="changedFlag">設定するフラグ</param>
+        public void ChangeAllSpecified(bool changedFlag)
+        {
+            PushButtonSpecified = changedFlag;
+            PushButton.ChangeAllSpecified(changedFlag);
+        }
+
+        /// <summary>
+        /// XMLへ出力する為のプロパティ変更のモニタ開始
+        /// </summary>
+        public void RegistXMLPropertyChangedEvents()
+        {
+            PushButton.PropertyChanged += PushButtonItemAttrPushButtonPropertyChanged;
+        }
+
+        /// <summary>
+        /// ボタン属性の変更検知(XML出力用)
+        /// </summary>
+        protected void PushButtonItemAttrPushButtonPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            PushButtonSpecified = true;
+        }
     }
 }

@@ -1,31 +1,69 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.Globalization;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using CYBETO.FormDesigner.Common.CommandLine;
+using System.Xml.Serialization;
 using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Common.Interface;
-using CYBETO.FormDesigner.Model;
-using CYBETO.FormDesigner.Model.CommonDataComponents;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
-using CYBETO.FormDesigner.ViewModel;
-using static CYBETO.FormDesigner.Common.Const.CommonConstants;
-using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
-using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
 
 namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
 {
+    /// <summary>
+    /// URIを開くアクション
+    /// </summary>
+    [Serializable]
     public class URIAction : PushActionBase
     {
-        public void CheckWellFormedUriString() { throw new NotImplementedException(); }
+        /// <summary>
+        /// 開くURI
+        /// </summary>
+        private string _URI;
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        public URIAction()
+        {
+            _URI = "";
+        }
+
+        /// <summary>
+        /// 'URI'を出力するかどうか
+        /// </summary>
+        [XmlIgnore]
+        public bool URISpecified { get; set; }
+
+        /// <summary>
+        /// 開くURI
+        /// </summary>
+        [XmlElement("URI")]
+        public string URI
+        {
+            get { return _URI; }
+            set { URISpecified |= SetProperty(ref _URI, value); }
+        }
+
+        /// <summary>
+        /// URIの書式を検証し、不正な場合はエラーを登録する
+        /// </summary>
+        public void CheckWellFormedUriString()
+        {
+            CheckWellFormedUri(URI);
+        }
+
+        /// <summary>
+        /// 全てのSpecifiedの設定
+        /// </summary>
+        /// <param name="changedFlag">設定するフラグ</param>
+        public override void ChangeAllSpecified(bool changedFlag)
+        {
+            base.ChangeAllSpecified(changedFlag);
+            URISpecified = changedFlag;
+        }
+
+        /// <summary>
+        /// 整合性チェック
+        /// </summary>
+        /// <returns>正しい場合はtrue</returns>
+        public override bool ValidationCheck()
+        {
+            return base.ValidationCheck() && (URI ?? "").Length <= CommonConstants.MaxInputURLLength;
+        }
     }
 }

@@ -462,11 +462,11 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                     );
                 newSkyViewControl.Open(filePath, password, SkyViewControlOpenModeAuto);
                 newSkyViewControl.RenderingFormFieldType = 0;
+                PageNum = newSkyViewControl.NumPages;
                 Close();
 
                 #region PDFファイルを開く為の処理
                 _SkyViewControl = newSkyViewControl;
-                PageNum = newSkyViewControl.NumPages;
                 IsOpen = true;
                 OpenFilePath = filePath;
                 CurrentPage = 1;

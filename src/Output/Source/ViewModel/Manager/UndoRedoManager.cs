@@ -164,11 +164,11 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                 Stack<IUndoRedoCommand> stack = _RedoStack.Pop();
                 IUndoRedoCommand command = stack.Pop();
                 command.UpdateRelationView();
-                command.Redo();
-                foreach (var d in stack)
+                foreach (var d in stack.Reverse())
                 {
                     d.Redo();
                 }
+                command.Redo();
 
                 stack.Push(command);
                 PushUndoStack(stack);

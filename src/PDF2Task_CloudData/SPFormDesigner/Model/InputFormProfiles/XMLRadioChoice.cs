@@ -19,7 +19,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
     /// ラジオボタンプロファイル
     /// </summary>
     [Serializable()]
-    [XmlRoot(Namespace = "http://www.pdfforms.example/form", ElementName = "InputForm")]
+    [XmlRoot(Namespace = CommonConstXML.NamespaceURI, ElementName = "InputForm")]
     public class XMLRadioChoice : XMLCommonProfile, Iposition
     {
         /// <summary>
@@ -314,7 +314,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
-                    this.SetPropertyWithUndo((v, c, f) =>
+                    PointSXSpecified |= this.SetPropertyWithUndo((v, c, f) =>
                     {
                         PointSXSpecified = f;
                         SetProperty(ref _PointSX, v);
@@ -427,7 +427,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
-                    this.SetPropertyWithUndo((v, c, f) =>
+                    PointSYSpecified |= this.SetPropertyWithUndo((v, c, f) =>
                     {
                         PointSYSpecified = f;
                         SetProperty(ref _PointSY, v);

@@ -881,10 +881,10 @@ namespace CYBETO.FormDesigner.Model
             {
                 using (XmlWriter xmlWriter = nav.AppendChild())
                 {
-                    xmlWriter.WriteStartElement("sv", "InputFormInfo", "http://www.cybeto.jp/skypdf/form");
+                    xmlWriter.WriteStartElement("sv", "InputFormInfo", CommonConstXML.NamespaceURI);
 
                     XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
-                    namespaces.Add("sv", "http://www.cybeto.jp/skypdf/form");
+                    namespaces.Add("sv", CommonConstXML.NamespaceURI);
 
                     foreach (InputFormPageInfo pageInfo in pageInfos)
                     {
@@ -989,9 +989,9 @@ namespace CYBETO.FormDesigner.Model
                 return;
             }
 
-            xmlWriter.WriteStartElement("svt", "TabOrders", "http://www.cybeto.jp/skypdf/form/taborder");
+            xmlWriter.WriteStartElement("svt", "TabOrders", CommonConstXML.TabOrderNamespaceURI);
             XmlSerializerNamespaces namespaces = new XmlSerializerNamespaces();
-            namespaces.Add("svt", "http://www.cybeto.jp/skypdf/form/taborder");
+            namespaces.Add("svt", CommonConstXML.TabOrderNamespaceURI);
             foreach (InputFormPageInfo pageInfo in pageInfos.OrderBy(i => i.Page))
             {
                 List<string> fieldNames = this.GetFields(pageInfo.Page);
@@ -1167,7 +1167,7 @@ namespace CYBETO.FormDesigner.Model
             doc.XmlResolver = null;
             ObservableCollection<InputFormPageInfo> loadPageInfos = new ObservableCollection<InputFormPageInfo>();
             XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(doc.NameTable);
-            xmlNamespaceManager.AddNamespace("sv", "http://www.cybeto.jp/skypdf/form");
+            xmlNamespaceManager.AddNamespace("sv", CommonConstXML.NamespaceURI);
             try
             {
                 using (StreamReader sr = new StreamReader(loadPath))
@@ -1190,8 +1190,8 @@ namespace CYBETO.FormDesigner.Model
                     doc.Validate(new ValidationEventHandler(ValidationCallBack));
                     XmlElement root = doc.DocumentElement;
 
-                    XmlNodeList inputForms = root.GetElementsByTagName("InputForm", "http://www.cybeto.jp/skypdf/form");
-                    XmlNodeList tabOrders = root.GetElementsByTagName("TabOrders", "http://www.cybeto.jp/skypdf/form/taborder");
+                    XmlNodeList inputForms = root.GetElementsByTagName("InputForm", CommonConstXML.NamespaceURI);
+                    XmlNodeList tabOrders = root.GetElementsByTagName("TabOrders", CommonConstXML.TabOrderNamespaceURI);
                     ReadControlCountList.Clear();
                     if (tabOrders.Count > 0)
                     {
@@ -1226,7 +1226,7 @@ namespace CYBETO.FormDesigner.Model
         public bool DeserializeAccordingToTabOrder(XmlNode tabOrders, XmlNodeList inputForms, XmlDocument document, ObservableCollection<InputFormPageInfo> loadPageInfos)
         {
             XmlNamespaceManager xmlNamespaceManager = new XmlNamespaceManager(document.NameTable);
-            xmlNamespaceManager.AddNamespace("sv", "http://www.cybeto.jp/skypdf/form");
+            xmlNamespaceManager.AddNamespace("sv", CommonConstXML.NamespaceURI);
 
             foreach (XmlNode inputForm in inputForms)
             {

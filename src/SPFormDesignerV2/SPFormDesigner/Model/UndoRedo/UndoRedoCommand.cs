@@ -48,22 +48,22 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
 
         public void Undo()
         {
-            this.DoAction(this._UndoArg);
+            this.DoAction(this._UndoArg, this._IsSpecifiedBefore);
         }
 
         public void Redo()
         {
-            this.DoAction(this._RedoArg);
+            this.DoAction(this._RedoArg, true);
         }
 
-        private void DoAction(T arg)
+        private void DoAction(T arg, bool isSpecified)
         {
             FrameworkElement targetControl = this._TargetControl;
             if (targetControl == null && this._SelectedControls.Count > 0)
             {
                 targetControl = this._SelectedControls[0];
             }
-            this._Action(arg, targetControl, this._IsSpecifiedBefore);
+            this._Action(arg, targetControl, isSpecified);
         }
 
         public void UpdateRelationView()

@@ -47,7 +47,7 @@ namespace CYBETO.FormDesigner.Sources.Model.InputFormProfiles
     /// <summary>
     /// タブオーダーのプロファイルクラス
     /// </summary>
-    [XmlRoot(Namespace = "http://www.cybeto.jp/skypdf/form/taborder", ElementName = "TabOrder")]
+    [XmlRoot(Namespace = global::CYBETO.FormDesigner.Common.Const.CommonConstXML.TabOrderNamespaceURI, ElementName = "TabOrder")]
     [Serializable]
     public class XMLTabOrderProfile
     {

@@ -20,7 +20,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
     /// ラジオボタンクラス
     /// </summary>
     [Serializable]
-    [XmlRoot(ElementName = "InputForm", Namespace = "http://www.formvendor.example/pdfform/form")]
+    [XmlRoot(ElementName = "InputForm", Namespace = CommonConstXML.NamespaceURI)]
     public class XMLRadioButtonProfile : XMLCommonProfile
     {
         /// <summary>
