@@ -215,7 +215,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         /// <param name="magnification">表示倍率</param>
         public void ReflectAllControlScall(float magnification)
         {
-            if (ControlCanvas == null)
+            if (ControlCanvas == null || !PDFFileManager.Instance.IsOpen)
             {
                 return;
             }
