@@ -140,6 +140,7 @@ namespace CYBETO.FormDesigner.View
             if (control == null)
                 return;
 
+            ghostAdorner?.MoveTo(e.GetPosition(ghostAdorner.AdornedElement));
             ControlTreeNode controlTreeNode = control.DataContext as ControlTreeNode;
             if (control != null && controlTreeNode.Type != null)
             {
@@ -377,7 +378,11 @@ namespace CYBETO.FormDesigner.View
                 //edit text box is focused or not.
                 if (e.LeftButton == MouseButtonState.Pressed && IsDrag && !isEditBoxVisible && !IsKeyDownShift() && !IsKeyDownControl())
                 {
+                    ghostAdorner = new GhostAdorner(_SelectedItems[0]);
+                    AdornerLayer.GetAdornerLayer(_SelectedItems[0])?.Add(ghostAdorner);
                     DragDrop.DoDragDrop(TreeView, _SelectedItems, DragDropEffects.Move);
+                    ghostAdorner?.Detach();
+                    ghostAdorner = null;
                 }
             }
         }
@@ -549,6 +554,19 @@ namespace CYBETO.FormDesigner.View
 
             }
 
+        }
+
+        /// <summary>
+        /// Double click on a field item: edit its name as F2 does
+        /// </summary>
+        private void TreeViewItem_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            TreeViewItem treeViewItem = sender as TreeViewItem;
+            if (treeViewItem != null && treeViewItem.DataContext == (e.OriginalSource as FrameworkElement)?.DataContext)
+            {
+                ControlTreeViewModel.EditFieldPanelName(treeViewItem);
+                e.Handled = true;
+            }
         }
 
         /// <summary>
@@ -735,6 +753,7 @@ namespace CYBETO.FormDesigner.View
         private void EditFieldNameBox_LostFocus(object sender, RoutedEventArgs e)
         {
             ControlTreeNode controlTreeNode = (sender as FrameworkElement).DataContext as ControlTreeNode;
+            controlTreeNode.FieldNameText = (sender as TextBox).Text;
             FieldPanelEditMode(controlTreeNode);
         }
 

@@ -92,6 +92,15 @@ namespace CYBETO.FormDesigner.Model
         }
         public bool _IsTextBlockVisible = true;
 
+        /// <summary>
+        /// 編集中か?(XAMLが参照する。IsTextFieldVisible/IsTextBlockVisibleをまとめて切り替える)
+        /// </summary>
+        public bool IsEditable
+        {
+            get { return this.IsTextFieldVisible; }
+            set { this.IsTextBlockVisible = !value; this.IsTextFieldVisible = value; this.InvokePropertyChanged(nameof(IsEditable)); }
+        }
+
         public Type Type { get; protected set; }
 
         public int Page { get; protected set; }
@@ -167,7 +176,7 @@ namespace CYBETO.FormDesigner.Model
             this.Page = page;
             this.ParentTitle = xml.DisplayFieldName;
             this.UpdateBeforeParentTitle = this.ParentTitle;
-            if ((xml.GetType() == typeof(XMLRadioChoice)) && !control.Name.Equals(CommonConstants.ParentRadio))
+            if ((xml.GetType() == typeof(XMLRadioChoice)) && !CommonConstants.ParentRadio.Equals(control?.Name))
             {
                 XMLRadioChoice radioChoice = xml as XMLRadioChoice;
                 ControlTreePos = radioChoice.ControlTreePos;

@@ -15,6 +15,11 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
         private readonly Brush _Ghost;
 
         /// <summary>
+        /// 要素の位置からの表示のずれ
+        /// </summary>
+        private Vector _Offset;
+
+        /// <summary>
         /// コンストラクタ
         /// </summary>
         /// <param name="adornedElement">装飾対象の要素</param>
@@ -33,12 +38,22 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
         }
 
         /// <summary>
+        /// マウスの高さに合わせて表示を上下に移す
+        /// </summary>
+        /// <param name="mouse">要素を基準にしたマウス位置</param>
+        public void MoveTo(Point mouse)
+        {
+            _Offset = new Vector(0, mouse.Y - AdornedElement.RenderSize.Height / 2);
+            InvalidateVisual();
+        }
+
+        /// <summary>
         /// 描画処理
         /// </summary>
         /// <param name="drawingContext">描画コンテキスト</param>
         protected override void OnRender(DrawingContext drawingContext)
         {
-            drawingContext.DrawRectangle(_Ghost, null, new Rect(AdornedElement.RenderSize));
+            drawingContext.DrawRectangle(_Ghost, null, new Rect((Point)_Offset, AdornedElement.RenderSize));
         }
     }
 }

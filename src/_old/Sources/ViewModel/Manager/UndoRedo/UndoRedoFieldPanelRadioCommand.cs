@@ -42,6 +42,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
             _NewStartingIndex = newIndex;
             _OldStartingIndex = oldIndex;
 
+            this._CurrentTabItem = CommonDataManager.Instance.ViewConnector.CurrentTabItem;
             this._SelectedControls = new List<FrameworkElement>();
             foreach (var item in CommonDataManager.Instance.ReadOnlySelectedControls)
             {
