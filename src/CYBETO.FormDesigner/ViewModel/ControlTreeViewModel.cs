@@ -168,22 +168,20 @@ namespace CYBETO.FormDesigner.ViewModel
 
             ControlTreeNode pageNode = this.GetPageNode(xml.Position.Page);
             bool isReturned = xml.IsControlDeletedFromTree;
-            ControlTreeNode parentNode = pageNode;
-            ControlTreeNode node;
-            if (xml is XMLRadioChoice)
+            XMLRadioChoice radioChoice = xml as XMLRadioChoice;
+            if (radioChoice == null)
             {
-                XMLRadioChoice radioChoice = xml as XMLRadioChoice;
-                parentNode = this.FindGroupNode(pageNode, xml.DisplayFieldName)
-                    ?? this.AddGroupNode(pageNode, radioChoice, isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count);
-                node = new ControlTreeNode(control, xml, pageNode.Page, radioChoice.DisplayValue);
-                node.PropertyChanged += this.RadioNodePropertyChanged;
-                parentNode.ControlTreeNodes.Insert(isReturned ? CountBefore(parentNode.ControlTreeNodes, radioChoice.ControlTreePositionRadioChild, true) : parentNode.ControlTreeNodes.Count, node);
-                CommonDataManager.Instance.UpdateRadioChildPositionAfterChangeFieldPanel(parentNode.ControlTreeNodes);
+                ControlTreeNode node = new ControlTreeNode(control, xml, pageNode.Page);
+                pageNode.ControlTreeNodes.Insert(isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count, node);
             }
             else
             {
-                node = new ControlTreeNode(control, xml, pageNode.Page);
-                pageNode.ControlTreeNodes.Insert(isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count, node);
+                ControlTreeNode groupNode = this.FindGroupNode(pageNode, xml.DisplayFieldName)
+                    ?? this.AddGroupNode(pageNode, radioChoice, isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count);
+                ControlTreeNode node = new ControlTreeNode(control, xml, pageNode.Page, radioChoice.DisplayValue);
+                node.PropertyChanged += this.RadioNodePropertyChanged;
+                groupNode.ControlTreeNodes.Insert(isReturned ? CountBefore(groupNode.ControlTreeNodes, radioChoice.ControlTreePositionRadioChild, true) : groupNode.ControlTreeNodes.Count, node);
+                CommonDataManager.Instance.UpdateRadioChildPositionAfterChangeFieldPanel(groupNode.ControlTreeNodes);
             }
             CommonDataManager.Instance.UpdateFieldPositionAfterChangeFieldPanel(pageNode.ControlTreeNodes);
         }

@@ -531,6 +531,7 @@ namespace CYBETO.FormDesigner.View
                     if (!isEditBoxVisible) {
                         FieldPanelControlMove(CommonConstants.ArrowKeyUp, _SelectedItems);
                         DragDropComplete();
+                        e.Handled = true;
                     }
                     return;
                 }
@@ -540,6 +541,7 @@ namespace CYBETO.FormDesigner.View
                     if (!isEditBoxVisible) {
                         FieldPanelControlMove(CommonConstants.ArrowKeyDown, _SelectedItems);
                         DragDropComplete();
+                        e.Handled = true;
                     }
                     return;
                 }
