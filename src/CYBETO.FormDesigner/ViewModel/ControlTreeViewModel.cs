@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -34,6 +35,9 @@ namespace CYBETO.FormDesigner.ViewModel
         /// <summary> 名前の変更中か(エラー表示中の再入を防ぐ) </summary>
         private bool _IsChangingFieldName;
 
+        /// <summary> 削除されたフィールドの元の位置(ページ内の位置、グループ内の位置)。削除の取り消しで戻す </summary>
+        private readonly Dictionary<XMLCommonProfile, int[]> _RemovedPositions = new Dictionary<XMLCommonProfile, int[]>();
+
         #endregion
 
         #region Property
@@ -58,6 +62,8 @@ namespace CYBETO.FormDesigner.ViewModel
         public ControlTreeViewModel()
         {
             this.ControlTreeNodes = new ObservableCollection<ControlTreeNode>();
+            // モバイルレイアウトの追加処理もControlTreePosを書くので、それより後に振り直すよう先に登録させる
+            _ = MobileLayoutDataManager.Instance;
             CommonDataManager.Instance.InputFormInfo.AddXMLEventHandler.Add(this.AddXMLEvent);
             CommonDataManager.Instance.InputFormInfo.RemoveXMLEventHandler.Add(this.RemoveXMLEvent);
             PDFFileManager.Instance.PropertyChanged += this.PDFFileManagerPropertyChanged;
@@ -147,15 +153,8 @@ namespace CYBETO.FormDesigner.ViewModel
         }
 
         /// <summary>
-        /// 位置(並び順)がposより前の項目の数
-        /// </summary>
-        private static int CountBefore(IEnumerable<ControlTreeNode> nodes, int pos, bool isRadio)
-        {
-            return nodes.Count(n => (isRadio ? (n.Control.DataContext as XMLRadioChoice).ControlTreePositionRadioChild : n.ControlTreePos) < pos);
-        }
-
-        /// <summary>
         /// フィールド追加時:項目を作る。新しいフィールドは末尾に、削除を取り消したフィールドは元の位置に入れる
+        /// (グループが無ければ作る)
         /// </summary>
         /// <param name="control">追加されたコントロール</param>
         /// <param name="xml">そのXML情報(ラジオボタンはボタン毎)</param>
@@ -167,20 +166,24 @@ namespace CYBETO.FormDesigner.ViewModel
             }
 
             ControlTreeNode pageNode = this.GetPageNode(xml.Position.Page);
-            bool isReturned = xml.IsControlDeletedFromTree;
+            int[] position;
+            if (!this._RemovedPositions.TryGetValue(xml, out position))
+            {
+                position = new int[] { int.MaxValue, int.MaxValue };
+            }
+            this._RemovedPositions.Remove(xml);
+            int index = Math.Min(position[0], pageNode.ControlTreeNodes.Count);
             XMLRadioChoice radioChoice = xml as XMLRadioChoice;
             if (radioChoice == null)
             {
-                ControlTreeNode node = new ControlTreeNode(control, xml, pageNode.Page);
-                pageNode.ControlTreeNodes.Insert(isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count, node);
+                pageNode.ControlTreeNodes.Insert(index, new ControlTreeNode(control, xml, pageNode.Page));
             }
             else
             {
-                ControlTreeNode groupNode = this.FindGroupNode(pageNode, xml.DisplayFieldName)
-                    ?? this.AddGroupNode(pageNode, radioChoice, isReturned ? CountBefore(pageNode.ControlTreeNodes, xml.ControlTreePos, false) : pageNode.ControlTreeNodes.Count);
+                ControlTreeNode groupNode = this.FindGroupNode(pageNode, xml.DisplayFieldName) ?? this.AddGroupNode(pageNode, radioChoice, index);
                 ControlTreeNode node = new ControlTreeNode(control, xml, pageNode.Page, radioChoice.DisplayValue);
                 node.PropertyChanged += this.RadioNodePropertyChanged;
-                groupNode.ControlTreeNodes.Insert(isReturned ? CountBefore(groupNode.ControlTreeNodes, radioChoice.ControlTreePositionRadioChild, true) : groupNode.ControlTreeNodes.Count, node);
+                groupNode.ControlTreeNodes.Insert(Math.Min(position[1], groupNode.ControlTreeNodes.Count), node);
                 CommonDataManager.Instance.UpdateRadioChildPositionAfterChangeFieldPanel(groupNode.ControlTreeNodes);
             }
             CommonDataManager.Instance.UpdateFieldPositionAfterChangeFieldPanel(pageNode.ControlTreeNodes);
@@ -197,14 +200,15 @@ namespace CYBETO.FormDesigner.ViewModel
             if (howToRemove == InputFormInfo.HowToRemove.All)
             {
                 this.ControlTreeNodes.ToList().ForEach(this.ClearPageNode);
+                this._RemovedPositions.Clear();
                 return;
             }
             if (howToRemove == InputFormInfo.HowToRemove.Page)
             {
-                ControlTreeNode pageNode = this.FindPageNode(xml.Position.Page);
-                if (pageNode != null)
+                ControlTreeNode removedPageNode = this.FindPageNode(xml.Position.Page);
+                if (removedPageNode != null)
                 {
-                    this.ClearPageNode(pageNode);
+                    this.ClearPageNode(removedPageNode);
                 }
                 return;
             }
@@ -216,7 +220,11 @@ namespace CYBETO.FormDesigner.ViewModel
                 return;
             }
 
-            xml.IsControlDeletedFromTree = true;
+            ControlTreeNode parentNode = this.GetParentNode(node);
+            ControlTreeNode pageNode = this.FindPageNode(node.Page);
+            this._RemovedPositions[xml] = parentNode == pageNode
+                ? new int[] { pageNode.ControlTreeNodes.IndexOf(node), 0 }
+                : new int[] { pageNode.ControlTreeNodes.IndexOf(parentNode), parentNode.ControlTreeNodes.IndexOf(node) };
             this.RemoveNode(node);
         }
 
