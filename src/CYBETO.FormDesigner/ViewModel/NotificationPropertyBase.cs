@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using System.Xml.Serialization;
 
 namespace CYBETO.FormDesigner.ViewModel
 {
@@ -79,6 +80,7 @@ namespace CYBETO.FormDesigner.ViewModel
         /// <summary>
         /// エラーを保持しているかどうか
         /// </summary>
+        [XmlIgnore]
         public bool HasErrors
         {
             get { return _Errors.Count > 0; }
