@@ -1,33 +1,58 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.Globalization;
-using System.Linq;
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using System.Windows.Documents;
-using System.Windows.Input;
-using System.Windows.Media;
-using CYBETO.FormDesigner.Common.CommandLine;
-using CYBETO.FormDesigner.Common.Const;
-using CYBETO.FormDesigner.Common.Interface;
-using CYBETO.FormDesigner.Model;
-using CYBETO.FormDesigner.Model.CommonDataComponents;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
-using CYBETO.FormDesigner.ViewModel;
-using static CYBETO.FormDesigner.Common.Const.CommonConstants;
-using static CYBETO.FormDesigner.Common.Const.CommonConstXML;
-using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
+using CYBETO.FormDesigner.Common.Utils;
+using CYBETO.FormDesigner.ViewModel.Manager;
 
 namespace CYBETO.FormDesigner.Common.ControlOperation
 {
+    /// <summary>
+    /// 選択中のコントロールのサイズを基準コントロール(最初に選択したもの)に合わせる
+    /// </summary>
     public static class SizeFit
     {
-        public static void Height() { throw new NotImplementedException(); }
-        public static void Width() { throw new NotImplementedException(); }
-        public static void WidthHeight() { throw new NotImplementedException(); }
+        /// <summary>
+        /// 幅を合わせる
+        /// </summary>
+        public static void Width()
+        {
+            Fit(true, false);
+        }
+
+        /// <summary>
+        /// 高さを合わせる
+        /// </summary>
+        public static void Height()
+        {
+            Fit(false, true);
+        }
+
+        /// <summary>
+        /// 幅と高さを合わせる
+        /// </summary>
+        public static void WidthHeight()
+        {
+            Fit(true, true);
+        }
+
+        /// <summary>
+        /// サイズを合わせる(ページからはみ出す分は縮める)
+        /// </summary>
+        /// <param name="isWidth">幅を合わせるか</param>
+        /// <param name="isHeight">高さを合わせるか</param>
+        private static void Fit(bool isWidth, bool isHeight)
+        {
+            double pageWidth = UnitConversionUtils.PixelToPoint(PDFFileManager.Instance.ImageEqualTimesWidth);
+            double pageHeight = UnitConversionUtils.PixelToPoint(PDFFileManager.Instance.ImageEqualTimesHeight);
+            CommonDataManager.Instance.UpdateSelectedControlsFromBase((control, baseXml, xml) =>
+            {
+                if (isWidth)
+                {
+                    xml.UpdateProfileWidth(Math.Min(baseXml.GetWidth(), pageWidth - xml.GetPointSX()), control);
+                }
+                if (isHeight)
+                {
+                    xml.UpdateProfileHeight(Math.Min(baseXml.GetHeight(), pageHeight - xml.GetPointSY()), control);
+                }
+            });
+        }
     }
 }

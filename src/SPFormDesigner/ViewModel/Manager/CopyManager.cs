@@ -365,7 +365,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             {
                 point.X = CommonDataManager.Instance.ControlCanvas.ActualWidth - contentControl.ActualWidth;
             }
-            else if (point.Y > CommonDataManager.Instance.ControlCanvas.ActualHeight)
+            if (point.Y > CommonDataManager.Instance.ControlCanvas.ActualHeight)
             {
                 point.Y = CommonDataManager.Instance.ControlCanvas.ActualHeight - contentControl.ActualHeight;
             }

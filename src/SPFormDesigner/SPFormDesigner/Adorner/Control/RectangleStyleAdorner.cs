@@ -278,7 +278,7 @@ public class RectangleStyleAdorner : Adorner
             opacity = 128;
         }
         SolidColorBrush brush = null;
-        if (xml.IsRequired)
+        if (!xml.IsRequired)
         {
             brush = new SolidColorBrush(System.Windows.Media.Color.FromArgb(opacity, System.Windows.Media.Colors.LightGray.R, System.Windows.Media.Colors.LightGray.G, System.Windows.Media.Colors.LightGray.B));
         }

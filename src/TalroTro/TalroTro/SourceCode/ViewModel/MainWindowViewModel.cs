@@ -8,6 +8,7 @@ using System.Windows.Input;
 using CYBETO.FormDesigner.Common;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.Common.ControlOperation;
+using CYBETO.FormDesigner.Common.Helper;
 using CYBETO.FormDesigner.Common.Utils;
 using CYBETO.FormDesigner.Model;
 using CYBETO.FormDesigner.Model.CommonDataComponents;
@@ -290,6 +291,11 @@ namespace CYBETO.FormDesigner.ViewModel
                 new Action<object>((v) => CommonDataManager.Instance.CancelSelectedControlsWithAddControl(false)),
                 new Func<object, bool>((v) => CommonDataManager.Instance.ReadOnlySelectedControls.Count > 0 || this.IsAddControlMode));
 
+            // add control mode event (parameter: CommonConstants.AddControlType)
+            this.AddControlEvent = this.CreateCommand(
+                new Action<object>((v) => CommonDataManager.Instance.StartAddControlMode(XMLControlsHelper.CreateControl(v))),
+                new Func<object, bool>((v) => this.IsAddControl));
+
             this.CommonDataManager.ViewConnector.PropertyChanged += this.ViewConnectorPropertyChanged;
 
             this.ControlTreeVisible = Visibility.Visible;
@@ -506,6 +512,7 @@ namespace CYBETO.FormDesigner.ViewModel
             {
                 // PDF open / close determination
                 IsOpenPDF = senderSource.IsOpen;
+                IsAddControl = true;
                 return;
             }
         }
@@ -968,6 +975,7 @@ namespace CYBETO.FormDesigner.ViewModel
         public ICommand MoveLastPageEvent { get; private set; }
 
         public ICommand PointerModeEvent { get; private set; }
+        public ICommand AddControlEvent { get; private set; }
         public ICommand CloseControlTreeEvent { get; private set; }
 
         public ICommand PasteEvent { get; private set; }

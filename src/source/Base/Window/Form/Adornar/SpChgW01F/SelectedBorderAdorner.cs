@@ -1041,16 +1041,16 @@ public class SelectedBorderAdorner : Adorner
             var left = -thumbWidth / 2;
             var center = width - thumbWidth / 2;
             var top = -thumbHeight / 2;
-            var middle = top + thumbHeight / 2;
+            var middle = height / 2 - thumbHeight / 2;
             var bottom = height - thumbHeight / 2;
 
             _TopLeft.Arrange(new Rect(left, top, thumbWidth, thumbHeight));
-            _TopMiddle.Arrange(new Rect(width - thumbWidth, top, thumbWidth, thumbHeight));
+            _TopMiddle.Arrange(new Rect(width / 2 - thumbWidth / 2, top, thumbWidth, thumbHeight));
             _TopRight.Arrange(new Rect(center, top, thumbWidth, thumbHeight));
             _MiddleLeft.Arrange(new Rect(left, middle, thumbWidth, thumbHeight));
             _MiddleRight.Arrange(new Rect(center, middle, thumbWidth, thumbHeight));
             _BottomLeft.Arrange(new Rect(left, bottom, thumbWidth, thumbHeight));
-            _BottomMiddle.Arrange(new Rect(width - thumbWidth, bottom, thumbWidth, thumbHeight));
+            _BottomMiddle.Arrange(new Rect(width / 2 - thumbWidth / 2, bottom, thumbWidth, thumbHeight));
             _BottomRight.Arrange(new Rect(center, bottom, thumbWidth, thumbHeight));
         }
 
