@@ -213,10 +213,6 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
 
             if (!isKeyDownControl)
             {
-                if (SelectedControls.Count == 1 && SelectedControls[0] == control)
-                {
-                    return;
-                }
                 ClearSelectedControls();
             }
             AddSelectedControl(control);
@@ -503,20 +499,21 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         }
 
         /// <summary>
-        /// コントロールをキャンバスに置き、XML情報に登録し、枠線を付ける
+        /// コントロールをXML情報に登録し、現在のページのものならキャンバスに置く
         /// </summary>
         /// <param name="control">コントロール</param>
         /// <param name="isNewXML">新規XMLか(現在のページに登録する)</param>
         private void PlaceControlOnCanvas(FrameworkElement control, bool isNewXML)
         {
+            XMLCommonProfile xml = (XMLCommonProfile)control.DataContext;
             UndoRedoManager.Instance.Pause();
-            if (control.Parent == null)
+            InputFormInfo.Add(control, xml, isNewXML);
+            if (control.Parent == null && xml.Position.Page == PDFFileManager.Instance.CurrentPage)
             {
                 ControlCanvas.Children.Add(control);
             }
-            InputFormInfo.Add(control, (XMLCommonProfile)control.DataContext, isNewXML);
-            RegistBorderStyleAdorner(control);
             UndoRedoManager.Instance.Resume();
+            // 枠線はコントロール数の変更通知を受けたMainWindowViewModelが登録する
             InvokePropertyChanged(nameof(CurrentPageControlsNum));
         }
 
@@ -686,23 +683,14 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         {
             foreach (FrameworkElement control in GetCanvasControls())
             {
-                RegistBorderStyleAdorner(control);
+                AdornerLayer layer = AdornerLayer.GetAdornerLayer(control);
+                if (layer == null || layer.GetAdorners(control)?.Any(x => x.Name == CommonConstants.ControlBorderStyleName) == true)
+                {
+                    continue;
+                }
+                // マウス操作は枠線を素通りしてコントロールへ届ける(Adornerが入力イベントを転送し直すと、ルーティング中の変更として例外になる)
+                layer.Add(new RectangleStyleAdorner(control) { IsHitTestVisible = false });
             }
-        }
-
-        /// <summary>
-        /// コントロールに枠線スタイル(RectangleStyleAdorner)を登録する(登録済みの場合は何もしない)
-        /// </summary>
-        /// <param name="control">コントロール</param>
-        private static void RegistBorderStyleAdorner(FrameworkElement control)
-        {
-            AdornerLayer layer = AdornerLayer.GetAdornerLayer(control);
-            if (layer == null || layer.GetAdorners(control)?.Any(x => x.Name == CommonConstants.ControlBorderStyleName) == true)
-            {
-                return;
-            }
-            // マウス操作は枠線を素通りしてコントロールへ届ける(Adornerが入力イベントを転送し直すと、ルーティング中の変更として例外になる)
-            layer.Add(new RectangleStyleAdorner(control) { IsHitTestVisible = false });
         }
 
         /// <summary>

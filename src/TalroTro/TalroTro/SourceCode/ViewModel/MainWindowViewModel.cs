@@ -485,6 +485,8 @@ namespace CYBETO.FormDesigner.ViewModel
             // No more controls can be added once the page limit is reached.
             if (e.PropertyName.Equals("CurrentPageControlsNum"))
             {
+                // The controls shown on the canvas have changed: give the new ones their border style.
+                RegistBorderStyleAdornerLayer();
                 IsAddControl = ((senderSource.CurrentPageControlsNum >= CommonConstants.MaxControlCountOnPage) ? false : true);
                 if (!IsAddControl)
                 {
