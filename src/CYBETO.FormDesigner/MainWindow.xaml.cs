@@ -157,8 +157,6 @@ namespace CYBETO.FormDesigner
                 return;
             }
 
-            // ドラッグ全体を1つのUndo単位にするため、移動前の位置を保存する
-            _ViewModel.BackupSelectedControlsPosition();
             _IsDragControl = true;
             _IsMovedByDrag = false;
             _MouseDownPoint = point;
@@ -183,11 +181,16 @@ namespace CYBETO.FormDesigner
             {
                 return;
             }
-            if (!_IsMovedByDrag
-                && Math.Abs(point.X - _MouseDownPoint.X) < SystemParameters.MinimumHorizontalDragDistance
-                && Math.Abs(point.Y - _MouseDownPoint.Y) < SystemParameters.MinimumVerticalDragDistance)
+            if (!_IsMovedByDrag)
             {
-                return;
+                if (Math.Abs(point.X - _MouseDownPoint.X) < SystemParameters.MinimumHorizontalDragDistance
+                    && Math.Abs(point.Y - _MouseDownPoint.Y) < SystemParameters.MinimumVerticalDragDistance)
+                {
+                    return;
+                }
+                // ドラッグ全体を1つのUndo単位にするため、移動前の位置を保存する
+                _ViewModel.BackupSelectedControlsPosition();
+                _IsMovedByDrag = true;
             }
 
             // 全ての選択中コントロールがページ内に収まる距離だけ動かす
@@ -207,7 +210,6 @@ namespace CYBETO.FormDesigner
                 }
             }
             _LastDragPoint.Offset(dX, dY);
-            _IsMovedByDrag = true;
         }
 
         /// <summary>
@@ -231,10 +233,11 @@ namespace CYBETO.FormDesigner
                 return;
             }
             _IsDragControl = false;
-            _ViewModel.RegistUndoRedoPosition();
 
             if (_IsMovedByDrag)
             {
+                _ViewModel.RegistUndoRedoPosition();
+
                 // ドラッグを離したチェックボックス、ラジオボタンの値を切り替えない
                 CommonDataManager commonDataManager = _ViewModel.CommonDataManager;
                 commonDataManager.IsMovedControl = true;

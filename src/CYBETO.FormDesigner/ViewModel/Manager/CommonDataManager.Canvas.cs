@@ -197,17 +197,16 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
 
             if (isKeyDownControl && SelectedControls.Contains(control))
             {
-                bool isBase = SelectedControls[0] == control;
                 RemoveAdorners(control, nameof(SelectedBorderAdorner));
-                SelectedControls.Remove(control);
-                if (isBase && SelectedControls.Count > 0)
+                if (SelectedControls[0] == control && SelectedControls.Count > 1)
                 {
-                    // 次のコントロールを基準にする
-                    FrameworkElement baseControl = SelectedControls[0];
+                    // 次のコントロールを基準にする(プロパティタブは選択変更通知の前に基準コントロールを参照する)
+                    FrameworkElement baseControl = SelectedControls[1];
                     UpdateBaseControlXML(baseControl);
                     RemoveAdorners(baseControl, nameof(SelectedBorderAdorner));
                     RegistSelectedBorderAdorner(baseControl, true);
                 }
+                SelectedControls.Remove(control);
                 return;
             }
 
