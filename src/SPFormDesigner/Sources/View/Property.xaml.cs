@@ -165,7 +165,7 @@ namespace CYBETO.FormDesigner.View
         private bool GetVisibleOptionTab(object obj, ref TabItem tabItem)
         {
             PropertyViewModel viewModel = obj as PropertyViewModel;
-            if (obj == null)
+            if (viewModel == null)
             {
                 return false;
             }

@@ -101,7 +101,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
 
         private void SelectedControlsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (CurrentXMLProfile != null && CurrentXMLProfile != null)
+            if (CurrentXMLProfile != null && CurrentXMLParent != null)
             {
                 SaveInputInfoActoin?.Invoke();
             }

@@ -413,7 +413,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             {
                 CurrentXMLProfile = instance.BaseControlXML as XMLTextFieldProfile;
 
-                if (e.PropertyName == "DataType")
+                if (CurrentXMLProfile == instance.BaseControlXML)
                 {
                     var datatype = CurrentXMLProfile.TextFieldFormAttribute.DataType;
                     datatype.PropertyChanged -= DataTypePropertyChanged;
@@ -421,7 +421,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                     datatype.ErrorsChanged -= DataTypeErrorsChangedHandler;
                     datatype.ErrorsChanged += DataTypeErrorsChangedHandler;
                 }
-                if (e.PropertyName == "TextFieldFormAttribute")
+                if (CurrentXMLProfile == instance.BaseControlXML)
                 {
                     TextFieldFormAttribute TextFieldFormAttribute = CurrentXMLProfile.TextFieldFormAttribute;
                     TextFieldFormAttribute.PropertyChanged -= TextFieldFormAttributePropertyChanged;

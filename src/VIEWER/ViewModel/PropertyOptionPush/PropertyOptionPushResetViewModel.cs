@@ -123,6 +123,11 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
         {
             CurrentXMLProfile = CommonDataManager.Instance.BaseControlXMLSettings.BaseControlXML as XMLPushButtonProfile;
             CurrentAction = GetLastActionProfile();
+            if (CurrentAction == null)
+            {
+                throw new ArgumentException("Selected control = null.");
+            }
+
             if (CurrentAction.ButtonActionType != CommonConstXML.ButtonActionTypes.ResetForm)
             {
                 CurrentAction = new SubmitFormAction
@@ -130,11 +135,6 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
                     ButtonActionType = CommonConstXML.ButtonActionTypes.ResetForm,
                     FieldList = CurrentAction.FieldList,
                 };
-            }
-
-            if (CurrentAction == null)
-            {
-                throw new ArgumentException("Selected control = null.");
             }
 
             CurrentAction.ButtonActionType = CommonConstXML.ButtonActionTypes.ResetForm;
@@ -210,7 +210,7 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
         public SubmitFormAction GetLastActionProfile()
         {
             return XMLProfilesHelper.GetPushAction<SubmitFormAction>(
-                  CurrentXMLProfile, CommonConstXML.ButtonActionTypes.ResetForm).clone();
+                  CurrentXMLProfile, CommonConstXML.ButtonActionTypes.ResetForm)?.clone();
         }
 
         public void RestoreFieldList()

@@ -135,6 +135,11 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
         {
             CurrentXMLProfile = CommonDataManager.Instance.BaseControlXMLSettings.BaseControlXML as XMLPushButtonProfile;
             CurrentAction = GetLastActionProfile();
+            if (CurrentAction == null)
+            {
+                throw new ArgumentException("Selected control = null.");
+            }
+
             if (CurrentAction.ButtonActionType != CommonConstXML.ButtonActionTypes.SubmitForm)
             {
                 CurrentAction = new SubmitFormAction
@@ -142,11 +147,6 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
                     ButtonActionType = CommonConstXML.ButtonActionTypes.SubmitForm,
                     FieldList = CurrentAction.FieldList,
                 };
-            }
-
-            if (CurrentAction == null)
-            {
-                throw new ArgumentException("Selected control = null.");
             }
 
             CurrentAction.ButtonActionType = CommonConstXML.ButtonActionTypes.SubmitForm;
@@ -247,8 +247,8 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
         public SubmitFormAction GetLastActionProfile()
         {
             SubmitFormAction result = XMLProfilesHelper.GetPushAction<SubmitFormAction>(
-                  CurrentXMLProfile, CommonConstXML.ButtonActionTypes.SubmitForm).clone();
-            if (result.FieldList == null)
+                  CurrentXMLProfile, CommonConstXML.ButtonActionTypes.SubmitForm)?.clone();
+            if (result != null && result.FieldList == null)
             {
                 result.FieldList = new ObservableCollection<string>();
             }

@@ -222,6 +222,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             //重複チェック
             if (CheckDuplicationInChoiceList(listName, list))
             {
+                UndoRedoManager.Instance.IsAccumulationMode = false;
                 return Resources.errorMsgExistSameItemName;
             }
 
@@ -302,6 +303,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             string checkEditableMessage = CheckEditable(listName, listValue, currentChoice.Name);
             if (!string.IsNullOrEmpty(checkEditableMessage))
             {
+                UndoRedoManager.Instance.IsAccumulationMode = false;
                 return checkEditableMessage;
             }
 

@@ -21,11 +21,11 @@ namespace CYBETO.FormDesigner.View.TabProperties
 
             // ViewModelインスタンスを設定
             this.ListOptionlViewModel = new ListOptionViewModel(ListBoxItems);
-            this.DataContext = this.ListOptionlViewModel;
 
             ListOptionlViewModel.CreateCommandAddItemToListEvent(ExecuteAddToList);
             ListOptionlViewModel.CreateCommandRemoveListItemEvent(RemoveSelectedListItem);
             ListOptionlViewModel.CreateCommandEditItemToListEvent(ExecuteEditToList);
+            this.DataContext = this.ListOptionlViewModel;
         }
 
         /// <summary>リストに追加ボタン処理</summary>

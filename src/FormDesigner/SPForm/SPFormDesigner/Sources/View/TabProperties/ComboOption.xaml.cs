@@ -25,10 +25,10 @@ namespace CYBETO.FormDesigner.View.TabProperties
             InitializeComponent();
 
             ComboOptionViewModel = new ComboOptionViewModel(ListBoxItems);
-            this.DataContext = ComboOptionViewModel;
             ComboOptionViewModel.CreateCommandAddItemToListEvent(ExecuteAddToList);
             ComboOptionViewModel.CreateCommandRemoveListItemEvent(RemoveSelectedListItem);
             ComboOptionViewModel.CreateCommandEditItemToListEvent(ExecuteEditToList);
+            this.DataContext = ComboOptionViewModel;
         }
 
         /// <summary>
