@@ -5,7 +5,7 @@ using System.Windows.Data;
 namespace CYBETO.FormDesigner.Common.Converter
 {
     /// <summary>
-    /// boolの反転(例:「非表示」の値を「表示」のチェック状態にする)
+    /// boolの反転(「ウィンドウの幅に合わせる」と「幅を指定」のような対のラジオボタン用)
     /// </summary>
     public class InverseBoolean : IValueConverter
     {
@@ -18,7 +18,7 @@ namespace CYBETO.FormDesigner.Common.Converter
         }
 
         /// <summary>
-        /// bool → 反転したbool
+        /// 反転したbool → bool
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
