@@ -97,7 +97,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
 
         private void MaxChar_Unchecked(object sender, RoutedEventArgs e)
         {
-            if(DivideGrids.IsChecked == true)
+            if(DivideGrids.IsChecked == true && this.TextOptionViewModel.CurrentXMLProfile.TextFieldItemAttr.EditBox.IsComb)
             {
                 DivideGrids.IsChecked = false;
             }
