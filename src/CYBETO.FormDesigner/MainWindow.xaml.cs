@@ -271,7 +271,8 @@ namespace CYBETO.FormDesigner
         /// <param name="e">イベント引数</param>
         private void ScrollImagePreviewMouseRightButtonUp(object sender, MouseButtonEventArgs e)
         {
-            if (_IsAddControlCanceled)
+            // モバイルレイアウトのタブを開いている間は、選択中のプレビューのコントロールにメニューを使わせない
+            if (_IsAddControlCanceled || !_ViewModel.IsEnableControlCanvas)
             {
                 _IsAddControlCanceled = false;
                 e.Handled = true;

@@ -10,6 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.Model;
+using CYBETO.FormDesigner.Model.CommonDataComponents;
 using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Properties;
 using CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo;
@@ -620,39 +621,15 @@ namespace CYBETO.FormDesigner.ViewModel
         /// <param name="xml">変更するフィールドのXML情報</param>
         private static bool IsEnableFieldName(string name, XMLCommonProfile xml)
         {
-            if (string.IsNullOrEmpty(name))
+            if (string.IsNullOrEmpty(name) || char.IsWhiteSpace(name, 0) || char.IsWhiteSpace(name, name.Length - 1)
+                || char.IsNumber(name, 0) || name.StartsWith("_") || Regex.IsMatch(name, @"[\uFF61-\uFF9F]")
+                || Regex.IsMatch(name, "[０-９Ａ-Ｚａ-ｚ：－\u3000]") || string.Compare(name, "XML", true) == 0
+                || CommonDataManager.Instance.InputFormInfo.IsExistSameName(name, xml, false))
             {
-                Error.ShowCanNotRegistEmpty();
+                BaseControlXMLSettings.ShowFieldNameError(name);
+                return false;
             }
-            else if (char.IsWhiteSpace(name, 0) || char.IsWhiteSpace(name, name.Length - 1))
-            {
-                Error.ShowLeadingAndTrailingNotWhilteSpace();
-            }
-            else if (char.IsNumber(name, 0) || name.StartsWith("_"))
-            {
-                Error.ShowFirstCharacterIsNumberOrUnderscore();
-            }
-            else if (Regex.IsMatch(name, @"[\uFF61-\uFF9F]"))
-            {
-                Error.ShowIsHankakuKatakana();
-            }
-            else if (Regex.IsMatch(name, "[０-９Ａ-Ｚａ-ｚ：－\u3000]"))
-            {
-                Error.ShowIsDoublebyteAlphanumericCharacters();
-            }
-            else if (string.Compare(name, "XML", true) == 0)
-            {
-                Error.ShowStringXMLCanNotUsed();
-            }
-            else if (CommonDataManager.Instance.InputFormInfo.IsExistSameName(name, xml, false))
-            {
-                Error.ShowExistSameControlName();
-            }
-            else
-            {
-                return true;
-            }
-            return false;
+            return true;
         }
 
         #endregion

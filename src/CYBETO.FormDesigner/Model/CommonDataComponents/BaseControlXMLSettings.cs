@@ -149,35 +149,47 @@ namespace CYBETO.FormDesigner.Model.CommonDataComponents
                 viewModel.IsConfirmedFieldName = true;
                 return true;
             }
-            if (string.IsNullOrEmpty(currentEditControl.Text))
+            ShowFieldNameError(currentEditControl.Text);
+            currentEditControl.Text = znHalfText;
+            currentEditControl.Focus();
+            return false;
+        }
+
+        /// <summary>
+        /// フィールド名に使えない理由を表示する(基本タブ、フィールドパネルの名前変更で共通)
+        /// </summary>
+        /// <param name="name">使えなかったフィールド名</param>
+        public static void ShowFieldNameError(string name)
+        {
+            if (string.IsNullOrEmpty(name))
             {
                 View.Message.Error.ShowCanNotRegistEmpty();
             }
-            else if (char.IsWhiteSpace(currentEditControl.Text, 0))
+            else if (char.IsWhiteSpace(name, 0))
             {
                 View.Message.Error.ShowLeadingAndTrailingNotWhilteSpace();
             }
-            else if (char.IsWhiteSpace(currentEditControl.Text, currentEditControl.Text.Length - 1))
+            else if (char.IsWhiteSpace(name, name.Length - 1))
             {
                 View.Message.Error.ShowLeadingAndTrailingNotWhilteSpace();
             }
-            else if (char.IsNumber(currentEditControl.Text, 0))
+            else if (char.IsNumber(name, 0))
             {
                 View.Message.Error.ShowFirstCharacterIsNumberOrUnderscore();
             }
-            else if (currentEditControl.Text.StartsWith("_"))
+            else if (name.StartsWith("_"))
             {
                 View.Message.Error.ShowFirstCharacterIsNumberOrUnderscore();
             }
-            else if (System.Text.RegularExpressions.Regex.IsMatch(currentEditControl.Text, @"[\uFF61-\uFF9F]"))
+            else if (System.Text.RegularExpressions.Regex.IsMatch(name, @"[\uFF61-\uFF9F]"))
             {
                 View.Message.Error.ShowIsHankakuKatakana();
             }
-            else if (System.Text.RegularExpressions.Regex.IsMatch(currentEditControl.Text, @"[０-９Ａ-Ｚａ-ｚ：－　]"))
+            else if (System.Text.RegularExpressions.Regex.IsMatch(name, @"[０-９Ａ-Ｚａ-ｚ：－　]"))
             {
                 View.Message.Error.ShowIsDoublebyteAlphanumericCharacters();
             }
-            else if (string.Compare(currentEditControl.Text, "XML", true) == 0)
+            else if (string.Compare(name, "XML", true) == 0)
             {
                 View.Message.Error.ShowStringXMLCanNotUsed();
             }
@@ -185,9 +197,6 @@ namespace CYBETO.FormDesigner.Model.CommonDataComponents
             {
                 View.Message.Error.ShowExistSameControlName();
             }
-            currentEditControl.Text = znHalfText;
-            currentEditControl.Focus();
-            return false;
         }
     }
 }

@@ -510,6 +510,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             if (control.Parent == null && xml.Position.Page == PDFFileManager.Instance.CurrentPage)
             {
                 ControlCanvas.Children.Add(control);
+                ReflectControlScall(control, PDFFileManager.Instance.GetMagnification());
             }
             UndoRedoManager.Instance.Resume();
             // 枠線はコントロール数の変更通知を受けたMainWindowViewModelが登録する

@@ -281,37 +281,10 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             UndoRedoManager.Instance.StartAccumulationMode();
             foreach (var control in controls)
             {
-                RemoveControl(control);
-                UndoRedoManager.Instance.Push(new UndoRedoCustomCommand(RestoreControl, RemoveControl, control));
+                RemoveControlFromCanvas(control);
+                UndoRedoManager.Instance.Push(new UndoRedoCustomCommand((c) => PlaceControlOnCanvas(c, false), RemoveControlFromCanvas, control));
             }
             UndoRedoManager.Instance.EndAccumulationMode();
-        }
-
-        /// <summary>
-        /// コントロールをXML情報とキャンバスから取り除く
-        /// </summary>
-        /// <param name="control">コントロール</param>
-        private void RemoveControl(FrameworkElement control)
-        {
-            InputFormInfo.RemoveControlXML(control);
-            ControlCanvas?.Children.Remove(control);
-            InvokePropertyChanged(nameof(CurrentPageControlsNum));
-        }
-
-        /// <summary>
-        /// 取り除いたコントロールをXML情報に戻し、現在のページならキャンバスに表示する
-        /// </summary>
-        /// <param name="control">コントロール</param>
-        private void RestoreControl(FrameworkElement control)
-        {
-            var xml = control.DataContext as XMLCommonProfile;
-            InputFormInfo.Add(control, xml, false);
-            if (ControlCanvas != null && xml.Position.Page == PDFFileManager.Instance.CurrentPage)
-            {
-                ControlCanvas.Children.Add(control);
-                ReflectControlScall(control, PDFFileManager.Instance.GetMagnification());
-            }
-            InvokePropertyChanged(nameof(CurrentPageControlsNum));
         }
 
         /// <summary>
