@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -621,10 +620,7 @@ namespace CYBETO.FormDesigner.ViewModel
         /// <param name="xml">変更するフィールドのXML情報</param>
         private static bool IsEnableFieldName(string name, XMLCommonProfile xml)
         {
-            if (string.IsNullOrEmpty(name) || char.IsWhiteSpace(name, 0) || char.IsWhiteSpace(name, name.Length - 1)
-                || char.IsNumber(name, 0) || name.StartsWith("_") || Regex.IsMatch(name, @"[\uFF61-\uFF9F]")
-                || Regex.IsMatch(name, "[０-９Ａ-Ｚａ-ｚ：－\u3000]") || string.Compare(name, "XML", true) == 0
-                || CommonDataManager.Instance.InputFormInfo.IsExistSameName(name, xml, false))
+            if (!PropertyViewModel.IsEnableFieldName(name, xml))
             {
                 BaseControlXMLSettings.ShowFieldNameError(name);
                 return false;

@@ -170,6 +170,19 @@ namespace CYBETO.FormDesigner.ViewModel
         }
 
         /// <summary>
+        /// フィールド名として使用できるかどうか(空、前後の空白、先頭の数字・_、半角カナ、全角英数字、"XML"、他のフィールドと同名は不可)
+        /// </summary>
+        /// <param name="name">フィールド名</param>
+        /// <param name="xml">名前を付けるフィールド</param>
+        /// <returns>使用できる場合true</returns>
+        public static bool IsEnableFieldName(string name, XMLCommonProfile xml)
+        {
+            return !(string.IsNullOrEmpty(name) || char.IsWhiteSpace(name, 0) || char.IsWhiteSpace(name, name.Length -1) ||char.IsNumber(name, 0) || name.StartsWith("_") ||
+                    Regex.IsMatch(name, "[\uFF61-\uFF9F]") || Regex.IsMatch(name, "[０-９Ａ-Ｚａ-ｚ：－\u3000]") || (string.Compare(name, "XML", true) == 0) ||
+                    CommonDataManager.Instance.InputFormInfo.IsExistSameName(name, xml, false));
+        }
+
+        /// <summary>
         /// フィールド名変更
         /// </summary>
         /// <param name="name">変更後のフィールド名</param>
@@ -183,9 +196,7 @@ namespace CYBETO.FormDesigner.ViewModel
                 IsConfirmedFieldName = false;
                 return true;
             }
-            if (string.IsNullOrEmpty(name) || char.IsWhiteSpace(name, 0) || char.IsWhiteSpace(name, name.Length -1) ||char.IsNumber(name, 0) || name.StartsWith("_") ||
-                    Regex.IsMatch(name, "[\uFF61-\uFF9F]") || Regex.IsMatch(name, "[０-９Ａ-Ｚａ-ｚ：－\u3000]") || (string.Compare(name, "XML", true) == 0) ||
-                    CommonDataManager.Instance.InputFormInfo.IsExistSameName(name, controlXMLProfile, false))
+            if (!IsEnableFieldName(name, controlXMLProfile))
             {
                 return false;
             }
