@@ -20,21 +20,17 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
         /// <summary> 線の終点 </summary>
         private readonly Point _End;
 
-        /// <summary> マウス位置(線の端の印の位置) </summary>
-        private readonly Point _Mouse;
-
         /// <summary>
         /// コンストラクタ
         /// </summary>
         /// <param name="adornedElement">装飾対象の要素</param>
         /// <param name="start">線の始点</param>
         /// <param name="end">線の終点</param>
-        /// <param name="mouse">マウス位置</param>
+        /// <param name="mouse">マウス位置(描画には使わない)</param>
         public CarretLineAdorner(UIElement adornedElement, Point start, Point end, Point mouse) : base(adornedElement)
         {
             _Start = start;
             _End = end;
-            _Mouse = mouse;
             IsHitTestVisible = false;
         }
 
