@@ -215,7 +215,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             {
                 if (this.TextType != data.TextType)
                 {
-                    this.TextType = data.TextType;
+                    this.SetProperty(ref this._TextType, data.TextType, nameof(this.TextType));
                 }
             }
         }
@@ -235,7 +235,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                 return;
             }
 
-            this.TextType = this.CurrentXMLProfile.TextFieldItemAttr.EditBox.TextType;
+            this.SetProperty(ref this._TextType, this.CurrentXMLProfile.TextFieldItemAttr.EditBox.TextType, nameof(this.TextType));
         }
         #endregion
     }

@@ -120,7 +120,7 @@ namespace CYBETO.FormDesigner.View.PropertyOptionPush
             }
 
             var lastAction = PropertyOptionPushResetViewModel.GetLastActionProfile();
-            if (lastAction.ButtonActionType != CommonConstXML.ButtonActionTypes.ResetForm)
+            if (lastAction.ButtonActionType != CommonConstXML.ButtonActionTypes.ResetForm || lastAction.FieldList == null)
             {
                 return;
             }
