@@ -194,6 +194,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             {
                 return;
             }
+            ShowControlPage(control);
 
             if (isKeyDownControl && SelectedControls.Contains(control))
             {
@@ -505,6 +506,10 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         private void PlaceControlOnCanvas(FrameworkElement control, bool isNewXML)
         {
             XMLCommonProfile xml = (XMLCommonProfile)control.DataContext;
+            if (!isNewXML)
+            {
+                ShowControlPage(control);
+            }
             UndoRedoManager.Instance.Pause();
             InputFormInfo.Add(control, xml, isNewXML);
             if (control.Parent == null && xml.Position.Page == PDFFileManager.Instance.CurrentPage)
@@ -523,11 +528,26 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         /// <param name="control">コントロール</param>
         private void RemoveControlFromCanvas(FrameworkElement control)
         {
+            // XML情報からは表示中のページのものとして取り除かれる
+            ShowControlPage(control);
             ClearSelectedControls();
             RemoveAdorners(control, null);
             ControlCanvas.Children.Remove(control);
             InputFormInfo.RemoveControlXML(control);
             InvokePropertyChanged(nameof(CurrentPageControlsNum));
+        }
+
+        /// <summary>
+        /// キャンバスにない他のページのコントロール(Undo/Redoの対象)のページを表示する
+        /// </summary>
+        /// <param name="control">コントロール</param>
+        private void ShowControlPage(FrameworkElement control)
+        {
+            int page = (control.DataContext as XMLCommonProfile)?.Position.Page ?? 0;
+            if (control.Parent == null && page > 0 && page != PDFFileManager.Instance.CurrentPage)
+            {
+                PDFFileManager.Instance.UpdatePageNum(page);
+            }
         }
 
         #endregion

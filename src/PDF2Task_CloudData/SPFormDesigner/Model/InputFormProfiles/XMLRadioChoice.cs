@@ -271,9 +271,11 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     this.SetPropertyWithUndo((v, c, f) =>
                     {
-                        PixelSXWithControl(v, c);
+                        PixelSXWithControl(v * _Magnification / magnification, c);
                     }, ref _PixelSX, value, false, nameof(PixelSX));
 
                     // プロファイルへの保存、座標の調整、画面映りこみは本処理で行い、
@@ -384,9 +386,11 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     this.SetPropertyWithUndo((v, c, f) =>
                     {
-                        PixelSYWithControl(v, c);
+                        PixelSYWithControl(v * _Magnification / magnification, c);
                     }, ref _PixelSY, value, false, nameof(PixelSY));
 
                     // プロファイルへの保存、座標の調整、画面映りこみは本処理で行い、
@@ -534,9 +538,11 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     ProfileWidthSpecified |= this.SetPropertyWithUndo((v, c, f) =>
                     {
-                        SetProperty(ref _ActualWidth, v);
+                        SetProperty(ref _ActualWidth, v * _Magnification / magnification);
                     }, ref _ActualWidth, value, false, nameof(ActualWidth));
 
                     // プロファイルへの保存、座標の調整、画面映りこみは本処理で行い、
@@ -617,9 +623,11 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
 
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     ProfileHeightSpecified |= this.SetPropertyWithUndo((v, c, f) =>
                     {
-                        SetProperty(ref _ActualHeight, v);
+                        SetProperty(ref _ActualHeight, v * _Magnification / magnification);
                     }, ref _ActualHeight, value, false, nameof(ActualHeight));
 
                     // プロファイルへの保存、座標の調整、画面映りこみは本処理で行い、

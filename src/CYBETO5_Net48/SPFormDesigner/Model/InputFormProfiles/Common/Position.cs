@@ -201,10 +201,12 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                 if (_PixelSX != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     SetPropertyWithUndo(
                         (v, c, f) =>
                         {
-                            PixelSXWithControl(v, c);
+                            PixelSXWithControl(v * _Magnification / magnification, c);
                         },
                         ref this._PixelSX, value, false, nameof(PixelSX));
                     PointSX = UnitConversionUtils.PixelToPoint(_PixelSX / _Magnification);
@@ -296,10 +298,12 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                 if (_PixelSY != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     SetPropertyWithUndo(
                         (v, c, f) =>
                         {
-                            PixelSYWithControl(v, c);
+                            PixelSYWithControl(v * _Magnification / magnification, c);
                         },
                         ref this._PixelSY, value, false, nameof(PixelSY));
                     PointSY = UnitConversionUtils.PixelToPoint(_PixelSY / _Magnification);
@@ -421,10 +425,12 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                 if (_ActualWidth != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     WidthSpecified |= SetPropertyWithUndo(
                         (v, c, f) =>
                         {
-                            SetProperty(ref this._ActualWidth, v, nameof(ActualWidth));
+                            SetProperty(ref this._ActualWidth, v * _Magnification / magnification, nameof(ActualWidth));
                         },
                         ref this._ActualWidth, value, false, nameof(ActualWidth));
                     ProfileWidth = UnitConversionUtils.PixelToPoint(_ActualWidth / _Magnification);
@@ -493,10 +499,12 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                 if (_ActualHeight != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
+                    // 記録時の倍率(Undo/Redo時の倍率が違えば換算する)
+                    float magnification = _Magnification;
                     HeightSpecified |= SetPropertyWithUndo(
                         (v, c, f) =>
                         {
-                            SetProperty(ref this._ActualHeight, v, nameof(ActualHeight));
+                            SetProperty(ref this._ActualHeight, v * _Magnification / magnification, nameof(ActualHeight));
                         },
                         ref this._ActualHeight, value, false, nameof(ActualHeight));
                     ProfileHeight = UnitConversionUtils.PixelToPoint(_ActualHeight / _Magnification);
