@@ -191,6 +191,8 @@ namespace CYBETO.FormDesigner
                 // ドラッグ全体を1つのUndo単位にするため、移動前の位置を保存する
                 _ViewModel.BackupSelectedControlsPosition();
                 _IsMovedByDrag = true;
+                // キャンバスの外で離してもUndoの登録(一時停止の解除)まで届ける
+                ControlCanvas.CaptureMouse();
             }
 
             // 全ての選択中コントロールがページ内に収まる距離だけ動かす
@@ -236,6 +238,7 @@ namespace CYBETO.FormDesigner
 
             if (_IsMovedByDrag)
             {
+                ControlCanvas.ReleaseMouseCapture();
                 _ViewModel.RegistUndoRedoPosition();
 
                 // ドラッグを離したチェックボックス、ラジオボタンの値を切り替えない
