@@ -33,7 +33,7 @@ namespace CYBETO.FormDesigner.View
         private AdornerLayer layer;
         private GhostAdorner ghostAdorner;
         bool IsLastNode;
-        bool IsEscaped = false;
+        bool IsEscaped = true;
         private bool IsPushUpDownKey;
         private bool IsPushLRKey;
 
