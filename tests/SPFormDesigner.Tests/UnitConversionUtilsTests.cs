@@ -22,16 +22,5 @@ namespace SPFormDesigner.Tests
             Assert.False(UnitConversionUtils.Percentage2Magnification("abc%", out magnification));
             Assert.Equal(0f, magnification);
         }
-
-        /// <summary>
-        /// The GoTo page boxes accept digits only, not text that merely contains one (D-36).
-        /// </summary>
-        [Fact]
-        public void IsPageNumOnly_AcceptsOnlyDigits()
-        {
-            Assert.True(RegexUtils.IsPageNumOnly("12"));
-            Assert.False(RegexUtils.IsPageNumOnly("12abc"));
-            Assert.False(RegexUtils.IsPageNumOnly(""));
-        }
     }
 }

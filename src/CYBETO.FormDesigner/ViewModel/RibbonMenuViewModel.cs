@@ -340,6 +340,17 @@ namespace CYBETO.FormDesigner.ViewModel
             set { CommonDataManager.Instance.ViewConnector.IsCheckedControlTree = value; }
         }
 
+        /// <summary>
+        /// コントロールツリーの表示の変更をリボンのトグルボタンに通知する
+        /// </summary>
+        private void ViewConnectorPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(this.IsCheckedControlTree))
+            {
+                this.InvokePropertyChanged(e.PropertyName);
+            }
+        }
+
         #endregion
 
         #region Font
@@ -506,22 +517,6 @@ namespace CYBETO.FormDesigner.ViewModel
         {
             get { return CommonDataManager.Instance.ViewConnector.MobileHeight; }
             set { CommonDataManager.Instance.ViewConnector.MobileHeight = value; }
-        }
-
-        /// <summary>
-        /// ViewConnectorの変更を同名のプロパティの変更として通知する
-        /// </summary>
-        private void ViewConnectorPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            switch (e.PropertyName)
-            {
-                case nameof(this.IsCheckedControlTree):
-                case nameof(this.IsCheckedShowMobilePreview):
-                case nameof(this.MobileWidth):
-                case nameof(this.MobileHeight):
-                    this.InvokePropertyChanged(e.PropertyName);
-                    break;
-            }
         }
 
         #endregion
