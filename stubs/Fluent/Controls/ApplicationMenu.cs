@@ -9,7 +9,7 @@ namespace Fluent
     /// リボン左端の「ファイル」メニュー（<see cref="Ribbon.Menu"/> に置くドロップダウン）
     /// </summary>
     /// <remarks>
-    /// 動作は <see cref="DropDownButton"/> と同じで、見た目（既定の見出し "File"、色）だけが異なる。
+    /// 動作は <see cref="DropDownButton"/> と同じで、見た目（色）だけが異なる。
     /// </remarks>
     public class ApplicationMenu : DropDownButton
     {

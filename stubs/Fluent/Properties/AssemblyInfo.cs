@@ -6,7 +6,6 @@ using System.Windows.Markup;
 
 // XAML名前空間 "urn:fluent-ribbon" を Fluent 名前空間に対応付ける
 [assembly: XmlnsDefinition("urn:fluent-ribbon", "Fluent")]
-[assembly: XmlnsPrefix("urn:fluent-ribbon", "Fluent")]
 
 // 既定のスタイルは Themes/Generic.xaml に置く
 [assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
