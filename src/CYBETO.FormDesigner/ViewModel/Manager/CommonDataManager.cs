@@ -155,8 +155,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         {
             string directory;
             string exePath;
-            if (pluginName == null
-                || !CommonConstants.PluginDirectoryDictionary.TryGetValue(pluginName, out directory)
+            if (!CommonConstants.PluginDirectoryDictionary.TryGetValue(pluginName, out directory)
                 || !PathUtils.ExeDirPath(out exePath))
             {
                 return false;
