@@ -546,7 +546,13 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             int page = (control.DataContext as XMLCommonProfile)?.Position.Page ?? 0;
             if (control.Parent == null && page > 0 && page != PDFFileManager.Instance.CurrentPage)
             {
+                // ページ切替は基本タブを表示するため、Undo/Redoが戻したプロパティタブを選び直す
+                TabItem tabItem = ViewConnector.CurrentTabItem;
                 PDFFileManager.Instance.UpdatePageNum(page);
+                if (tabItem != null)
+                {
+                    tabItem.IsSelected = true;
+                }
             }
         }
 
