@@ -1,5 +1,4 @@
 using System;
-using CYBETO.FormDesigner.Common.Utils;
 using CYBETO.FormDesigner.ViewModel.Manager;
 
 namespace CYBETO.FormDesigner.Common.ControlOperation
@@ -40,17 +39,15 @@ namespace CYBETO.FormDesigner.Common.ControlOperation
         /// <param name="isHeight">高さを合わせるか</param>
         private static void Fit(bool isWidth, bool isHeight)
         {
-            double pageWidth = UnitConversionUtils.PixelToPoint(PDFFileManager.Instance.ImageEqualTimesWidth);
-            double pageHeight = UnitConversionUtils.PixelToPoint(PDFFileManager.Instance.ImageEqualTimesHeight);
             CommonDataManager.Instance.UpdateSelectedControlsFromBase((control, baseXml, xml) =>
             {
                 if (isWidth)
                 {
-                    xml.UpdateProfileWidth(Math.Min(baseXml.GetWidth(), pageWidth - xml.GetPointSX()), control);
+                    xml.UpdateProfileWidth(Math.Min(baseXml.GetWidth(), PDFFileManager.Instance.GetLeftMaxWidth(xml)), control);
                 }
                 if (isHeight)
                 {
-                    xml.UpdateProfileHeight(Math.Min(baseXml.GetHeight(), pageHeight - xml.GetPointSY()), control);
+                    xml.UpdateProfileHeight(Math.Min(baseXml.GetHeight(), PDFFileManager.Instance.GetTopMaxHeight(xml)), control);
                 }
             });
         }
