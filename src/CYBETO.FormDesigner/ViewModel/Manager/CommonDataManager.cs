@@ -220,9 +220,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             }
 
             var pageControls = InputFormInfo.GetCurrentPageControls().Where(x => x != null).ToList();
-            var otherControls = ControlCanvas.Children.OfType<FrameworkElement>()
-                .Where(x => x != AddControl && x.DataContext is XMLCommonProfile && !pageControls.Contains(x))
-                .ToList();
+            var otherControls = GetCanvasControls().Where(x => !pageControls.Contains(x)).ToList();
             if (otherControls.Count > 0)
             {
                 ClearSelectedControls();
