@@ -420,9 +420,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                     datatype.PropertyChanged += DataTypePropertyChanged;
                     datatype.ErrorsChanged -= DataTypeErrorsChangedHandler;
                     datatype.ErrorsChanged += DataTypeErrorsChangedHandler;
-                }
-                if (CurrentXMLProfile == instance.BaseControlXML)
-                {
+
                     TextFieldFormAttribute TextFieldFormAttribute = CurrentXMLProfile.TextFieldFormAttribute;
                     TextFieldFormAttribute.PropertyChanged -= TextFieldFormAttributePropertyChanged;
                     TextFieldFormAttribute.PropertyChanged += TextFieldFormAttributePropertyChanged;
