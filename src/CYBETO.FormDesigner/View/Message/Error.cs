@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using CYBETO.FormDesigner.Properties;
 using CYBETO.FormDesigner.ViewModel;
@@ -163,12 +164,7 @@ namespace CYBETO.FormDesigner.View.Message
             {
                 return;
             }
-            var messages = new System.Collections.Generic.List<string>();
-            foreach (object error in errorSource.GetErrors(null))
-            {
-                messages.Add(error.ToString());
-            }
-            ShowErrorMsg(string.Join("\n", messages));
+            ShowErrorMsg(string.Join("\n", errorSource.GetErrors(null).Cast<string>()));
         }
 
         /// <summary>
