@@ -7,8 +7,6 @@ using System.Windows.Media;
 using CYBETO.FormDesigner.Common.Const;
 using CYBETO.FormDesigner.Common.ControlOperation;
 using CYBETO.FormDesigner.Common.Utils;
-using CYBETO.FormDesigner.Model.InputFormProfiles;
-using CYBETO.FormDesigner.Model.InputFormProfiles.Common;
 using CYBETO.FormDesigner.ViewModel.Manager;
 using static CYBETO.FormDesigner.Common.Const.CommonConstStatusCode;
 
@@ -378,7 +376,7 @@ namespace CYBETO.FormDesigner.ViewModel
         /// <param name="fontName">フォント名</param>
         public void UpdateSelectedControlsFontNames(string fontName)
         {
-            if (this.UpdateSelectedControlsFont(font => font.FontName = fontName, true))
+            if (CommonDataManager.Instance.UpdateSelectedControlsFont(font => font.FontName = fontName, true))
             {
                 CommonDataManager.Instance.BaseControlXMLSettings.CurrentFontName = fontName;
             }
@@ -408,41 +406,8 @@ namespace CYBETO.FormDesigner.ViewModel
             }
 
             Color color = this.FontColor.Value;
-            this.UpdateSelectedControlsFont(font => font.FontColor = color, false);
+            CommonDataManager.Instance.UpdateSelectedControlsFont(font => font.FontColor = color, false);
             this.FontColor = null;
-        }
-
-        /// <summary>
-        /// 選択中コントロールのフォントを1回のアンドゥ単位で更新する(ラジオボタンはグループのフォント)
-        /// </summary>
-        /// <param name="update">フォントの更新処理</param>
-        /// <param name="isFontName">フォント名の更新か(チェックボックス・ラジオボタンはフォント名を変更できない)</param>
-        /// <returns>更新したコントロールがあるか</returns>
-        private bool UpdateSelectedControlsFont(Action<Font> update, bool isFontName)
-        {
-            CommonDataManager manager = CommonDataManager.Instance;
-            bool isUpdated = false;
-
-            UndoRedoManager.Instance.StartAccumulationMode();
-            foreach (FrameworkElement control in manager.ReadOnlySelectedControls)
-            {
-                XMLCommonProfile profile = control.DataContext as XMLCommonProfile;
-                if (profile is XMLRadioChoice)
-                {
-                    profile = manager.InputFormInfo.GetParentProfileFromChild(profile);
-                }
-
-                if (profile == null || (isFontName && !profile.IsChangeableFontName))
-                {
-                    continue;
-                }
-
-                update(profile.Font);
-                isUpdated = true;
-            }
-            UndoRedoManager.Instance.EndAccumulationMode();
-
-            return isUpdated;
         }
 
         #endregion

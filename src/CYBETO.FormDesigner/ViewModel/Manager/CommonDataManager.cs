@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -295,22 +296,41 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                 return false;
             }
 
-            UndoRedoManager.Instance.StartAccumulationMode();
-            foreach (var control in ReadOnlySelectedControls)
-            {
-                var xml = control.DataContext as XMLCommonProfile;
-                if (xml is XMLRadioChoice)
-                {
-                    xml = InputFormInfo.GetParentProfileFromChild(xml) ?? xml;
-                }
-                if (xml != null)
-                {
-                    xml.Font.FontSizeConverter = fontSize;
-                }
-            }
-            UndoRedoManager.Instance.EndAccumulationMode();
+            UpdateSelectedControlsFont(font => font.FontSizeConverter = fontSize, false);
             BaseControlXMLSettings.CurrentFontSize = BaseControlXMLSettings.BaseControlXML.Font.FontSizeConverter;
             return true;
+        }
+
+        /// <summary>
+        /// 選択中コントロールのフォントを1回のアンドゥ単位で更新する(ラジオボタンはグループのフォント)
+        /// </summary>
+        /// <param name="update">フォントの更新処理</param>
+        /// <param name="isFontName">フォント名の更新か(チェックボックス・ラジオボタンはフォント名を変更できない)</param>
+        /// <returns>更新したコントロールがあるか</returns>
+        public bool UpdateSelectedControlsFont(Action<Model.InputFormProfiles.Common.Font> update, bool isFontName)
+        {
+            bool isUpdated = false;
+
+            UndoRedoManager.Instance.StartAccumulationMode();
+            foreach (FrameworkElement control in ReadOnlySelectedControls)
+            {
+                XMLCommonProfile profile = control.DataContext as XMLCommonProfile;
+                if (profile is XMLRadioChoice)
+                {
+                    profile = InputFormInfo.GetParentProfileFromChild(profile);
+                }
+
+                if (profile == null || (isFontName && !profile.IsChangeableFontName))
+                {
+                    continue;
+                }
+
+                update(profile.Font);
+                isUpdated = true;
+            }
+            UndoRedoManager.Instance.EndAccumulationMode();
+
+            return isUpdated;
         }
 
         /// <summary>
