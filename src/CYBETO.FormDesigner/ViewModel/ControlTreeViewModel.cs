@@ -225,16 +225,6 @@ namespace CYBETO.FormDesigner.ViewModel
             this._RemovedPositions[xml] = parentNode == pageNode
                 ? new int[] { pageNode.ControlTreeNodes.IndexOf(node), 0 }
                 : new int[] { pageNode.ControlTreeNodes.IndexOf(parentNode), parentNode.ControlTreeNodes.IndexOf(node) };
-            this.RemoveNode(node);
-        }
-
-        /// <summary>
-        /// 項目を取り除き、並び順を振り直す
-        /// </summary>
-        private void RemoveNode(ControlTreeNode node)
-        {
-            ControlTreeNode parentNode = this.GetParentNode(node);
-            ControlTreeNode pageNode = this.FindPageNode(node.Page);
             node.RemovePropertyChangedEventHandler(node.Control.DataContext as XMLCommonProfile);
             parentNode.ControlTreeNodes.Remove(node);
             if (parentNode != pageNode)
