@@ -171,10 +171,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.PushButton
         /// <param name="type">アクションの種類</param>
         public override void SetSpecifiedByActionType(ButtonActionTypes type)
         {
-            base.ChangeAllSpecified(true);
-            TargetSpecified = true;
-            PageSpecified = true;
-            ZoomSpecified = true;
+            ChangeAllSpecified(true);
             NewWindowSpecified = type == ButtonActionTypes.GoToR;
         }
 
