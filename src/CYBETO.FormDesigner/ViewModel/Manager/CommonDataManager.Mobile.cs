@@ -62,15 +62,9 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         /// <param name="control">対象コントロール</param>
         public void RemoveAdorner(FrameworkElement control)
         {
-            AdornerLayer layer = control == null ? null : AdornerLayer.GetAdornerLayer(control);
-            Adorner[] adorners = layer?.GetAdorners(control);
-            if (adorners == null)
+            if (control != null)
             {
-                return;
-            }
-            foreach (Adorner adorner in adorners.OfType<SelectedBorderAdorner>())
-            {
-                layer.Remove(adorner);
+                RemoveAdorners(control, nameof(SelectedBorderAdorner));
             }
         }
 
