@@ -517,9 +517,9 @@ namespace CYBETO.FormDesigner.ViewModel
         {
             bool isHorizontal = tabOrderType == CommonConstants.HorizontalTabOrder;
             List<ControlTreeNode> sortedNodes = nodes
-                .Select(n => new { Node = n, Position = ((n.ControlTreeNodes.FirstOrDefault() ?? n).Control.DataContext as XMLCommonProfile).Position })
-                .OrderBy(n => isHorizontal ? n.Position.PointSY : n.Position.PointSX)
-                .ThenBy(n => isHorizontal ? n.Position.PointSX : n.Position.PointSY)
+                .Select(n => new { Node = n, Xml = (n.ControlTreeNodes.FirstOrDefault() ?? n).Control.DataContext as XMLCommonProfile })
+                .OrderBy(n => isHorizontal ? n.Xml.GetPointSY() : n.Xml.GetPointSX())
+                .ThenBy(n => isHorizontal ? n.Xml.GetPointSX() : n.Xml.GetPointSY())
                 .Select(n => n.Node).ToList();
             for (int i = 0; i < sortedNodes.Count; i++)
             {

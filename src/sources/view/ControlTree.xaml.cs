@@ -463,10 +463,11 @@ namespace CYBETO.FormDesigner.View
                     IsDrag = false;
                     CommonDataManager.Instance.CancelSelectedControlsWithAddControl(true);
                     DeselectAll();
-                    if (controlContext != null && CommonDataManager.Instance.CurrentFieldNameTextControl != null)
+                    ControlTreeNode editNode = CommonDataManager.Instance.IsEditBoxVisible ? CommonDataManager.Instance.CurrentFieldNameTextControl.DataContext as ControlTreeNode : null;
+                    if (editNode != null)
                     {
-                        controlContext.FieldNameText = CommonDataManager.Instance.CurrentFieldNameTextControl.Text;
-                        FieldPanelEditMode(controlContext);
+                        editNode.FieldNameText = CommonDataManager.Instance.CurrentFieldNameTextControl.Text;
+                        FieldPanelEditMode(editNode);
                     }
                     return;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Runtime.Serialization;
 using System.Windows;
 using CYBETO.FormDesigner.ViewModel.Manager;
 using CYBETO.FormDesigner.ViewModel.Manager.UndoRedo;
@@ -19,6 +20,12 @@ namespace CYBETO.FormDesigner.ViewModel
         ///  UndoRedoManagerの設定
         /// </summary>
         public void SetManager(UndoRedoManager manager) { _undoRedoManager = manager; }
+
+        /// <summary>
+        ///  ディープコピーにはコピー元が渡したUndoRedoManagerを設定する(渡さないコピーはUndo/Redoを登録しない)
+        /// </summary>
+        [OnDeserialized]
+        private void SetManagerAfterCopy(StreamingContext context) { _undoRedoManager = context.Context as UndoRedoManager; }
 
         /// <summary>
         ///     通知プロパティを値として設定するためのヘルパーメソッド

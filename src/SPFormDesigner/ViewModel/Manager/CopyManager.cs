@@ -694,7 +694,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             var baseXml = source.DataContext as XMLCommonProfile;
             if (baseXml != null)
             {
-                var newXml = CopyUtils.DeepCopy(source.DataContext) as XMLCommonProfile;
+                var newXml = CopyUtils.DeepCopy(source.DataContext, UndoRedoManager.Instance) as XMLCommonProfile;
                 newXml.CopyAfter(baseXml);
                 copy.DataContext = newXml;
             }

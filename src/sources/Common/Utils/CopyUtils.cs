@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows;
 using System.Xml.Serialization;
@@ -15,8 +16,9 @@ namespace CYBETO.FormDesigner.Common.Utils
         /// </summary>
         /// <typeparam name="T"></typeparam>
         /// <param name="source">コピー対象</param>
+        /// <param name="context">コピーへ渡す値(OnDeserializedで受け取る)</param>
         /// <returns>コピーしたオブジェクト</returns>
-        public static T DeepCopy<T>(T source) where T : class
+        public static T DeepCopy<T>(T source, object context = null) where T : class
         {
             if (source == null)
             {
@@ -35,7 +37,7 @@ namespace CYBETO.FormDesigner.Common.Utils
 
                     resultStream.Position = 0;
 
-                    BinaryFormatter deserializeBinaryFormatter = new BinaryFormatter();
+                    BinaryFormatter deserializeBinaryFormatter = new BinaryFormatter(null, new StreamingContext(StreamingContextStates.All, context));
                     result = deserializeBinaryFormatter.Deserialize(resultStream);
                 }
                 catch

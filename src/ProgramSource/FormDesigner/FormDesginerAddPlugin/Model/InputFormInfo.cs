@@ -1038,7 +1038,7 @@ namespace CYBETO.FormDesigner.Model
             {
                 foreach (var radioChild in ((XMLRadioButtonProfile)profile).RadioChoices.RadioChoiceList)
                 {
-                    if (radioChild.TabOrderAfterXmlReadRadioChild != radioChild.ControlTreePositionRadioChild)
+                    if (radioChild.TabOrderAfterXmlReadRadioChild != radioChild.ControlTreePositionRadioChild || radioChild.TabOrderAfterXmlRead != radioChild.ControlTreePos)
                     {
                         return true;
                     }
@@ -1421,6 +1421,7 @@ namespace CYBETO.FormDesigner.Model
                     currentInfo.AddXML(parent, field);
                     this.AddAfter(field, child);
                     (child as XMLRadioChoice).TabOrderAfterXmlReadRadioChild = (child as XMLRadioChoice).ControlTreePositionRadioChild;
+                    child.TabOrderAfterXmlRead = child.ControlTreePos;
                     (child as XMLRadioChoice).Value = (child as XMLRadioChoice).NewValue;
                 }
 
