@@ -411,6 +411,7 @@ namespace CYBETO.FormDesigner.View
         private bool CreatePDF(out bool isCancel)
         {
             isCancel = false;
+            CommonDataManager.Instance.IsSaveAllAsNew = false;
 
             //コマンドラインから起動してきた場合の処理
             if (RibbonMenuViewModel.IsStartUpWithXmlPathSpecified())

@@ -93,8 +93,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         public void InitializeMobileLayout(bool isInitialLoad) {
             ClearMobileLayout(ViewConnector.MobileLayoutTreeRoot);
             foreach (InputFormPageInfo pageInfo in CommonDataManager.Instance.InputFormInfo.PageInfos) {
-                if (pageInfo.XMLALLControlPair.Any()) {
-                    foreach (XMLCommonProfile xml in pageInfo.XMLALLControlPair.Keys) {
+                if (pageInfo.XMLControlPairInDiaplay.Any()) {
+                    foreach (XMLCommonProfile xml in pageInfo.XMLControlPairInDiaplay.Keys) {
                         CreateMobileLayoutControl(pageInfo, xml);
                     }
                 }
@@ -113,14 +113,14 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         private void CreateMobileLayoutControl(InputFormPageInfo pageInfo, XMLCommonProfile xml) {
             if (xml is XMLRadioButtonProfile) {
                 foreach (var radioChoice in ((XMLRadioButtonProfile)xml).RadioChoices.RadioChoiceList) {
-                    var radioControl = pageInfo.GetMatchedXmlControl(pageInfo.XMLALLControlPair[xml], radioChoice);
+                    var radioControl = pageInfo.GetMatchedXmlControl(pageInfo.XMLControlPairInDiaplay[xml], radioChoice);
                     if (radioControl != null) {
                         AddXMLEventHandler(radioControl, radioChoice);
                     }
                 }
             }
             else {
-                var control = pageInfo.XMLALLControlPair[xml].FirstOrDefault();
+                var control = pageInfo.XMLControlPairInDiaplay[xml].FirstOrDefault();
                 if (control != null) {
                     AddXMLEventHandler(control, xml);
                 }
@@ -169,7 +169,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                             order = parentNode.ControlTreeNodes.Count;
                         }
                         if (parentNode == matched.ParentNode) {
-                            matched.ParentNode.ControlTreeNodes.Move(matched.ParentNode.ControlTreeNodes.IndexOf(matched), order);
+                            matched.ParentNode.ControlTreeNodes.Move(matched.ParentNode.ControlTreeNodes.IndexOf(matched), Math.Min(order, parentNode.ControlTreeNodes.Count - 1));
                         }
                         else {
                             matched.ParentNode.ControlTreeNodes.Remove(matched);

@@ -107,7 +107,7 @@ namespace CYBETO.FormDesigner.ViewModel.PropertyOptionPush
             int referenceFilePageNum = 0;
             PDFFileManager.Instance.GetReferencePDFFileInfo(
                   CurrentAction.Target, out isPasswordPDF, out referenceFilePageNum);
-            CurrentAction.UpdatePageString(referenceFilePageNum);
+            CurrentAction.UpdatePageString(isPasswordPDF ? int.MaxValue : referenceFilePageNum);
             if (CurrentAction.HasErrors)
             {
                 return CurrentAction;
