@@ -56,6 +56,14 @@ namespace SPFormDesigner.Tests
         }
 
         [Fact]
+        public void ExtraArgumentsPassToTheViewerSeparated()
+        {
+            var info = new CommandLineInfo(new[] { "SPFormDesigner.exe", "form.pdf", "/finf", "form.xml", "/a", "b" });
+
+            Assert.Equal("/a b", info.ViewerPresentParam);
+        }
+
+        [Fact]
         public void AnOddArgumentCountKeepsOnlyThePdf()
         {
             var info = new CommandLineInfo(new[] { "SPFormDesigner.exe", "form.pdf", "/finf" });

@@ -65,18 +65,18 @@ namespace CYBETO.FormDesigner.Common.CommandLine
                 {
                     if (IsEnableParam(current) && IsInitialCorrect(current) && IsInitialCorrect(args[i + 1]))
                     {
-                        param.Add(RemoveInitial(current), "");
+                        param[RemoveInitial(current)] = "";
                         lastindex = i;
                     }
                     else if (IsEnableParam(current) && IsInitialCorrect(current) && !IsInitialCorrect(args[i + 1]))
                     {
-                        param.Add(RemoveInitial(current), args[i + 1]);
+                        param[RemoveInitial(current)] = args[i + 1];
                         lastindex = (i + 1);
                     }
                 }
                 else if (IsEnableParam(current)) //最終引数が加工対象なら加える
                 {
-                    param.Add(current, "");
+                    param[current] = "";
                 }
             }
 
@@ -85,7 +85,7 @@ namespace CYBETO.FormDesigner.Common.CommandLine
             {
                 if (!IsEnableParam(args[i]))
                 {
-                    other += args[i];
+                    other += (other.Length == 0 ? "" : " ") + args[i];
                 }
             }
             param.Add("Other", other);

@@ -14,9 +14,9 @@ namespace CYBETO.FormDesigner.Sources.Common.Helper
             XmlSchema mySchema = null;
             XmlSchemaSet schemas = new XmlSchemaSet();
 
-            using (StringReader file = new StringReader(xsdPath))
+            using (XmlReader file = XmlReader.Create(xsdPath))
             {
-                mySchema = XmlSchema.Read(XmlReader.Create(xsdPath), XsdHasError);
+                mySchema = XmlSchema.Read(file, XsdHasError);
             }
             xml.Schemas.Add(mySchema);
             xml.Load(xmlPath);

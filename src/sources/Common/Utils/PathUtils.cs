@@ -43,6 +43,8 @@ namespace CYBETO.FormDesigner.Common.Utils
             try
             {
                 myDocumentDir = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
+                return true;
             }
             catch
             {

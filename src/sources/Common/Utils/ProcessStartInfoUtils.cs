@@ -29,7 +29,7 @@ namespace CYBETO.FormDesigner.Common.Utils
                 {
                     FileName = Path.Combine(exePath, ViewerExeName),
                     Arguments = args
-                });
+                })?.Dispose();
 
                 return true;
             }
