@@ -158,14 +158,14 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             }
 
             // 選択肢項目（名称、値）にスペースが先頭か最後に入力された場合 
-            if (listName.Length > 1)
+            if (listName.Length >= 1)
             {
                 if (Char.IsWhiteSpace(listName, 0) || Char.IsWhiteSpace(listName, (listName.Length) - 1))
                 {
                     return Properties.Resources.errorMsgLeadingAndTrailingNotWhilteSpace;
                 }
             }
-            if (!String.IsNullOrEmpty(listValue) && listValue.Length > 1)
+            if (!String.IsNullOrEmpty(listValue) && listValue.Length >= 1)
             {
                 if (Char.IsWhiteSpace(listValue, 0) || Char.IsWhiteSpace(listValue, (listValue.Length) - 1))
                 {
@@ -211,7 +211,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                 return null;
             }
 
-            if (listName.Length > 1)
+            if (listName.Length >= 1)
             {
                 if (Char.IsWhiteSpace(listName, 0) || Char.IsWhiteSpace(listName, (listName.Length) - 1))
                 {
@@ -219,7 +219,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                 }
             }
 
-            if (!String.IsNullOrEmpty(listValue) && listValue.Length > 1 && listValue != "")
+            if (!String.IsNullOrEmpty(listValue) && listValue.Length >= 1 && listValue != "")
             {
                 if (Char.IsWhiteSpace(listValue, 0) || Char.IsWhiteSpace(listValue, (listValue.Length) - 1))
                 {

@@ -14,6 +14,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
     {
         private ObservableCollection<T> _TargetList;
         private IList _Items;
+        private int _ItemsIndex;
         private Action _UndoAction;
         private Action _RedoAction;
         private List<FrameworkElement> _SelectedControls;
@@ -32,6 +33,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
                     this._UndoAction = new Action(RemoveItem);
                     this._RedoAction = new Action(AddItem);
                     this._Items = eventArgs.NewItems;
+                    this._ItemsIndex = eventArgs.NewStartingIndex;
                     break;
                 case NotifyCollectionChangedAction.Move:
                     this._NewStartingIndex = eventArgs.NewStartingIndex;
@@ -40,6 +42,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
                     this._RedoAction = new Action(OldIndexToNewIndex);
                     break;
                 case NotifyCollectionChangedAction.Replace:
+                    this._NewStartingIndex = eventArgs.NewStartingIndex;
                     this._NewItems = eventArgs.NewItems;
                     this._OldItems = eventArgs.OldItems;
                     this._UndoAction = new Action(ReplaceToOldItem);
@@ -50,6 +53,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
                     this._UndoAction = new Action(AddItem);
                     this._RedoAction = new Action(RemoveItem);
                     this._Items = eventArgs.OldItems;
+                    this._ItemsIndex = eventArgs.OldStartingIndex;
                     break;
             }
 
@@ -65,11 +69,12 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
         {
             if (_TargetList == null || _Items == null) { return; }
 
+            int index = _ItemsIndex;
             foreach(T item in _Items)
             {
                 if (item != null)
                 {
-                    _TargetList.Add(item);
+                    _TargetList.Insert(index++, item);
                 }
             }
         }
@@ -106,7 +111,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
                 return;
             }
 
-            this._TargetList[0] = (T)raplaceItem[0];
+            this._TargetList[this._NewStartingIndex] = (T)raplaceItem[0];
         }
 
         private void RemoveItem()

@@ -317,7 +317,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             decimal top = CalcCenterPos(centerTop, (decimal)control.ActualHeight);
             decimal left = CalcCenterPos(centerLeft, (decimal)control.ActualWidth);
 
-            Paste((double)left, (double)top,false);
+            // 計算した中央の座標に貼り付ける
+            Paste((double)left, (double)top,true);
         }
         
 

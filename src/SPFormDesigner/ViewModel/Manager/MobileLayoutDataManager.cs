@@ -399,7 +399,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                 moveNode.ParentNode = (MobileLayoutControlTreeNode)destParentNode;
             }
             else { 
-                destParentNode.ControlTreeNodes.Move(destParentNode.ControlTreeNodes.IndexOf(moveNode), destIndex);
+                destParentNode.ControlTreeNodes.Move(destParentNode.ControlTreeNodes.IndexOf(moveNode), Math.Min(destIndex, destParentNode.ControlTreeNodes.Count - 1));
             }
 			UndoRedoManager.MobileLayoutInstance.Push(new MobileLayoutUndoRedoCommand(moveNode, destParentNode, destIndex, oldParent, oldIndex));
 		}
@@ -562,6 +562,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             {
                 ViewConnector.MobileUndoRedoClearChk = mUndoRedoClear;
             }
+            regkey.Close();
         }
 
         // Mobile Layout registry info write
@@ -575,6 +576,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             regkey.SetValue(CommonConstants.RegkeyMobileLayoutPreviewWidth, ViewConnector.MobileWidth.ToString());
             regkey.SetValue(CommonConstants.RegkeyMobileLayoutPreviewHeight, ViewConnector.MobileHeight.ToString());
             regkey.SetValue(CommonConstants.RegkeyMobileLayoutUndoRedoClearCheck, ViewConnector.MobileUndoRedoClearChk.ToString());
+            regkey.Close();
         }
 
         public int GetGroupDepth(MobileLayoutControlTreeNode node) {

@@ -198,14 +198,14 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             }
 
             // 入力文字列先頭及び最後尾にスペースが存在するかチェックする。
-            if (listName.Length > CommonConstants.NumberOne &&
+            if (listName.Length >= CommonConstants.NumberOne &&
                 (Char.IsWhiteSpace(listName, CommonConstants.NumberZero) ||
                  Char.IsWhiteSpace(listName, listName.Length - CommonConstants.NumberOne)))
             {
                 return Resources.errorMsgLeadingAndTrailingNotWhilteSpace;
             }
 
-            if (!string.IsNullOrEmpty(listValue) && listValue.Length > CommonConstants.NumberOne &&
+            if (!string.IsNullOrEmpty(listValue) && listValue.Length >= CommonConstants.NumberOne &&
                 !listValue.Equals(CommonConstants.EMPTY_STRING))
             {
                 if (Char.IsWhiteSpace(listValue, CommonConstants.NumberZero) ||
@@ -255,14 +255,14 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             }
 
             // 入力文字列先頭及び最後尾にスペースが存在するかチェックする。
-            if (listName.Length > CommonConstants.NumberOne &&
+            if (listName.Length >= CommonConstants.NumberOne &&
                 (Char.IsWhiteSpace(listName, CommonConstants.NumberZero) ||
                  Char.IsWhiteSpace(listName, listName.Length - CommonConstants.NumberOne)))
             {
                 return Resources.errorMsgLeadingAndTrailingNotWhilteSpace;
             }
 
-            if (!string.IsNullOrEmpty(listValue) && listValue.Length > CommonConstants.NumberOne &&
+            if (!string.IsNullOrEmpty(listValue) && listValue.Length >= CommonConstants.NumberOne &&
                 !listValue.Equals(CommonConstants.EMPTY_STRING))
             {
                 if (Char.IsWhiteSpace(listValue, CommonConstants.NumberZero) ||

@@ -105,6 +105,8 @@ namespace CYBETO.FormDesigner.Sources.ViewModel
         {
             try
             {
+                //選択肢(|)の全体に^と$がかかるようにまとめる
+                pattern = "(?:" + pattern + ")";
                 //^を先頭に設定する
                 if (!pattern.StartsWith("^"))
                 {

@@ -573,7 +573,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             if (control < minValue)
             {
                 // コンバート前に値を戻すため変更
-                dependentValue = (double)minValue;
+                dependentValue = (double)(maxValue - minValue);
                 return minValue;
             }
             // 最大値より多い場合最大値を返却
