@@ -412,8 +412,11 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             if (e.PropertyName.Equals("BaseControlXML"))
             {
                 // 前のプロファイルの変更を受け取らない
-                CurrentXMLProfile.TextFieldFormAttribute.DataType.PropertyChanged -= DataTypePropertyChanged;
-                CurrentXMLProfile.TextFieldFormAttribute.PropertyChanged -= TextFieldFormAttributePropertyChanged;
+                if (CurrentXMLProfile != null)
+                {
+                    CurrentXMLProfile.TextFieldFormAttribute.DataType.PropertyChanged -= DataTypePropertyChanged;
+                    CurrentXMLProfile.TextFieldFormAttribute.PropertyChanged -= TextFieldFormAttributePropertyChanged;
+                }
                 CurrentXMLProfile = instance.BaseControlXML as XMLTextFieldProfile;
 
                 if (CurrentXMLProfile == instance.BaseControlXML)
