@@ -56,6 +56,16 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
             _BackGroundColor = Colors.White;
         }
 
+        /// <summary>
+        /// デシリアライズ(コピー)後、保持しているR、G、Bと塗詰の有無から背景色と塗詰めカラー表示を復元する
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized()]
+        private void RestoreBackGroundColor(System.Runtime.Serialization.StreamingContext context)
+        {
+            _BackGroundColor = Color.FromRgb((byte)_BackGroundColorR, (byte)_BackGroundColorG, (byte)_BackGroundColorB);
+            _FillColorVisiblity = _IsFill ? Visibility.Visible : Visibility.Collapsed;
+        }
+
         #region 背景色
         /// <summary>
         /// 背景属性の有効確認フラグ

@@ -73,6 +73,16 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
         }
 
         /// <summary>
+        /// デシリアライズ(コピー)後、保持しているR、G、Bと線の有無から枠の色と境界線カラー表示を復元する
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized()]
+        private void RestoreBorderColor(System.Runtime.Serialization.StreamingContext context)
+        {
+            _BorderColor = Color.FromRgb((byte)_BorderColorR, (byte)_BorderColorG, (byte)_BorderColorB);
+            _BorderColorVisiblity = _IsStroke ? Visibility.Visible : Visibility.Collapsed;
+        }
+
+        /// <summary>
         /// 線のスタイル属性の有効確認フラグ
         /// </summary>
         [XmlIgnore()]

@@ -84,6 +84,15 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
         }
 
         /// <summary>
+        /// デシリアライズ(コピー)後、保持しているR、G、Bからフォント色を復元する
+        /// </summary>
+        [System.Runtime.Serialization.OnDeserialized()]
+        private void RestoreFontColor(System.Runtime.Serialization.StreamingContext context)
+        {
+            _FontColor = Color.FromRgb((byte)_FontColorR, (byte)_FontColorG, (byte)_FontColorB);
+        }
+
+        /// <summary>
         /// フォント属性の有効確認フラグ
         /// </summary>
         [XmlIgnore()]
