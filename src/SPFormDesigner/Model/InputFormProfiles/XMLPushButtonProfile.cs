@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Reflection;
@@ -21,6 +22,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         #region private field
         private PushButtonItemAttr _PushButtonItemAttr;
         private ObservableCollection<PushActionBase> _Actions;
+        /// <summary>
+        /// 型と要素名ごとのXmlSerializer
+        /// </summary>
+        private static readonly Dictionary<Tuple<Type, string>, XmlSerializer> XmlSerializers = new Dictionary<Tuple<Type, string>, XmlSerializer>();
         #endregion private field
 
         #region public field
@@ -185,9 +190,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         {
             try
             {
+                var isEmptyElement = reader.IsEmptyElement;
                 reader.ReadStartElement();
                 var properties = this.GetType().GetProperties();
-                while (reader.NodeType != XmlNodeType.EndElement)
+                while (!isEmptyElement && reader.NodeType != XmlNodeType.EndElement)
                 {
                     if (reader.NodeType != XmlNodeType.Element)
                     {
@@ -221,6 +227,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                         }
                     }
                 }
+                if (!isEmptyElement)
+                {
+                    reader.ReadEndElement();
+                }
             }
             catch (Exception)
             {
@@ -230,7 +240,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         }
         #endregion ReadXml
         /// <summary>
-        /// Actionを読みこむ
+        /// Actions内のすべてのActionを読みこむ
         /// </summary>
         /// <param name="xElement"></param>
         /// <returns></returns>
@@ -240,41 +250,43 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             {
                 return true;
             }
-            XElement actionElement = null;
-            var actiontype =  this.GetActionType(xElement, ref actionElement);
-            if (actiontype == null)
+            this.Actions.Clear();
+            foreach (var actionElement in xElement.Elements(XName.Get("Action", CommonConstXML.Namespace)))
             {
-                return false;
-            }
-
-            try
-            {
-                var root = new XmlRootAttribute();
-                root.ElementName = "Action";
-                root.Namespace = CommonConstXML.Namespace;
-                var xmlSerializer = new XmlSerializer(actiontype, root);
-                using (var stringReader = new StringReader(actionElement.ToString()))
+                var actiontype = this.GetActionType(actionElement);
+                if (actiontype == null)
                 {
-                    this.Actions.Clear();
-                    this.Actions.Add((PushActionBase)xmlSerializer.Deserialize(stringReader));
-                    this.Actions[0].ChangeAllSpecified(false);
-                    this.Actions[0].LoadedInitialize();
+                    return false;
                 }
-                return true;
+
+                try
+                {
+                    var root = new XmlRootAttribute();
+                    root.ElementName = "Action";
+                    root.Namespace = CommonConstXML.Namespace;
+                    var xmlSerializer = GetXmlSerializer(actiontype, root);
+                    using (var stringReader = new StringReader(actionElement.ToString()))
+                    {
+                        var action = (PushActionBase)xmlSerializer.Deserialize(stringReader);
+                        this.Actions.Add(action);
+                        action.ChangeAllSpecified(false);
+                        action.LoadedInitialize();
+                    }
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
             }
-            catch (Exception)
-            {
-                return false;            
-            }
+            return true;
         }
 
-        private Type GetActionType(XElement xElement, ref XElement actionElement)
+        private Type GetActionType(XElement actionElement)
         {
             try
             {
                 const string ns = CommonConstXML.Namespace;
                 XNamespace namespaces = ns;
-                actionElement = xElement.Element(namespaces + "Action");
                 var strActionType = actionElement?.Element(namespaces + "ActionType")?.Value;
                 int actionType = 0;
 
@@ -330,7 +342,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     var root = new XmlRootAttribute();
                     root.ElementName = tagName;
                     root.Namespace = CommonConstXML.Namespace;
-                    var xmlSerializer = new XmlSerializer(property.PropertyType, root);
+                    var xmlSerializer = GetXmlSerializer(property.PropertyType, root);
                     var setValue = xmlSerializer.Deserialize(stringReader);
                     property.SetMethod?.Invoke(this, new object[] { setValue });
                 }
@@ -370,9 +382,27 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 root.ElementName = this.GetElementName(item);
                 root.Namespace = CommonConstXML.Namespace;
                 var setValue = item.GetValue(this);
-                var xmlSerializer = new XmlSerializer(setValue.GetType(), root);
+                var xmlSerializer = GetXmlSerializer(setValue.GetType(), root);
                 xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
             }
+        }
+
+        /// <summary>
+        /// 型と要素名ごとに一度だけ作ったXmlSerializerを返す(XmlRootAttribute付きは作るたびにアセンブリが生成され解放されないため)
+        /// </summary>
+        /// <param name="type">型</param>
+        /// <param name="root">ルート要素</param>
+        /// <returns>XmlSerializer</returns>
+        private static XmlSerializer GetXmlSerializer(Type type, XmlRootAttribute root)
+        {
+            var key = Tuple.Create(type, root.ElementName);
+            XmlSerializer xmlSerializer;
+            if (!XmlSerializers.TryGetValue(key, out xmlSerializer))
+            {
+                xmlSerializer = new XmlSerializer(type, root);
+                XmlSerializers.Add(key, xmlSerializer);
+            }
+            return xmlSerializer;
         }
 
         /// <summary>
@@ -438,7 +468,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             foreach (var action in actions)
             {
                 var setValue = action;
-                var xmlSerializer = new XmlSerializer(setValue.GetType(), root);
+                var xmlSerializer = GetXmlSerializer(setValue.GetType(), root);
                 xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
             }
             writer.WriteEndElement();

@@ -1,5 +1,6 @@
 using CYBETO.FormDesigner.ViewModel;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -18,6 +19,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
     {
         /// フォームXMLの名前空間
         private const string FormNamespace = CYBETO.FormDesigner.Common.Const.CommonConstXML.NamespaceURI;
+
+        /// 型と要素名ごとのXmlSerializer
+        private static readonly Dictionary<Tuple<Type, string>, XmlSerializer> XmlSerializers = new Dictionary<Tuple<Type, string>, XmlSerializer>();
 
         #region 公開プロパティ
         [XmlIgnore]
@@ -151,9 +155,24 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                 root.ElementName = GetElementName(property);
                 root.Namespace = FormNamespace;
                 var propertyValue = property.GetValue(this);
-                XmlSerializer xs = new XmlSerializer(propertyValue.GetType(), root);
+                XmlSerializer xs = GetXmlSerializer(propertyValue.GetType(), root);
                 xs.Serialize(writer, propertyValue, ns);
             }
+        }
+
+        /// <summary>
+        /// 型と要素名ごとに一度だけ作ったXmlSerializerを返す(XmlRootAttribute付きは作るたびにアセンブリが生成され解放されないため)
+        /// </summary>
+        private static XmlSerializer GetXmlSerializer(Type type, XmlRootAttribute root)
+        {
+            var key = Tuple.Create(type, root.ElementName);
+            XmlSerializer xs;
+            if (!XmlSerializers.TryGetValue(key, out xs))
+            {
+                xs = new XmlSerializer(type, root);
+                XmlSerializers.Add(key, xs);
+            }
+            return xs;
         }
 
         /// <summary>
@@ -210,9 +229,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
         {
             try
             {
+                bool isEmptyElement = reader.IsEmptyElement;
                 reader.ReadStartElement();
                 PropertyInfo[] readablePropertyInfo = GetType().GetProperties();
-                while (reader.NodeType != XmlNodeType.EndElement)
+                while (!isEmptyElement && reader.NodeType != XmlNodeType.EndElement)
                 {
                     if (reader.NodeType != XmlNodeType.Element)
                     {
@@ -238,6 +258,10 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                             return;
                         }
                     }
+                }
+                if (!isEmptyElement)
+                {
+                    reader.ReadEndElement();
                 }
             }
             catch
@@ -266,7 +290,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                     XmlRootAttribute root = new XmlRootAttribute();
                     root.ElementName = tagName;
                     root.Namespace = FormNamespace;
-                    XmlSerializer xs = new XmlSerializer(property.PropertyType, root);
+                    XmlSerializer xs = GetXmlSerializer(property.PropertyType, root);
                     var result = xs.Deserialize(reader);
                     property.SetMethod?.Invoke(this, new[] { result });
                 }
@@ -314,9 +338,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                 {
                     v = attr.NewValue;
                 }
-                DefaultValueSpecified |= this.SetProperty(ref _DefaultValue, v);
                 this.PushCommandAsPartOfLastUndo<string>(
                     (_v, c, f) => { DefaultValueSpecified |= SetProperty(ref _DefaultValue, _v); }, _DefaultValue, v);
+                DefaultValueSpecified |= this.SetProperty(ref _DefaultValue, v);
             }
 
             if (e.PropertyName == GetPropertyName(() => attr.NewValue))
@@ -324,9 +348,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                 string v = attr.NewValue;
                 if (attr.IsCheckBoxChecked)
                 {
-                    DefaultValueSpecified |= this.SetProperty(ref _DefaultValue, v);
                     this.PushCommandAsPartOfLastUndo<string>(
                         (_v, c, f) => { DefaultValueSpecified |= SetProperty(ref _DefaultValue, _v); }, _DefaultValue, v);
+                    DefaultValueSpecified |= this.SetProperty(ref _DefaultValue, v);
                 }
             }
         }
