@@ -115,7 +115,7 @@ namespace CYBETO.FormDesigner.Model
         public override int GetHashCode()
         {
             var hashCode = -286362505;
-            hashCode = hashCode + System.Collections.Generic.EqualityComparer<Group[]>.Default.GetHashCode(this.groupsField);
+            hashCode = hashCode + (this.groupsField?.Length ?? 0);
             return hashCode;
         }
 
@@ -473,8 +473,8 @@ namespace CYBETO.FormDesigner.Model
             hashCode = hashCode * -1521134295 + this.applicationDefaultSizeField.GetHashCode();
             hashCode = hashCode * -1521134295 + this.widthField.GetHashCode();
             hashCode = hashCode * -1521134295 + this.heightField.GetHashCode();
-            hashCode = hashCode * -1521134295 + System.Collections.Generic.EqualityComparer<Group[]>.Default.GetHashCode(this.groupsField);
-            hashCode = hashCode * -1521134295 + System.Collections.Generic.EqualityComparer<Choice[]>.Default.GetHashCode(this.choicesField);
+            hashCode = hashCode * -1521134295 + (this.groupsField?.Length ?? 0);
+            hashCode = hashCode * -1521134295 + (this.choicesField?.Length ?? 0);
             return hashCode;
         }
     }

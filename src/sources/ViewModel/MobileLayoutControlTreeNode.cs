@@ -465,7 +465,7 @@ namespace CYBETO.FormDesigner.Model
                     {
                         node.LabelText = choice.Label;
                     }
-                    ControlTreeNodes.Move(ControlTreeNodes.IndexOf(node), int.Parse(choice.Order));
+                    ControlTreeNodes.Move(ControlTreeNodes.IndexOf(node), Math.Min(int.Parse(choice.Order), ControlTreeNodes.Count - 1));
                 }
             }
         }
@@ -557,6 +557,7 @@ namespace CYBETO.FormDesigner.Model
 
         internal void Clear()
         {
+            HasLineBreakBefore = false;
             if (Control != null && Control.Parent != null && Control.Parent as Panel != null)
             {
                 (Control.Parent as Panel).Children.Remove(Control);
@@ -566,6 +567,11 @@ namespace CYBETO.FormDesigner.Model
             if (commonProfile != null)
             {
                 this.RemovePropertyChangedEventHandler(commonProfile);
+                var textAttr = (commonProfile as XMLTextFieldProfile)?.TextFieldFormAttribute;
+                if (textAttr != null)
+                {
+                    textAttr.PropertyChanged -= UpdateTextType;
+                }
             }
 
             if (GetControlType().HasFlag(CommonConstants.SelectedMobileControlType.Resizable))
@@ -575,7 +581,6 @@ namespace CYBETO.FormDesigner.Model
             Control = null;
             ParentNode.ControlTreeNodes.Remove(this);
             ParentNode = null;
-            HasLineBreakBefore = false;
             UseAppDefault = true;
         }
 

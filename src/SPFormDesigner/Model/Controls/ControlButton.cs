@@ -25,7 +25,6 @@ namespace CYBETO.FormDesigner.Model.Controls
         {
             var profile = new XMLPushButtonProfile();
 
-            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var textBlock = new TextBlock();

@@ -36,7 +36,6 @@ namespace CYBETO.FormDesigner.Model.Controls
 
             var profile = new XMLCheckBoxProfile();
 
-            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var viewbox = new Viewbox();

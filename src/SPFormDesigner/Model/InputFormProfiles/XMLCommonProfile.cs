@@ -721,8 +721,8 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         /// <param name="getCurrentMagnificationFunc">倍率取得</param>
         public virtual void RegistUndoRedoPointPosition(Func<float> getCurrentMagnificationFunc, Point value, FrameworkElement control)
         {
-            Double beforeX = 0;
-            Double beforeY = 0;
+            Double beforeX = Position.PointSX;
+            Double beforeY = Position.PointSY;
             SetForceUndo<Double>(
             (v, c, f) =>
             {

@@ -503,10 +503,10 @@ namespace CYBETO.FormDesigner.Model
         /// <returns>指定ページの情報</returns>
         public List<FrameworkElement> GetControlListByFieldName(string fieldName, int page)
         {
-            InputFormPageInfo info = this.PageInfos[page - 1];
+            InputFormPageInfo info = this.GetPageInfo(this.PageInfos, page);
             var profiles = this.GetProfileListByFieldName(fieldName, page);
             var fields = new List<FrameworkElement>();
-            foreach (var pro in profiles)
+            foreach (var pro in profiles ?? new List<XMLCommonProfile>())
             {
                 fields = fields.Concat(info.XMLControlPairInDiaplay[pro]).ToList();
             }
@@ -1193,6 +1193,7 @@ namespace CYBETO.FormDesigner.Model
                     XmlNodeList inputForms = root.GetElementsByTagName("InputForm", CommonConstXML.NamespaceURI);
                     XmlNodeList tabOrders = root.GetElementsByTagName("TabOrders", CommonConstXML.TabOrderNamespaceURI);
                     ReadControlCountList.Clear();
+                    sortedXMLChoicesList = null;
                     if (tabOrders.Count > 0)
                     {
                         foreach (XmlNode tabOrder in tabOrders)
@@ -1263,6 +1264,7 @@ namespace CYBETO.FormDesigner.Model
                         }
 
                         this.LoadNode2PageInfo(loadPageInfos, fieldNode, xmlNamespaceManager);
+                        sortedXMLChoicesList = null;
                     }
                 }
             }

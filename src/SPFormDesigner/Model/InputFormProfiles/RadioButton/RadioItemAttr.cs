@@ -127,7 +127,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.RadioButton
             SelectedIndexSpecified = changedFlag;
             DefaultValueSpecified = changedFlag;
 
-            IsNoToggleToOffSpecified = true;
+            IsNoToggleToOffSpecified = changedFlag;
         }
 
         public bool ValidationCheck()

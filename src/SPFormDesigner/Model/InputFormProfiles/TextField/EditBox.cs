@@ -332,6 +332,8 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.TextField
             get { return this._IsMultiLine; }
             set
             {
+                UndoRedoManager.Instance.IsAccumulationMode = true;
+
                 IsMultiLineSpecified |= this.SetPropertyWithUndo(
                                                 (v, c, f) =>
                                                 {
@@ -354,6 +356,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.TextField
                                                 CommonConstants.TextState.MultiLine,
                                                 IsMultiLineSpecified);
                 }
+                UndoRedoManager.Instance.IsAccumulationMode = false;
             }
         }
 

@@ -421,7 +421,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
             }
             set
             {
-                _ActualWidth = Math.Round(_ActualWidth, CommonConstants.MathRoundDigit, MidpointRounding.AwayFromZero);
+                value = Math.Round(value, CommonConstants.MathRoundDigit, MidpointRounding.AwayFromZero);
                 if (_ActualWidth != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
@@ -495,7 +495,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
             }
             set
             {
-                _ActualHeight = Math.Round(_ActualHeight, CommonConstants.MathRoundDigit, MidpointRounding.AwayFromZero);
+                value = Math.Round(value, CommonConstants.MathRoundDigit, MidpointRounding.AwayFromZero);
                 if (_ActualHeight != value)
                 {
                     UndoRedoManager.Instance.StartAccumulationMode();
