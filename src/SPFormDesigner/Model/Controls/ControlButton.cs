@@ -25,6 +25,7 @@ namespace CYBETO.FormDesigner.Model.Controls
         {
             var profile = new XMLPushButtonProfile();
 
+            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var textBlock = new TextBlock();

@@ -36,6 +36,7 @@ namespace CYBETO.FormDesigner.Model.Controls
 
             var profile = new XMLCheckBoxProfile();
 
+            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var viewbox = new Viewbox();
@@ -72,6 +73,7 @@ namespace CYBETO.FormDesigner.Model.Controls
             var newValue = e.NewValue as XMLCommonProfile;
             if (newValue != null)
             {
+                newValue.Position.PropertyChanged -= PositionPropertyChanged;
                 newValue.Position.PropertyChanged += PositionPropertyChanged;
 
                 var viewbox = sender as Viewbox;

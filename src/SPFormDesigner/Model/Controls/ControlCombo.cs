@@ -25,6 +25,7 @@ namespace CYBETO.FormDesigner.Model.Controls
         public override FrameworkElement ContentControl(bool isBindSizeWithDataContext = true)
         {
             var profile = new XMLComboBoxProfile();
+            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var button = new Button();

@@ -24,6 +24,7 @@ namespace CYBETO.FormDesigner.Model.Controls
         public override FrameworkElement ContentControl(bool isBindSizeWithDataContext = true)
         {
             var profile = new XMLTextFieldProfile();
+            profile.Position.PropertyChanged += PositionPropertyChanged;
             profile.ChangeAllSpecified(true);
 
             var textBox = new TextBox();

@@ -72,6 +72,7 @@ namespace CYBETO.FormDesigner.Model.Controls
             var newValue = e.NewValue as XMLCommonProfile;
             if (newValue != null)
             {
+                newValue.Position.PropertyChanged -= PositionPropertyChanged;
                 newValue.Position.PropertyChanged += PositionPropertyChanged;
             }
         }

@@ -503,7 +503,7 @@ namespace CYBETO.FormDesigner.Model
         /// <returns>指定ページの情報</returns>
         public List<FrameworkElement> GetControlListByFieldName(string fieldName, int page)
         {
-            InputFormPageInfo info = this.GetPageInfo(this.PageInfos, page);
+            InputFormPageInfo info = this.PageInfos.FirstOrDefault(i => i.Page == page);
             var profiles = this.GetProfileListByFieldName(fieldName, page);
             var fields = new List<FrameworkElement>();
             foreach (var pro in profiles ?? new List<XMLCommonProfile>())
