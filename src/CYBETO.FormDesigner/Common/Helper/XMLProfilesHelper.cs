@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Serialization;
 using CYBETO.FormDesigner.Common.Utils;
 using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
@@ -182,6 +183,31 @@ namespace CYBETO.FormDesigner.Common.Helper
             action = new T();
             action.ButtonActionType = actionType;
             return action;
+        }
+
+        #endregion
+
+        #region シリアライザ
+
+        /// <summary> 型、要素名、名前空間ごとのXmlSerializer </summary>
+        private static readonly Dictionary<Tuple<Type, string, string>, XmlSerializer> _XmlSerializers = new Dictionary<Tuple<Type, string, string>, XmlSerializer>();
+
+        /// <summary>
+        /// 型とルート要素ごとに一度だけ作ったXmlSerializerを返す(XmlRootAttribute付きは作るたびにアセンブリが生成され解放されないため)
+        /// </summary>
+        /// <param name="type">型</param>
+        /// <param name="root">ルート要素</param>
+        /// <returns>XmlSerializer</returns>
+        public static XmlSerializer GetXmlSerializer(Type type, XmlRootAttribute root)
+        {
+            var key = Tuple.Create(type, root.ElementName, root.Namespace);
+            XmlSerializer xmlSerializer;
+            if (!_XmlSerializers.TryGetValue(key, out xmlSerializer))
+            {
+                xmlSerializer = new XmlSerializer(type, root);
+                _XmlSerializers.Add(key, xmlSerializer);
+            }
+            return xmlSerializer;
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Reflection;
@@ -8,6 +7,7 @@ using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 using CYBETO.FormDesigner.Common.Const;
+using CYBETO.FormDesigner.Common.Helper;
 using CYBETO.FormDesigner.Model.InputFormProfiles.PushButton;
 using CYBETO.FormDesigner.Properties;
 using System.Collections.ObjectModel;
@@ -22,10 +22,6 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         #region private field
         private PushButtonItemAttr _PushButtonItemAttr;
         private ObservableCollection<PushActionBase> _Actions;
-        /// <summary>
-        /// 型と要素名ごとのXmlSerializer
-        /// </summary>
-        private static readonly Dictionary<Tuple<Type, string>, XmlSerializer> XmlSerializers = new Dictionary<Tuple<Type, string>, XmlSerializer>();
         #endregion private field
 
         #region public field
@@ -264,7 +260,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     var root = new XmlRootAttribute();
                     root.ElementName = "Action";
                     root.Namespace = CommonConstXML.Namespace;
-                    var xmlSerializer = GetXmlSerializer(actiontype, root);
+                    var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(actiontype, root);
                     using (var stringReader = new StringReader(actionElement.ToString()))
                     {
                         var action = (PushActionBase)xmlSerializer.Deserialize(stringReader);
@@ -342,7 +338,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     var root = new XmlRootAttribute();
                     root.ElementName = tagName;
                     root.Namespace = CommonConstXML.Namespace;
-                    var xmlSerializer = GetXmlSerializer(property.PropertyType, root);
+                    var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(property.PropertyType, root);
                     var setValue = xmlSerializer.Deserialize(stringReader);
                     property.SetMethod?.Invoke(this, new object[] { setValue });
                 }
@@ -382,27 +378,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 root.ElementName = this.GetElementName(item);
                 root.Namespace = CommonConstXML.Namespace;
                 var setValue = item.GetValue(this);
-                var xmlSerializer = GetXmlSerializer(setValue.GetType(), root);
+                var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(setValue.GetType(), root);
                 xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
             }
-        }
-
-        /// <summary>
-        /// 型と要素名ごとに一度だけ作ったXmlSerializerを返す(XmlRootAttribute付きは作るたびにアセンブリが生成され解放されないため)
-        /// </summary>
-        /// <param name="type">型</param>
-        /// <param name="root">ルート要素</param>
-        /// <returns>XmlSerializer</returns>
-        private static XmlSerializer GetXmlSerializer(Type type, XmlRootAttribute root)
-        {
-            var key = Tuple.Create(type, root.ElementName);
-            XmlSerializer xmlSerializer;
-            if (!XmlSerializers.TryGetValue(key, out xmlSerializer))
-            {
-                xmlSerializer = new XmlSerializer(type, root);
-                XmlSerializers.Add(key, xmlSerializer);
-            }
-            return xmlSerializer;
         }
 
         /// <summary>
@@ -468,7 +446,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             foreach (var action in actions)
             {
                 var setValue = action;
-                var xmlSerializer = GetXmlSerializer(setValue.GetType(), root);
+                var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(setValue.GetType(), root);
                 xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
             }
             writer.WriteEndElement();

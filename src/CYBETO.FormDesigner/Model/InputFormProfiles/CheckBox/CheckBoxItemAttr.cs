@@ -1,6 +1,6 @@
+using CYBETO.FormDesigner.Common.Helper;
 using CYBETO.FormDesigner.ViewModel;
 using System;
-using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -20,8 +20,6 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
         /// フォームXMLの名前空間
         private const string FormNamespace = CYBETO.FormDesigner.Common.Const.CommonConstXML.NamespaceURI;
 
-        /// 型と要素名ごとのXmlSerializer
-        private static readonly Dictionary<Tuple<Type, string>, XmlSerializer> XmlSerializers = new Dictionary<Tuple<Type, string>, XmlSerializer>();
 
         #region 公開プロパティ
         [XmlIgnore]
@@ -155,24 +153,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                 root.ElementName = GetElementName(property);
                 root.Namespace = FormNamespace;
                 var propertyValue = property.GetValue(this);
-                XmlSerializer xs = GetXmlSerializer(propertyValue.GetType(), root);
+                XmlSerializer xs = XMLProfilesHelper.GetXmlSerializer(propertyValue.GetType(), root);
                 xs.Serialize(writer, propertyValue, ns);
             }
-        }
-
-        /// <summary>
-        /// 型と要素名ごとに一度だけ作ったXmlSerializerを返す(XmlRootAttribute付きは作るたびにアセンブリが生成され解放されないため)
-        /// </summary>
-        private static XmlSerializer GetXmlSerializer(Type type, XmlRootAttribute root)
-        {
-            var key = Tuple.Create(type, root.ElementName);
-            XmlSerializer xs;
-            if (!XmlSerializers.TryGetValue(key, out xs))
-            {
-                xs = new XmlSerializer(type, root);
-                XmlSerializers.Add(key, xs);
-            }
-            return xs;
         }
 
         /// <summary>
@@ -290,7 +273,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.CheckBox
                     XmlRootAttribute root = new XmlRootAttribute();
                     root.ElementName = tagName;
                     root.Namespace = FormNamespace;
-                    XmlSerializer xs = GetXmlSerializer(property.PropertyType, root);
+                    XmlSerializer xs = XMLProfilesHelper.GetXmlSerializer(property.PropertyType, root);
                     var result = xs.Deserialize(reader);
                     property.SetMethod?.Invoke(this, new[] { result });
                 }
