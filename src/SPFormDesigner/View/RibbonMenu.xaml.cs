@@ -252,7 +252,7 @@ namespace CYBETO.FormDesigner.View
                     SaveMobileLayoutXML(out isCancel, !RibbonMenuViewModel.IsStartUpWithMobileLayoutXmlPathSpecified());
                 }
 
-                return result;
+                return result && !isCancel;
             }
 
             return true;
@@ -396,6 +396,10 @@ namespace CYBETO.FormDesigner.View
                     if (MobileLayoutDataManager.Instance.IsExistUpdateMobileLayout())
                     {
                         this.SaveMobileLayoutXML(out isCancel, !RibbonMenuViewModel.IsStartUpWithMobileLayoutXmlPathSpecified());
+                        if (isCancel)
+                        {
+                            return;
+                        }
                     }
                     MobileLayoutDataManager.Instance.WriteMobileLayoutRegistryInfo();
                 }
@@ -481,6 +485,7 @@ namespace CYBETO.FormDesigner.View
             if (!RibbonMenuViewModel.SaveXMLFullSet(filePath))
             {
                 Error.ShowCouldNotCreateXMLFile();
+                isCancel = true;
                 return;
             }
         }

@@ -380,6 +380,7 @@ namespace CYBETO.FormDesigner.View
                 {
                     ghostAdorner = new GhostAdorner(_SelectedItems[0]);
                     AdornerLayer.GetAdornerLayer(_SelectedItems[0])?.Add(ghostAdorner);
+                    IsEscaped = false;
                     DragDrop.DoDragDrop(TreeView, _SelectedItems, DragDropEffects.Move);
                     ghostAdorner?.Detach();
                     ghostAdorner = null;

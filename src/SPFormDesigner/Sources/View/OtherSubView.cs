@@ -71,22 +71,23 @@ namespace CYBETO.FormDesigner.View
         private static bool openDialog(
             string dialogTitle, string openFolder, string filterDef, ref string selectedPath)
         {
-            var openFileDialog = new OpenFileDialog();
-
-            openFileDialog.Title = dialogTitle;
-            openFileDialog.InitialDirectory = openFolder;
-            openFileDialog.Filter = filterDef;
-
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            using (var openFileDialog = new OpenFileDialog())
             {
-                selectedPath = openFileDialog.FileName;
+                openFileDialog.Title = dialogTitle;
+                openFileDialog.InitialDirectory = openFolder;
+                openFileDialog.Filter = filterDef;
 
-                // 初期パスが取得された場合、フラグを立てる
-                PathUtils.isAcquiredInitPath = true;
-                return true;
+                if (openFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    selectedPath = openFileDialog.FileName;
+
+                    // 初期パスが取得された場合、フラグを立てる
+                    PathUtils.isAcquiredInitPath = true;
+                    return true;
+                }
+
+                return false;
             }
-
-            return false;
         }
 
         /// <summary>
@@ -100,22 +101,23 @@ namespace CYBETO.FormDesigner.View
         private static bool openSaveDialog(
             string dialogTitle, string openFolder, string filterDef, ref string selectedPath)
         {
-            var saveFileDialog = new SaveFileDialog();
-
-            saveFileDialog.Title = dialogTitle;
-            saveFileDialog.InitialDirectory = openFolder;
-            saveFileDialog.Filter = filterDef;
-
-            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            using (var saveFileDialog = new SaveFileDialog())
             {
-                selectedPath = saveFileDialog.FileName;
+                saveFileDialog.Title = dialogTitle;
+                saveFileDialog.InitialDirectory = openFolder;
+                saveFileDialog.Filter = filterDef;
 
-                // 初期パスが取得された場合、フラグを立てる
-                PathUtils.isAcquiredInitPath = true;
-                return true;
+                if (saveFileDialog.ShowDialog() == DialogResult.OK)
+                {
+                    selectedPath = saveFileDialog.FileName;
+
+                    // 初期パスが取得された場合、フラグを立てる
+                    PathUtils.isAcquiredInitPath = true;
+                    return true;
+                }
+
+                return false;
             }
-
-            return false;
         }
     }
 }
