@@ -192,7 +192,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         private ICommand _VerticalTabOrderEvent;
 
         /// <summary>
-        /// 表示中のタブ順序のAdorner(番号とフィールド名)
+        /// 表示中のタブ順序のAdorner(番号、フィールド名と破線の枠)
         /// </summary>
         public ObservableCollection<object> DisplayTabOrder { get; } = new ObservableCollection<object>();
 
@@ -274,7 +274,10 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                     continue;
                 }
 
-                foreach (Adorner adorner in new Adorner[] { new TabOrderRectengleAdorner(control, xml.ControlTreePos + 1), new FieldNameStyleAdorner(control) })
+                //タブ順序表示用の色付き枠線
+                //コントロールを覆うように表示させたいので、tabOrderの
+                //Adornerとは別のAdornerを使用する
+                foreach (Adorner adorner in new Adorner[] { new TabOrderRectengleAdorner(control, xml.ControlTreePos + 1), new FieldNameStyleAdorner(control), new DashBorderAdorner(control, false) })
                 {
                     layer.Add(adorner);
                     this.DisplayTabOrder.Add(adorner);

@@ -60,7 +60,7 @@ namespace CYBETO.FormDesigner.View.Adorners
 
             if (_Xml != null)
             {
-                _Xml.PropertyChanged += TextboxPropertyChanged;
+                PropertyChangedEventManager.AddHandler(_Xml, TextboxPropertyChanged, "DisplayFieldName");
 
                 Border border = _Xml.Border;
                 this.IsVisibleBorder = _Xml.IsVisibleBorder;
@@ -107,6 +107,7 @@ namespace CYBETO.FormDesigner.View.Adorners
 
         void drowFieldNameBox(DrawingContext drawingContext)
         {
+            if (_Xml == null) return;
             var formattedText = new FormattedText(strTrimming(_Xml is XMLRadioChoice? _Xml.DisplayFieldName:((_Xml.NewFieldName == string.Empty) ? _Xml.DisplayFieldName  :_Xml.NewFieldName)), 
                 CultureInfo.GetCultureInfo("ja-JP"),
                 FlowDirection.LeftToRight,
@@ -153,7 +154,7 @@ namespace CYBETO.FormDesigner.View.Adorners
 
                 if (targetString.Length > 1)
                 { 
-                       targetString = targetString.Substring(0, targetString.Length - 1) + "…";
+                       targetString = (formattedText.Width < DesiredSize.Width ? targetString : targetString.Substring(0, targetString.Length - 1)) + "…";
                  }    
 
         }

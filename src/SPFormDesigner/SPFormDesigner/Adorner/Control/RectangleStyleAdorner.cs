@@ -5,6 +5,7 @@ using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.ViewModel.Manager;
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -62,7 +63,7 @@ public class RectangleStyleAdorner : Adorner
 
         _DrawBorderAction = GetDrawRectAction(_Xml?.Border?.BorderStyle);
         _DrawBorderPen = GetDrawBorderPen(_Xml?.Border);
-        _DrawBorderBrush = GetDrawBorderBrush(_Xml);
+        _DrawBorderBrush = _Xml != null ? GetDrawBorderBrush(_Xml) : null;
 
         var controlXml=CommonDataManager.Instance.BaseControlXMLSettings.BaseControlXMLParent;
 
@@ -132,7 +133,7 @@ public class RectangleStyleAdorner : Adorner
     private void ChangeBackColorWhileCopy(FrameworkElement element)
     {
         Viewbox viewBox = element as Viewbox;
-        if (_Xml.IsRequired)
+        if (_Xml != null && _Xml.IsRequired)
         {
             byte opacity = 255;
             if (!_Xml.BackGround.IsFill)
@@ -410,8 +411,8 @@ public class RectangleStyleAdorner : Adorner
     {
         var nDatas = new string[]{
                  "0,0"
-                ,string.Format("{0},0",desireWidth)
-                ,string.Format("{0},{1}",desireWidth-thickness,thickness)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},0",desireWidth)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth-thickness,thickness)
                 ,string.Format("{0},{1}",thickness,thickness)
             };
         return Geometry.Parse("M " + string.Join(" ", nDatas));
@@ -421,8 +422,8 @@ public class RectangleStyleAdorner : Adorner
     {
         var nDatas = new string[]{
                  "0,0"
-                ,string.Format("0,{0}",desireHeight)
-                ,string.Format("{0},{1}",thickness,desireHeight-thickness)
+                ,string.Format(CultureInfo.InvariantCulture, "0,{0}",desireHeight)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",thickness,desireHeight-thickness)
                 , string.Format("{0},{1}",thickness,thickness)
             };
         return Geometry.Parse("M " + string.Join(" ", nDatas));
@@ -431,10 +432,10 @@ public class RectangleStyleAdorner : Adorner
     private System.Windows.Media.Geometry getGeometryE(double desireWidth, double desireHeight, int thickness)
     {
         var nDatas = new string[]{
-                 string.Format("{0},0",desireWidth)
-                ,string.Format("{0},{1}",desireWidth-thickness,thickness)
-                ,string.Format("{0},{1}",desireWidth-thickness,desireHeight-thickness)
-                ,string.Format("{0},{1}",desireWidth,desireHeight)
+                 string.Format(CultureInfo.InvariantCulture, "{0},0",desireWidth)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth-thickness,thickness)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth-thickness,desireHeight-thickness)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth,desireHeight)
             };
         return Geometry.Parse("M " + string.Join(" ", nDatas));
     }
@@ -442,10 +443,10 @@ public class RectangleStyleAdorner : Adorner
     private System.Windows.Media.Geometry getGeometryS(double desireWidth, double desireHeight, int thickness)
     {
         var nDatas = new string[]{
-                 string.Format("{0},{1}",desireWidth,desireHeight)
-                ,string.Format("{0},{1}",desireWidth-thickness,desireHeight-thickness)
-                ,string.Format("{0},{1}",thickness,desireHeight-thickness)
-                , string.Format("0,{0}", desireHeight)
+                 string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth,desireHeight)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",desireWidth-thickness,desireHeight-thickness)
+                ,string.Format(CultureInfo.InvariantCulture, "{0},{1}",thickness,desireHeight-thickness)
+                , string.Format(CultureInfo.InvariantCulture, "0,{0}", desireHeight)
             };
         return Geometry.Parse("M " + string.Join(" ", nDatas));
     }

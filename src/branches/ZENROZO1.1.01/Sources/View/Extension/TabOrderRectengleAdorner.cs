@@ -71,7 +71,7 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
             _Xml = frameworkElement.DataContext as XMLCommonProfile;
             if (_Xml != null)
             {
-                _Xml.PropertyChanged += new PropertyChangedEventHandler(_Xml_PropertyChanged);
+                PropertyChangedEventManager.AddHandler(_Xml, _Xml_PropertyChanged, string.Empty);
             }
 
             this.Name = CommonConstants.ControlTabOrderAdorner;
@@ -117,15 +117,6 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
 
             formattedText.TextAlignment = TextAlignment.Center;
 
-            DashBorderAdorner adorner = new DashBorderAdorner(this.AdornedElement, false);
-
-            //タブ順序表示用の色付き枠線
-            //コントロールを覆うように表示させたいので、tabOrderの
-            //Adornerとは別のAdornerを使用する
-            var adornerLayer = AdornerLayer.GetAdornerLayer(this.AdornedElement);
-            adornerLayer.Add(adorner);
-            
-                   
             point = new Point(4, 0);
 
             Rect rect = new Rect(point, new Size(tabOrderLableWidth * 2, formattedText.Height));
@@ -133,9 +124,6 @@ namespace CYBETO.FormDesigner.Sources.View.Extension
             drawingContext.DrawRectangle(Brushes.Black, this._DrawBorderPen, rect);
 
             drawingContext.DrawText(formattedText, point);
-
-            //後始末
-            adornerLayer.Remove(adorner);
         }
         #endregion
     }

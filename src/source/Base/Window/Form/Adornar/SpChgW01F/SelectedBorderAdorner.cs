@@ -64,6 +64,8 @@ public class SelectedBorderAdorner : Adorner
         this._IsShiftDrag = false;
 
         Name = "SelectedBorderAdorner";
+        //選択中は破線の枠も表示する(同じ名前で登録し、選択枠と一緒に削除される)
+        AdornerLayer.GetAdornerLayer(element)?.Add(new DashBorderAdorner(element, false) { Name = Name });
 
         _isEnableSizeChange = isEnableSizeChange;
 
@@ -965,7 +967,7 @@ public class SelectedBorderAdorner : Adorner
         };
         cornerThumb.MouseLeave += (s, e) => 
         {
-            Mouse.OverrideCursor = Cursors.Arrow; 
+            Mouse.OverrideCursor = null; 
         };
     }
 
@@ -1060,10 +1062,6 @@ public class SelectedBorderAdorner : Adorner
 
     protected override void OnRender(DrawingContext drawingContext)
     {
-        var adorner = new DashBorderAdorner(AdornedElement, false);
-        var layer = AdornerLayer.GetAdornerLayer(AdornedElement);
-        layer.Add(adorner);
-        
         Rect rect;
         if ((this._MobileControlType & CommonConstants.SelectedMobileControlType.Resizable) != 0)
         {
@@ -1075,7 +1073,5 @@ public class SelectedBorderAdorner : Adorner
         }
         var borderPen = new Pen(_SelectedColorBrush, 1.0);
         drawingContext.DrawRectangle(null, borderPen, rect);
-
-        layer.Remove(adorner);
     }
 }
