@@ -1259,8 +1259,8 @@ namespace CYBETO.FormDesigner.Model
                         if ((xmlCommonProfile.Position.Page == page) && xmlCommonProfile.FieldName.Equals(tabOrderfieldName)
                             && xmlCommonProfile is XMLRadioButtonProfile && tabOrderField.ChildNodes.Count > 0)
                         {
-                            XMLRadioButtonProfile xmlRadioChoice = xmlCommonProfile as XMLRadioButtonProfile;
-                            this.DeserializeRadioChoices(tabOrderField, xmlRadioChoice);
+                            XMLRadioButtonProfile radioProfile = xmlCommonProfile as XMLRadioButtonProfile;
+                            this.DeserializeRadioChoices(tabOrderField, radioProfile);
                         }
 
                         this.LoadNode2PageInfo(loadPageInfos, fieldNode, xmlNamespaceManager);
@@ -1445,9 +1445,9 @@ namespace CYBETO.FormDesigner.Model
             }
             else
             {
-                var control2 = control as Control;
-                byte a = ((Color)control2.Background.GetValue(SolidColorBrush.ColorProperty)).A;
-                control2.Background = new SolidColorBrush(Color.FromArgb(a, 255, 153, 153));
+                var receiver = control as Control;
+                byte a = ((Color)receiver.Background.GetValue(SolidColorBrush.ColorProperty)).A;
+                receiver.Background = new SolidColorBrush(Color.FromArgb(a, 255, 153, 153));
             }
         }
 
@@ -1484,8 +1484,8 @@ namespace CYBETO.FormDesigner.Model
 
             try
             {
-                Type Type1 = XMLProfilesHelper.GetProfileType(Type.FirstChild.Value, SubType.FirstChild.Value);
-                this.DeserializeNode2PageInfos(Type1, pageInfos, node);
+                Type profileType = XMLProfilesHelper.GetProfileType(Type.FirstChild.Value, SubType.FirstChild.Value);
+                this.DeserializeNode2PageInfos(profileType, pageInfos, node);
             }
             catch (Exception)
             {        // 不正なXMLデータの場合は読込しない

@@ -143,14 +143,14 @@ namespace CYBETO.FormDesigner.Model.CommonDataComponents
             {
                 return true;
             }
-            string znHalfText;
-            if (viewModel.UpdateFieldName(currentEditControl.Text, out znHalfText))
+            string orgName;
+            if (viewModel.UpdateFieldName(currentEditControl.Text, out orgName))
             {
                 viewModel.IsConfirmedFieldName = true;
                 return true;
             }
             ShowFieldNameError(currentEditControl.Text);
-            currentEditControl.Text = znHalfText;
+            currentEditControl.Text = orgName;
             currentEditControl.Focus();
             return false;
         }

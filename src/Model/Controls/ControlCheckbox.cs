@@ -90,12 +90,12 @@ namespace CYBETO.FormDesigner.Model.Controls
                     viewbox.Child = border;
                 }
 
-                var superCheckbox = ((viewbox.Child as Border).Child as CheckBox);
+                var innerCheckbox = ((viewbox.Child as Border).Child as CheckBox);
                
                 var profile = newValue as XMLCheckBoxProfile;
-                superCheckbox.DataContext = newValue;
+                innerCheckbox.DataContext = newValue;
                 const string DataContextName = "DataContext";
-                BindPropertyOwnSource(superCheckbox, CheckBox.IsCheckedProperty, DataContextName + profile.GetBindingIsCheckBoxChecked());      
+                BindPropertyOwnSource(innerCheckbox, CheckBox.IsCheckedProperty, DataContextName + profile.GetBindingIsCheckBoxChecked());      
             }
         }
 

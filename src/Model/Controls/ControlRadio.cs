@@ -90,13 +90,13 @@ namespace CYBETO.FormDesigner.Model.Controls
                     viewbox.Child = border;
                 }
 
-                var superRadioButton = ((viewbox.Child as Border).Child as RadioButton);
+                var innerRadioButton = ((viewbox.Child as Border).Child as RadioButton);
                
                 var profile = newValue as XMLRadioChoice;
-                superRadioButton.DataContext = newValue;
+                innerRadioButton.DataContext = newValue;
 
                 const string DataContextName = "DataContext";
-                BindPropertyOwnSource(superRadioButton, RadioButton.IsCheckedProperty, DataContextName + profile.GetBindingIsSelected());
+                BindPropertyOwnSource(innerRadioButton, RadioButton.IsCheckedProperty, DataContextName + profile.GetBindingIsSelected());
             }
         }
 
