@@ -23,7 +23,7 @@ namespace CYBETO.FormDesigner.Model.Controls
 
         public abstract Common.Const.CommonConstants.AddControlType Type();
 
-        public abstract FrameworkElement ContentControl(bool isBindSizeWidthDataContext =true);
+        public abstract FrameworkElement ContentControl(bool isBindSizeWithDataContext =true);
 
         public virtual void BindPropertyOwnSource(FrameworkElement source, DependencyProperty property, string path, 
             UpdateSourceTrigger trigger = UpdateSourceTrigger.PropertyChanged, BindingMode mode = BindingMode.TwoWay)

@@ -153,7 +153,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                                                             IsStrokeSpecified = specified;
                                                             SetProperty(ref _IsStroke, set);
                                                         }, ref _IsStroke, value, IsStrokeSpecified);
-                SetBorderColorBSpecified(_IsStroke);
+                SetBorderColorSpecified(_IsStroke);
 
                 // 境界線カラー表示
                 if (_IsStroke)
@@ -317,7 +317,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
         /// 枠線の色の属性を有効にする
         /// </summary>
         /// <param name="specifiled">true:有効にする false:無効にする</param>
-        private void SetBorderColorBSpecified(bool specifiled)
+        private void SetBorderColorSpecified(bool specifiled)
         {
             BorderColorRSpecified = specifiled;
             BorderColorGSpecified = specifiled;

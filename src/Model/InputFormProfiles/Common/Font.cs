@@ -168,7 +168,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
                 UndoRedoManager.Instance.IsAccumulationMode = true;
 
                 SetPropertyWithUndo((set, control, specified) => SetProperty(ref _IsFontCheck, set), ref _IsFontCheck, value, false);
-                SetFontColorBSpecified(_IsFontCheck);
+                SetFontColorSpecified(_IsFontCheck);
 
                 // フォントカラー表示
                 if (_IsFontCheck)
@@ -392,7 +392,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles.Common
         /// フォントの色の属性を有効にする
         /// </summary>
         /// <param name="specifiled">true:有効にする false:無効にする</param>
-        private void SetFontColorBSpecified(bool specifiled)
+        private void SetFontColorSpecified(bool specifiled)
         {
             FontColorRSpecified = specifiled;
             FontColorGSpecified = specifiled;
