@@ -618,7 +618,7 @@ namespace CYBETO.FormDesigner.Model
         /// <returns></returns>
         private XMLCommonProfile GetExistSameNameAtTargetPage(InputFormPageInfo pageInfo, string name, XMLCommonProfile xml, bool isSkipSameControlType = false)
         {
-            foreach (var pro in pageInfo.XMLProfilesInDisplay as ReadOnlyObservableCollection<XMLCommonProfile>)
+            foreach (var pro in pageInfo.XMLProfilesInDisplay)
             {
                 if (!pro.Equals(xml))
                 {

@@ -986,7 +986,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         {
             foreach (var collection in collections)
             {
-                var np = (NotificationPropertyBase)collection;
+                var np = collection;
                 if (np != null)
                 {
                     np.PropertyChanged += XMLPropertyChanged;

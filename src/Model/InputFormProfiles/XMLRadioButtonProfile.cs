@@ -452,7 +452,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         /// <returns></returns>
         public bool IsSameValueInGruop(string value, XMLRadioChoice xml = null)
         {
-            return RadioChoices.RadioChoiceList.Any(x => (object)xml != (object)x && x.DisplayValue == value && x.IsDelete == false);
+            return RadioChoices.RadioChoiceList.Any(x => xml != x && x.DisplayValue == value && x.IsDelete == false);
         }
 
         /// <summary>
