@@ -1710,7 +1710,6 @@ namespace CYBETO.FormDesigner.Model
         public int GetCountTargetPageControls(int page)
         {
             var field = GetPageInfo(this.PageInfos, page).XMLProfilesInDisplay;
-            var controls = new List<FrameworkElement>();
             int count = 0;
             foreach (var subfield in field)
             {

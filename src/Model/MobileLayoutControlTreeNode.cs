@@ -788,8 +788,7 @@ namespace CYBETO.FormDesigner.Model
             {
                 actualWidthInPath = 0;
             }
-            var f = controlPanel.ActualWidth - actualWidthInPath - contentControl.Margin.Left - contentControl.Margin.Right;
-            AvailableWidthInRow = (decimal) f;
+            AvailableWidthInRow = (decimal)(controlPanel.ActualWidth - actualWidthInPath - contentControl.Margin.Left - contentControl.Margin.Right);
         }
 
         public void ResizeLineBreakBorder(double width)
