@@ -188,7 +188,7 @@ namespace CYBETO.FormDesigner.Model
                 this.FieldNameText = xml.DisplayFieldName;
             }
 
-            if (control != null && control.Name.Equals(@"ParentRadio"))
+            if (control != null && control.Name.Equals(CommonConstants.ParentRadio))
             {
                 this.IsRadioParent = true;
             }

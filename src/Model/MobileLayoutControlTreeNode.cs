@@ -815,9 +815,9 @@ namespace CYBETO.FormDesigner.Model
         public CommonConstants.SelectedMobileControlType GetControlType()
         {
             CommonConstants.SelectedMobileControlType controlType = CommonConstants.SelectedMobileControlType.Fixed;
-            var isTextControl = this.LayoutType == 1 || this.LayoutType == 3;
+            var isTextControl = this.LayoutType == (ushort)CommonConstXML.ProfileType.Text || this.LayoutType == (ushort)CommonConstXML.ProfileType.Box;
             var hasHandwritingInput = false;
-            var isArrangable = isTextControl || (this.LayoutType == 2 && this.LayoutSubtype == 2);
+            var isArrangable = isTextControl || (this.LayoutType == (ushort)CommonConstXML.ProfileType.Button && this.LayoutSubtype == (ushort)CommonConstXML.SubType.Check);
 
             if (isTextControl)
             {
