@@ -57,7 +57,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         /// XMLプロファイルのサブフォーマット
         /// </summary>
         [XmlElement("SubType")]
-        public override CommonConstXML.SubType SubType { get; set; } = CommonConstXML.SubType.Radio;
+        public override CommonConstXML.SubType SubType { get; set; } = CommonConstXML.SubType.Combo;
 
         /// <summary>
         /// XMLComboBoxProfileのインスタンスを生成する
@@ -90,7 +90,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             }
             if (e.PropertyName == "IsAllowEdit")
             {
-                SubType = comboListBox.IsAllowEdit ? CommonConstXML.SubType.Check : CommonConstXML.SubType.Radio;
+                SubType = comboListBox.IsAllowEdit ? CommonConstXML.SubType.ComboEdit : CommonConstXML.SubType.Combo;
             }
         }
 
