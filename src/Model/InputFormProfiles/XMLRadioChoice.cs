@@ -1229,21 +1229,21 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
 
             // フィールドの右横の座標位置
             double fieldSizeX = ProfileWidth + PointSX;
-            double pixelWidth;
+            double pdfWidth;
             if (resultPdfPageSizeGet)
             {
-                pixelWidth = pageRightWidth;
+                pdfWidth = pageRightWidth;
             }
             else
             {
-                pixelWidth = PixelToPoint(PDFFileManager.Instance.ImageEqualTimesWidth);
+                pdfWidth = PixelToPoint(PDFFileManager.Instance.ImageEqualTimesWidth);
             }
 
-            if (fieldSizeX > pixelWidth)
+            if (fieldSizeX > pdfWidth)
             {
                 // フィールドの座標位置の横幅がはみ出る場合は、
                 // はみ出してる分を座標位置から減算
-                var overWidth = fieldSizeX - pixelWidth;
+                var overWidth = fieldSizeX - pdfWidth;
 
                 if (PointSX - overWidth >= 0)
                 {
@@ -1255,29 +1255,29 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     PointSX = 0;
 
                     // 座標位置x以上はみ出てはいけない場合は幅の修正
-                    if (ProfileWidth > pixelWidth)
+                    if (ProfileWidth > pdfWidth)
                     {
-                        ProfileWidth = pixelWidth;
+                        ProfileWidth = pdfWidth;
                     }
                 }
             }
 
             // フィールドの高さと、座標位置のｙ値から縦のOVERチェック
             double fieldSizeY = ProfileHeight + PointSY;
-            double pixelHeight;
+            double pdfHeight;
             if (resultPdfPageSizeGet)
             {
-                pixelHeight = pageRightHeight;
+                pdfHeight = pageRightHeight;
             }
             else
             {
-                pixelHeight = PixelToPoint(PDFFileManager.Instance.ImageEqualTimesHeight);
+                pdfHeight = PixelToPoint(PDFFileManager.Instance.ImageEqualTimesHeight);
             }
-            if (fieldSizeY > pixelHeight)
+            if (fieldSizeY > pdfHeight)
             {
                 // フィールドの座標位置の高さがはみ出る場合は、
                 // はみ出してる分を座標位置から減算
-                var overHeight = fieldSizeY - pixelHeight;
+                var overHeight = fieldSizeY - pdfHeight;
 
                 if (PointSY - overHeight >= 0)
                 {
@@ -1289,9 +1289,9 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     PointSY = 0;
 
                     // 高さがはみ出てはいけない場合は高さの修正
-                    if (ProfileHeight > pixelHeight)
+                    if (ProfileHeight > pdfHeight)
                     {
-                        ProfileHeight = pixelHeight;
+                        ProfileHeight = pdfHeight;
                     }
                 }
             }
