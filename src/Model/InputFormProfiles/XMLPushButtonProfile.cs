@@ -400,8 +400,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 var specifiedProp = this.GetType().GetProperty(vName + CommonConstants.XmlIgnoreSuffix);
                 if (specifiedProp != null && specifiedProp.PropertyType == typeof(bool))
                 {
-                    var specified = (bool)specifiedProp.GetValue(this);
-                    return specified;
+                    return (bool)specifiedProp.GetValue(this);
                 }
             }
             return true;
@@ -445,9 +444,8 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             root.Namespace = CommonConstXML.Namespace;
             foreach (var action in actions)
             {
-                var setValue = action;
-                var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(setValue.GetType(), root);
-                xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
+                var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(action.GetType(), root);
+                xmlSerializer.Serialize(writer, action, xmlSerializerNamespaces);
             }
             writer.WriteEndElement();
         }
