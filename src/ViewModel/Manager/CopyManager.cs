@@ -405,8 +405,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
                 if (currBaseXml != null)
                 {
                     CommonDataManager.Instance.ReflectControlScall(copy, PDFFileManager.Instance.GetMagnification());
-                    Point point2 = new Point(currBaseXml.GetPixelSX() + dX, currBaseXml.GetPixelSY() + dY);
-                    CommonDataManager.Instance.AddControlOnCanvasNotOverlap(copy, point2,
+                    Point pastePoint = new Point(currBaseXml.GetPixelSX() + dX, currBaseXml.GetPixelSY() + dY);
+                    CommonDataManager.Instance.AddControlOnCanvasNotOverlap(copy, pastePoint,
                         CommonConstants.PasteDirectionType.LowerRight, true);
                     currBaseXml.NewFieldName = "";
                     Instance.IsPastedWithMouse = true;

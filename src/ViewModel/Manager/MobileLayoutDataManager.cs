@@ -283,8 +283,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         }
 
         private void InsertOriginalPos(ObservableCollection<ControlTreeNode> collection, MobileLayoutControlTreeNode node) {
-            ControlTreeNode temp = collection.FirstOrDefault(x => x.ControlTreePos > node.ControlTreePos); 
-            int index = (temp == null) ? collection.Count : collection.IndexOf(temp);
+            ControlTreeNode nextNode = collection.FirstOrDefault(x => x.ControlTreePos > node.ControlTreePos); 
+            int index = (nextNode == null) ? collection.Count : collection.IndexOf(nextNode);
             if (index < 0) {
                 index = 0;
             }
@@ -519,13 +519,13 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         {
             if (!File.Exists(CommonConstants.SPDPrinterInfoPath)) { return false; }
 
-            StringBuilder temp = new StringBuilder(256);
-            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, temp, Convert.ToUInt32(temp.Capacity), ".\\SPDPrinterInfo.ini") <= 0)
+            StringBuilder buffer = new StringBuilder(256);
+            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, buffer, Convert.ToUInt32(buffer.Capacity), ".\\SPDPrinterInfo.ini") <= 0)
             {
                 return false;
             }
 
-            DriverGroupName = temp.ToString();
+            DriverGroupName = buffer.ToString();
             return true;
         }
 

@@ -190,13 +190,13 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
         /// <returns></returns>
         public bool UpdateSelectedControlsFontSizes(String newFontSize, out string resultFontSize)
         {
-            bool isReset =
+            bool isUpdated =
                 CommonDataManager.Instance.UpdateSelectedControlsFontSizes(newFontSize);
 
             resultFontSize = 
                 CommonDataManager.Instance.BaseControlXMLSettings.CurrentFontSize;
 
-            return isReset;
+            return isUpdated;
         }
 
         #endregion
@@ -567,24 +567,24 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
         private decimal GetEnableMovedMaxControlCanvasPos(decimal minValue, decimal maxValue, ref double dependentValue)
         {
             // コントロール移動可能な最大横幅(points)を取得する。
-            Decimal control = maxValue - (Decimal)dependentValue;
+            Decimal movableValue = maxValue - (Decimal)dependentValue;
 
             // 保持している最大値より小さい場合は最小値返却
-            if (control < minValue)
+            if (movableValue < minValue)
             {
                 // コンバート前に値を戻すため変更
                 dependentValue = (double)(maxValue - minValue);
                 return minValue;
             }
             // 最大値より多い場合最大値を返却
-            else if (control > maxValue)
+            else if (movableValue > maxValue)
             {
                 // コンバート前に値を戻すため変更
                 dependentValue = (double)maxValue;
                 return maxValue;
             }
 
-            return control;
+            return movableValue;
         }
 
         #endregion

@@ -36,12 +36,12 @@ namespace CYBETO.FormDesigner.ViewModel.Manager.UndoRedo
 
             this._CurrentTabItem = CommonDataManager.Instance.ViewConnector.CurrentTabItem;
             this._SelectedControls = new List<FrameworkElement>();
-            foreach (var control1 in CommonDataManager.Instance.ReadOnlySelectedControls)
+            foreach (var selectedControl in CommonDataManager.Instance.ReadOnlySelectedControls)
             {
-                if (!((control1?.DataContext as Model.InputFormProfiles.XMLCommonProfile) is Model.InputFormProfiles.XMLRadioChoice) ||
-                    !string.IsNullOrEmpty((control1?.DataContext as Model.InputFormProfiles.XMLRadioChoice).DisplayValue))
+                if (!((selectedControl?.DataContext as Model.InputFormProfiles.XMLCommonProfile) is Model.InputFormProfiles.XMLRadioChoice) ||
+                    !string.IsNullOrEmpty((selectedControl?.DataContext as Model.InputFormProfiles.XMLRadioChoice).DisplayValue))
                 {
-                    this._SelectedControls.Add(control1);
+                    this._SelectedControls.Add(selectedControl);
                 }                
             }
         }

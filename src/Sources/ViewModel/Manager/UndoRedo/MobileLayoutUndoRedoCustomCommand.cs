@@ -29,8 +29,8 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
             if (this._undoRedoArgs != null) 
             {
                 _redoAction?.Invoke(this._targetNode, this._undoRedoArgs.ParentNode, this._undoRedoArgs.Index, _undoRedoArgs.RelativeNodes?.OrderByDescending(x => x.ControlTreePos)?.ToArray());
-                int _outParam = 0;
-                MobileLayoutDataManager.Instance.ReIndexTreeNodes(MobileLayoutDataManager.Instance.ViewConnector.MobileLayoutTreeRoot, ref _outParam);
+                int index = 0;
+                MobileLayoutDataManager.Instance.ReIndexTreeNodes(MobileLayoutDataManager.Instance.ViewConnector.MobileLayoutTreeRoot, ref index);
                 MobileLayoutDataManager.Instance.NotifyRedrawPreview();
                 RestoreSelectedState(_targetNode, _undoRedoArgs.RelativeNodes);
             }
@@ -57,8 +57,8 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
             if (this._undoRedoArgs != null) 
             {
                 _undoAction?.Invoke(this._targetNode, this._undoRedoArgs.ParentNode, this._undoRedoArgs.Index, _undoRedoArgs.RelativeNodes?.OrderByDescending(x => x.ControlTreePos)?.ToArray());
-                int _outParam = 0;
-                MobileLayoutDataManager.Instance.ReIndexTreeNodes(MobileLayoutDataManager.Instance.ViewConnector.MobileLayoutTreeRoot, ref _outParam);
+                int index = 0;
+                MobileLayoutDataManager.Instance.ReIndexTreeNodes(MobileLayoutDataManager.Instance.ViewConnector.MobileLayoutTreeRoot, ref index);
                 MobileLayoutDataManager.Instance.NotifyRedrawPreview();
                 RestoreSelectedState(_targetNode, _undoRedoArgs.RelativeNodes);
             }
