@@ -11,7 +11,7 @@ using CYBETO.FormDesigner.Model.InputFormProfiles;
 using CYBETO.FormDesigner.Model.InputFormProfiles.ComboBox;
 using CYBETO.FormDesigner.ViewModel.Manager;
 using CYBETO.FormDesigner.ViewModel.Manager.UndoRedo;
-using x = System.Collections;
+using System.Collections;
 
 namespace CYBETO.FormDesigner.ViewModel.TabProperties
 {
@@ -273,7 +273,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
         /// </summary>
         /// <param name="addItems">added items</param>
         /// <param name="removedItems">removed items</param>
-        public void ReflectSelectedItem(x.IList addItems, x.IList removedItems)
+        public void ReflectSelectedItem(IList addItems, IList removedItems)
         {
             if (this.CurrentXMLProfile == null)
             {
