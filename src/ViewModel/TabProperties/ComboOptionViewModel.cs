@@ -248,8 +248,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
             UndoRedoManager.Instance.IsAccumulationMode = true;
 
             ComboChoice target = this.CurrentXMLProfile.ComboChoices.ComboChoiceList[index];
-            string result;
-            result = this.CheckEditable(listName, listValue, target.Name);
+            string result = this.CheckEditable(listName, listValue, target.Name);
             if (!string.IsNullOrEmpty(result))
             {
                 UndoRedoManager.Instance.IsAccumulationMode = false;

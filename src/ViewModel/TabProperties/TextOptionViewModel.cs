@@ -61,8 +61,7 @@ namespace CYBETO.FormDesigner.ViewModel.TabProperties
                 }
                 else if (changeValue != CommonConstants.TextState.None)
                 {
-                    var value1 = string.Copy(this.CurrentXMLProfile.TextFieldItemAttr.DefaultValue.Replace("\r\n", " "));
-                    this.CurrentXMLProfile.TextFieldItemAttr.DefaultValue = value1;
+                    this.CurrentXMLProfile.TextFieldItemAttr.DefaultValue = string.Copy(this.CurrentXMLProfile.TextFieldItemAttr.DefaultValue.Replace("\r\n", " "));
                 }
 
                 this.SetProperty(ref this._TextType, changeValue);
