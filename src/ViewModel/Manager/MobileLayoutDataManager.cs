@@ -269,7 +269,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
 
                 if (xml.IsControlDeletedFromTree)
                 {
-                    groupParent.ControlTreeNodes.Add((ControlTreeNode)subChildNode);
+                    groupParent.ControlTreeNodes.Add(subChildNode);
                     groupParent.ControlTreeNodes = new ObservableCollection<ControlTreeNode>(groupParent.ControlTreeNodes.OrderBy(i => (i.Control.DataContext as XMLRadioChoice).ControlTreePositionRadioChild));
                     subChildNode.ParentNode = groupParent;
                 }
@@ -396,7 +396,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             if (moveNode.ParentNode != destParentNode) {
                 moveNode.ParentNode.ControlTreeNodes.Remove(moveNode);
                 destParentNode.ControlTreeNodes.Insert(destIndex, moveNode);
-                moveNode.ParentNode = (MobileLayoutControlTreeNode)destParentNode;
+                moveNode.ParentNode = destParentNode;
             }
             else { 
                 destParentNode.ControlTreeNodes.Move(destParentNode.ControlTreeNodes.IndexOf(moveNode), Math.Min(destIndex, destParentNode.ControlTreeNodes.Count - 1));
