@@ -1,4 +1,5 @@
 using System;
+using CYBETO.FormDesigner.Model;
 
 namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
 {
@@ -8,7 +9,7 @@ namespace CYBETO.FormDesigner.Sources.ViewModel.Manager.UndoRedo
     public class MobileLayoutUndoRedoEventArgs : EventArgs
     {
         public int Index { get; set; }
-        public global::CYBETO.FormDesigner.Model.MobileLayoutControlTreeNode ParentNode { get; set; }
-        public global::CYBETO.FormDesigner.Model.MobileLayoutControlTreeNode[] RelativeNodes { get; set; }
+        public MobileLayoutControlTreeNode ParentNode { get; set; }
+        public MobileLayoutControlTreeNode[] RelativeNodes { get; set; }
     }
 }
