@@ -520,7 +520,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             if (!File.Exists(CommonConstants.SPDPrinterInfoPath)) { return false; }
 
             StringBuilder buffer = new StringBuilder(256);
-            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, buffer, Convert.ToUInt32(buffer.Capacity), ".\\SPDPrinterInfo.ini") <= 0)
+            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, buffer, Convert.ToUInt32(buffer.Capacity), CommonConstants.SPDPrinterInfoPath) <= 0)
             {
                 return false;
             }
