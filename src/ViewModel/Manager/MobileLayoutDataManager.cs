@@ -269,7 +269,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
 
                 if (xml.IsControlDeletedFromTree)
                 {
-                    groupParent.ControlTreeNodes.Add((ControlTreeNode)subChildNode);
+                    groupParent.ControlTreeNodes.Add(subChildNode);
                     groupParent.ControlTreeNodes = new ObservableCollection<ControlTreeNode>(groupParent.ControlTreeNodes.OrderBy(i => (i.Control.DataContext as XMLRadioChoice).ControlTreePositionRadioChild));
                     subChildNode.ParentNode = groupParent;
                 }
@@ -283,8 +283,8 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         }
 
         private void InsertOriginalPos(ObservableCollection<ControlTreeNode> collection, MobileLayoutControlTreeNode node) {
-            ControlTreeNode temp = collection.FirstOrDefault(x => x.ControlTreePos > node.ControlTreePos); 
-            int index = (temp == null) ? collection.Count : collection.IndexOf(temp);
+            ControlTreeNode nextNode = collection.FirstOrDefault(x => x.ControlTreePos > node.ControlTreePos); 
+            int index = (nextNode == null) ? collection.Count : collection.IndexOf(nextNode);
             if (index < 0) {
                 index = 0;
             }
@@ -396,7 +396,7 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
             if (moveNode.ParentNode != destParentNode) {
                 moveNode.ParentNode.ControlTreeNodes.Remove(moveNode);
                 destParentNode.ControlTreeNodes.Insert(destIndex, moveNode);
-                moveNode.ParentNode = (MobileLayoutControlTreeNode)destParentNode;
+                moveNode.ParentNode = destParentNode;
             }
             else { 
                 destParentNode.ControlTreeNodes.Move(destParentNode.ControlTreeNodes.IndexOf(moveNode), Math.Min(destIndex, destParentNode.ControlTreeNodes.Count - 1));
@@ -519,13 +519,13 @@ namespace CYBETO.FormDesigner.ViewModel.Manager
         {
             if (!File.Exists(CommonConstants.SPDPrinterInfoPath)) { return false; }
 
-            StringBuilder temp = new StringBuilder(256);
-            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, temp, Convert.ToUInt32(temp.Capacity), ".\\SPDPrinterInfo.ini") <= 0)
+            StringBuilder buffer = new StringBuilder(256);
+            if (GetPrivateProfileString(CommonConstants.SPDPrinterInfoSection, CommonConstants.SPDPrinterInfoKey, string.Empty, buffer, Convert.ToUInt32(buffer.Capacity), CommonConstants.SPDPrinterInfoPath) <= 0)
             {
                 return false;
             }
 
-            DriverGroupName = temp.ToString();
+            DriverGroupName = buffer.ToString();
             return true;
         }
 
