@@ -114,7 +114,7 @@ namespace CYBETO.FormDesigner.Sources.View
 
             // 手寫フィールドの場合は縦横比が一定になる様に、
             // XMLのサイズに合わせる
-            if ((CommonConstXML.Handwriting)(textfield.TextFieldFormAttribute?.Handwriting 
+            if ((textfield.TextFieldFormAttribute?.Handwriting 
                 ?? CommonConstXML.Handwriting.OFF) != CommonConstXML.Handwriting.OFF)
             {
                 var size = Size.Empty;
