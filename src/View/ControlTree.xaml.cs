@@ -724,7 +724,6 @@ namespace CYBETO.FormDesigner.View
 
         // Judge if should the drag and drop
         private bool IsMoveControl(List<TreeViewItem> DragNode ,ControlTreeNode targetNode) {
-            bool flag = true;
             if (DragNode.Count > 1) {
                 foreach (TreeViewItem item in DragNode) {
                     ControlTreeNode dragNode = item.DataContext as ControlTreeNode;
@@ -733,7 +732,7 @@ namespace CYBETO.FormDesigner.View
                     }
                 }
             }
-            return flag;
+            return true;
         }
 
         /// <summary>

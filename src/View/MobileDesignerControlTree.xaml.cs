@@ -211,7 +211,6 @@ namespace CYBETO.FormDesigner.View
             }
 
             if (treeViewItem == null) return;
-            _ = treeViewItem.DataContext;
             if (treeViewItem != null)
             {
                 Point p = e.GetPosition(treeViewItem);
@@ -254,7 +253,7 @@ namespace CYBETO.FormDesigner.View
                 if (e.LeftButton == MouseButtonState.Pressed && IsDrag && !isVisible && !IsKeyDownShift() && !IsKeyDownControl())
                 {
                     IsEscaped = false;
-                    _ = DragDrop.DoDragDrop(
+                    DragDrop.DoDragDrop(
                         TreeView,
                         this._SelectedItems,
                         DragDropEffects.Move);
@@ -422,7 +421,6 @@ namespace CYBETO.FormDesigner.View
 
             tvItem.IsSelected = false;
             tvItem.Focus();
-            _ = tvItem.DataContext;
             if (this.IsPushUpDownKey)
             {
                 this.IsPushUpDownKey = false;

@@ -62,12 +62,7 @@ namespace CYBETO.FormDesigner.View.Adorners
             {
                 PropertyChangedEventManager.AddHandler(_Xml, TextboxPropertyChanged, "DisplayFieldName");
 
-                Border border = _Xml.Border;
                 this.IsVisibleBorder = _Xml.IsVisibleBorder;
-            }
-            else
-            {
-                new Border();
             }
 
             this._DrawFieldNameBoxAction = this.GetFieldNameBoxAction();
