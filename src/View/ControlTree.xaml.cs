@@ -93,7 +93,7 @@ namespace CYBETO.FormDesigner.View
                     p.Y = 6;
                     var itemRect = control.TransformToVisual(control).TransformBounds(new Rect(control.RenderSize));
                     Point leftPoint = new Point(-50, itemRect.Top);
-                    Point rightPoint = new Point(1 * 100, itemRect.Top);
+                    Point rightPoint = new Point(100, itemRect.Top);
                     leftPoint.Y = control.ActualHeight;
                     rightPoint.Y = control.ActualHeight;
                     this.adorner = new CarretLineAdorner(control, leftPoint, rightPoint, p);
@@ -147,7 +147,7 @@ namespace CYBETO.FormDesigner.View
                 Point p = e.GetPosition(control);
                 var itemRect = control.TransformToVisual(control).TransformBounds(new Rect(control.RenderSize));
                 Point leftPoint = new Point(-50, itemRect.Top);
-                Point rightPoint = new Point(1 * 100, itemRect.Top);
+                Point rightPoint = new Point(100, itemRect.Top);
                 adorner = new CarretLineAdorner(control, leftPoint, rightPoint, p);
                 layer = AdornerLayer.GetAdornerLayer(control);
                 if (layer == null) return;
