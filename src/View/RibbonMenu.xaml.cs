@@ -443,7 +443,7 @@ namespace CYBETO.FormDesigner.View
                     return false; //falseで戻してキャンセルさせる
 
                 }
-                System.Environment.ExitCode = 1;
+                System.Environment.ExitCode = (int)CommonConstStatusCode.ExitCode.ContinueWithForm;
                 return true;
             }
 
@@ -943,13 +943,13 @@ namespace CYBETO.FormDesigner.View
             }
 
             //正常終了コード追加
-            if (Environment.ExitCode == 1 /* xml作成処理成功 */)
+            if (Environment.ExitCode == (int)CommonConstStatusCode.ExitCode.ContinueWithForm /* xml作成処理成功 */)
             {
-                Environment.ExitCode = 4;
+                Environment.ExitCode = (int)CommonConstStatusCode.ExitCode.ContinueWithFormAndMobile;
             }
             else
             {
-                Environment.ExitCode = 5;
+                Environment.ExitCode = (int)CommonConstStatusCode.ExitCode.ContinueWithMobile;
             }
 
             return true;

@@ -123,7 +123,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
             {   // 属性を使用するのチェックをつけた瞬間
                 // 何もしない
             }
-            else if (Type == 1)
+            else if (Type == (int)CommonConstXML.Type_FormAttribute.String)
             {   // 属性の型が文字列の場合
                 // 文字列のパターンを表示
                 this.All.Visibility = Visibility.Visible;
@@ -147,7 +147,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
                 // スペース許可チェック欄の押下を許可する。
                 this.SpaceCheckBox.IsEnabled = true;
             }
-            else if (Type == 2)
+            else if (Type == (int)CommonConstXML.Type_FormAttribute.Number)
             {   // 属性の型が数値の場合
                 // 数値のパターンを表示する
                 this.Integer.Visibility = Visibility.Visible;
@@ -167,7 +167,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
                 // スペース許可欄の押下を許可する。
                 this.SpaceCheckBox.IsEnabled = true;
             }
-            else if (Type == 3)
+            else if (Type == (int)CommonConstXML.Type_FormAttribute.Date)
             {   // 属性の型が日付の場合
                 // 日付のパターンを表示する
                 this.DatedYMD.Visibility = Visibility.Visible;
