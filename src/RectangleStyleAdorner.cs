@@ -330,9 +330,9 @@ public class RectangleStyleAdorner : Adorner
     private void UpdateEnableThickness(double desireWidth, double desireHeight)
     {
         var minValue = Math.Min(desireWidth, desireHeight);
-        var dobule = _DrawBorderThickness * 2;
+        var doubleThickness = _DrawBorderThickness * 2;
         _DrawBorderPen.Thickness = _DrawBorderThickness;
-        if (dobule > minValue)
+        if (doubleThickness > minValue)
         {
             _DrawBorderPen.Thickness = minValue / 2;
         }
@@ -368,7 +368,7 @@ public class RectangleStyleAdorner : Adorner
         var penLeft = new Pen(Brushes.DarkGray, 1);
         var penRight = new Pen(Brushes.DimGray, 1);
         var desDarkGray = new SolidColorBrush(System.Windows.Media.Colors.DarkGray);
-        var desGhostWhite = new SolidColorBrush(System.Windows.Media.Colors.DimGray);
+        var desDimGray = new SolidColorBrush(System.Windows.Media.Colors.DimGray);
 
         var thickness = 5;
         var geometryN = getGeometryN(desireWidth, desireHeight, thickness);
@@ -376,8 +376,8 @@ public class RectangleStyleAdorner : Adorner
         var geometryE = getGeometryE(desireWidth, desireHeight, thickness);
         var geometryS = getGeometryS(desireWidth, desireHeight, thickness);
 
-        drawingContext.DrawGeometry(desGhostWhite, penRight, geometryN);
-        drawingContext.DrawGeometry(desGhostWhite, penRight, geometryW);
+        drawingContext.DrawGeometry(desDimGray, penRight, geometryN);
+        drawingContext.DrawGeometry(desDimGray, penRight, geometryW);
         drawingContext.DrawGeometry(desDarkGray, penLeft, geometryE);
         drawingContext.DrawGeometry(desDarkGray, penLeft, geometryS);
 

@@ -496,12 +496,12 @@ namespace CYBETO.FormDesigner.View
         /// </summary>
         private void TreeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var v = e.OriginalSource as FrameworkElement;
+            var element = e.OriginalSource as FrameworkElement;
 
-            if (v == null)
+            if (element == null)
                 return;
 
-            var treeViewItem = CommonDataManager.Instance.GetTreeViewItemFromObject(TreeView.ItemContainerGenerator, v.DataContext);
+            var treeViewItem = CommonDataManager.Instance.GetTreeViewItemFromObject(TreeView.ItemContainerGenerator, element.DataContext);
 
             if (treeViewItem == null || (treeViewItem.DataContext as ControlTreeNode).Type == null)
                 return;

@@ -95,11 +95,11 @@ namespace CYBETO.FormDesigner.View
 
             //移動
             bool ret = false;
-            foreach (TreeViewItem mytv in SelectedList)
+            foreach (TreeViewItem treeViewItem in SelectedList)
             {
-                if (mytv.DataContext != null && mytv.DataContext is MobileLayoutControlTreeNode)
+                if (treeViewItem.DataContext != null && treeViewItem.DataContext is MobileLayoutControlTreeNode)
                 {
-                    MobileLayoutControlTreeNode selectedItem = MobileLayoutDataManager.Instance.GetTreeNode((mytv.DataContext as MobileLayoutControlTreeNode).Control);
+                    MobileLayoutControlTreeNode selectedItem = MobileLayoutDataManager.Instance.GetTreeNode((treeViewItem.DataContext as MobileLayoutControlTreeNode).Control);
                     ret = this.MobileDesignerControlTreeViewModel.MoveNode(selectedItem, direction);
                 }
             }
@@ -564,10 +564,10 @@ namespace CYBETO.FormDesigner.View
                 droppedIndex = targetNode.ParentNode.ControlTreeNodes.IndexOf(targetNode) + (IsLastNode ? 1 : 0);
             }
 
-            IEnumerable<TreeViewItem> Sender = dragItems.OrderByDescending(x => (x.DataContext as MobileLayoutControlTreeNode).ControlTreePos);
-            foreach (TreeViewItem treeView in Sender)
+            IEnumerable<TreeViewItem> sortedDragItems = dragItems.OrderByDescending(x => (x.DataContext as MobileLayoutControlTreeNode).ControlTreePos);
+            foreach (TreeViewItem dragItem in sortedDragItems)
             {
-                MobileLayoutControlTreeNode oldNode = treeView.DataContext as MobileLayoutControlTreeNode;
+                MobileLayoutControlTreeNode oldNode = dragItem.DataContext as MobileLayoutControlTreeNode;
 
                 if (targetNode.ParentNode.ControlTreeNodes.Contains(oldNode))
                 {

@@ -105,8 +105,8 @@ namespace CYBETO.FormDesigner.View.TabProperties
             ListBoxItem item = sender as ListBoxItem;
             if ((null != item) && item.IsSelected)
             {
-                ComboChoice partitionundo = item.DataContext as ComboChoice;
-                ComboOptionViewModel.ListBoxMouseDownToSelectedItem(partitionundo);
+                ComboChoice comboChoice = item.DataContext as ComboChoice;
+                ComboOptionViewModel.ListBoxMouseDownToSelectedItem(comboChoice);
             }
         }
 

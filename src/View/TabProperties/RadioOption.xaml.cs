@@ -53,11 +53,11 @@ namespace CYBETO.FormDesigner.View.TabProperties
 
         private void ComboBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ComboBoxItem interalComboBox = (sender as ComboBox)?.SelectedItem as ComboBoxItem;
-            if (interalComboBox == null)
+            ComboBoxItem selectedItem = (sender as ComboBox)?.SelectedItem as ComboBoxItem;
+            if (selectedItem == null)
                 return;
 
-            this.RadioOptionViewModel.SetChangeStyleByName(interalComboBox.Tag.ToString());
+            this.RadioOptionViewModel.SetChangeStyleByName(selectedItem.Tag.ToString());
         }
 
         private void optionValue_PreviewKeyDown(object sender, KeyEventArgs e)
@@ -90,17 +90,17 @@ namespace CYBETO.FormDesigner.View.TabProperties
             if (value == this.RadioOptionViewModel.CurrentXMLProfile.DisplayValue)
                 return;
 
-            string oldValue = value;
+            string resetValue = value;
             this.RadioOptionViewModel.ValidateNewValue(value);
             if (this.RadioOptionViewModel.CurrentXMLProfile.HasErrors == true)
             {
                 const string FIELD_NAME = "DisplayValue";
                 this.RadioOptionViewModel.CurrentXMLProfile.ClearError(FIELD_NAME);
-                oldValue = this.RadioOptionViewModel.CurrentXMLProfile.DisplayValue;
+                resetValue = this.RadioOptionViewModel.CurrentXMLProfile.DisplayValue;
             }
 
             ///更新value狀態
-            this.RadioOptionViewModel.SetEndEditValue(oldValue);
+            this.RadioOptionViewModel.SetEndEditValue(resetValue);
         }
 
         //字體顏色預載
@@ -112,7 +112,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
         private void SetBackgroundPropertyBinding(string bindingPath, MouseEventArgs e)
         {
 
-            Binding generalCommandBinding = Common.Utils.BindingUtils.SetBinding
+            Binding colorBinding = Common.Utils.BindingUtils.SetBinding
                                                 (
                                                 bindingPath, 
                                                 new ColorToSolidColorBrush(), 
@@ -120,9 +120,9 @@ namespace CYBETO.FormDesigner.View.TabProperties
                                                 UpdateSourceTrigger.PropertyChanged
                                                 );
 
-            if (generalCommandBinding != null)
+            if (colorBinding != null)
             {
-                (e.MouseDevice.DirectlyOver as FrameworkElement).SetBinding(Control.BackgroundProperty, generalCommandBinding);
+                (e.MouseDevice.DirectlyOver as FrameworkElement).SetBinding(Control.BackgroundProperty, colorBinding);
             }
         }
     }
