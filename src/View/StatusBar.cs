@@ -51,7 +51,7 @@ namespace CYBETO.FormDesigner.View
         /// </summary>
         /// <param name="sender">イベント発生オブジェクト</param>
         /// <param name="e">RoutedEventArgs</param>
-        void FieldNameLostFocus(object sender, System.Windows.RoutedEventArgs e)
+        void CurrentPageTextLostFocus(object sender, System.Windows.RoutedEventArgs e)
         {
             UpdatePageNumView(sender as TextBox);
         }
