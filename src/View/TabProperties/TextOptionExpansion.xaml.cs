@@ -570,7 +570,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
                 Owner = System.Windows.Application.Current.MainWindow,//オーナーウィンドウ設定
                 WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner,//画面中央表示
                 ShowInTaskbar = false,//タスクバーに表示しない
-                main = tmpTextOptionExpansionDetailInformation
+                DetailInformation = tmpTextOptionExpansionDetailInformation
             };
             tmpTextOptionExpansionDetail.ShowDialog();
             if (tmpTextOptionExpansionDetailInformation.CustomExpression != string.Empty)

@@ -58,7 +58,7 @@ namespace CYBETO.FormDesigner.View.TabProperties
         /// <summary>
         /// 入力結果(適用時にカスタム式、説明、結果有を設定する)
         /// </summary>
-        public TextOptionExpansionDetailInformation main { get; set; }
+        public TextOptionExpansionDetailInformation DetailInformation { get; set; }
 
         #endregion
 
@@ -98,9 +98,9 @@ namespace CYBETO.FormDesigner.View.TabProperties
                 return;
             }
 
-            main.CustomExpression = RegularExpressionText.Text;
-            main.CustomExplanation = CustomExplanationText.Text;
-            main.HasCustomResult = true;
+            DetailInformation.CustomExpression = RegularExpressionText.Text;
+            DetailInformation.CustomExplanation = CustomExplanationText.Text;
+            DetailInformation.HasCustomResult = true;
             DialogResult = true;
         }
 
