@@ -93,7 +93,7 @@ namespace CYBETO.FormDesigner.View
                     p.Y = 6;
                     var itemRect = control.TransformToVisual(control).TransformBounds(new Rect(control.RenderSize));
                     Point leftPoint = new Point(-50, itemRect.Top);
-                    Point rightPoint = new Point(1 * 100, itemRect.Top);
+                    Point rightPoint = new Point(100, itemRect.Top);
                     leftPoint.Y = control.ActualHeight;
                     rightPoint.Y = control.ActualHeight;
                     this.adorner = new CarretLineAdorner(control, leftPoint, rightPoint, p);
@@ -147,7 +147,7 @@ namespace CYBETO.FormDesigner.View
                 Point p = e.GetPosition(control);
                 var itemRect = control.TransformToVisual(control).TransformBounds(new Rect(control.RenderSize));
                 Point leftPoint = new Point(-50, itemRect.Top);
-                Point rightPoint = new Point(1 * 100, itemRect.Top);
+                Point rightPoint = new Point(100, itemRect.Top);
                 adorner = new CarretLineAdorner(control, leftPoint, rightPoint, p);
                 layer = AdornerLayer.GetAdornerLayer(control);
                 if (layer == null) return;
@@ -496,12 +496,12 @@ namespace CYBETO.FormDesigner.View
         /// </summary>
         private void TreeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var v = e.OriginalSource as FrameworkElement;
+            var element = e.OriginalSource as FrameworkElement;
 
-            if (v == null)
+            if (element == null)
                 return;
 
-            var treeViewItem = CommonDataManager.Instance.GetTreeViewItemFromObject(TreeView.ItemContainerGenerator, v.DataContext);
+            var treeViewItem = CommonDataManager.Instance.GetTreeViewItemFromObject(TreeView.ItemContainerGenerator, element.DataContext);
 
             if (treeViewItem == null || (treeViewItem.DataContext as ControlTreeNode).Type == null)
                 return;
@@ -724,7 +724,6 @@ namespace CYBETO.FormDesigner.View
 
         // Judge if should the drag and drop
         private bool IsMoveControl(List<TreeViewItem> DragNode ,ControlTreeNode targetNode) {
-            bool flag = true;
             if (DragNode.Count > 1) {
                 foreach (TreeViewItem item in DragNode) {
                     ControlTreeNode dragNode = item.DataContext as ControlTreeNode;
@@ -733,7 +732,7 @@ namespace CYBETO.FormDesigner.View
                     }
                 }
             }
-            return flag;
+            return true;
         }
 
         /// <summary>
