@@ -14,11 +14,11 @@ namespace CYBETO.FormDesigner.Common.Helper
         /// <summary>
         /// コントロールの種類から、該当するモデルを作成する
         /// </summary>
-        /// <param name="obj">種類のタイプ</param>
+        /// <param name="controlType">種類のタイプ</param>
         /// <returns>作られたコントロールモデル</returns>
-        public static IControls CreateControl(object obj)
+        public static IControls CreateControl(object controlType)
         {
-            switch (EnumUtils.ConvertEnum<CommonConstants.AddControlType>(obj))
+            switch (EnumUtils.ConvertEnum<CommonConstants.AddControlType>(controlType))
             {
                 case CommonConstants.AddControlType.Text:
                     return new ControlText();

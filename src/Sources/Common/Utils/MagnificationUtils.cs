@@ -9,9 +9,9 @@ namespace CYBETO.FormDesigner.Sources.Common.Utils
 {
     public static class MagnificationUtils
     {
-        private static int CountChar(string str, char count)
+        private static int CountChar(string str, char target)
         {
-            return str.Length - str.Replace(count.ToString(), "").Length;
+            return str.Length - str.Replace(target.ToString(), "").Length;
         }
 
         private static bool IsEnabledMagnification(string magnification)
