@@ -45,7 +45,7 @@ namespace CYBETO.FormDesigner.Sources.Common.Utils
             }
 
             // round処理する
-            tmpMagnification = (float)Math.Round((double)tmpMagnification, CommonConstants.MagnificationRoundDigit, MidpointRounding.AwayFromZero);
+            tmpMagnification = (float)Math.Round(tmpMagnification, CommonConstants.MagnificationRoundDigit, MidpointRounding.AwayFromZero);
 
             return PDFFileManager.Instance.UpdateMagnification(tmpMagnification);
         }
