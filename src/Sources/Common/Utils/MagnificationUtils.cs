@@ -9,9 +9,9 @@ namespace CYBETO.FormDesigner.Sources.Common.Utils
 {
     public static class MagnificationUtils
     {
-        private static int CountChar(string str, char count)
+        private static int CountChar(string str, char target)
         {
-            return str.Length - str.Replace(count.ToString(), "").Length;
+            return str.Length - str.Replace(target.ToString(), "").Length;
         }
 
         private static bool IsEnabledMagnification(string magnification)
@@ -45,7 +45,7 @@ namespace CYBETO.FormDesigner.Sources.Common.Utils
             }
 
             // round処理する
-            tmpMagnification = (float)Math.Round((double)tmpMagnification, CommonConstants.MagnificationRoundDigit, MidpointRounding.AwayFromZero);
+            tmpMagnification = (float)Math.Round(tmpMagnification, CommonConstants.MagnificationRoundDigit, MidpointRounding.AwayFromZero);
 
             return PDFFileManager.Instance.UpdateMagnification(tmpMagnification);
         }
