@@ -29,16 +29,6 @@ namespace CYBETO.FormDesigner.Common.Const
         public const string TabOrderNamespaceURI = "http://www.forms.example/pdfform/form/taborder";
 
         /// <summary>
-        /// 名前空間URI(NamespaceURIの別名)
-        /// </summary>
-        public const string Namespace = NamespaceURI;
-
-        /// <summary>
-        /// 名前空間URI(NamespaceURIの別名)
-        /// </summary>
-        public const string XMLURL = NamespaceURI;
-
-        /// <summary>
         /// モバイルレイアウトの名前空間接頭詞
         /// </summary>
         public static string MobileLayoutNamespacePrefix { get; internal set; } = "svl";
@@ -67,11 +57,6 @@ namespace CYBETO.FormDesigner.Common.Const
         /// 入力フォーム一時領域ファイルの要素名
         /// </summary>
         public const string InputFormElementName = "InputForm";
-
-        /// <summary>
-        /// 入力フォーム一時領域ファイルの要素名(InputFormElementNameの別名)
-        /// </summary>
-        public const string XMLROOT_INPUTFORM = InputFormElementName;
 
         /// <summary>
         /// インデントの共通属性名称

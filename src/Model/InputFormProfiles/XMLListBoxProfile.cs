@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 namespace CYBETO.FormDesigner.Model.InputFormProfiles
 {
     [Serializable]
-    [XmlRoot(Namespace = CommonConstXML.Namespace, ElementName = "InputForm")]
+    [XmlRoot(Namespace = CommonConstXML.NamespaceURI, ElementName = "InputForm")]
     public class XMLListBoxProfile : XMLCommonProfile
     {
         #region private field

@@ -16,7 +16,7 @@ using System.Collections.Specialized;
 namespace CYBETO.FormDesigner.Model.InputFormProfiles
 {
     [Serializable]
-    [XmlRoot(Namespace = CommonConstXML.Namespace, ElementName = "InputForm")]
+    [XmlRoot(Namespace = CommonConstXML.NamespaceURI, ElementName = "InputForm")]
     public class XMLPushButtonProfile : XMLCommonProfile, IXmlSerializable
     {
         #region private field
@@ -247,7 +247,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 return true;
             }
             this.Actions.Clear();
-            foreach (var actionElement in xElement.Elements(XName.Get("Action", CommonConstXML.Namespace)))
+            foreach (var actionElement in xElement.Elements(XName.Get("Action", CommonConstXML.NamespaceURI)))
             {
                 var actiontype = this.GetActionType(actionElement);
                 if (actiontype == null)
@@ -259,7 +259,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     var root = new XmlRootAttribute();
                     root.ElementName = "Action";
-                    root.Namespace = CommonConstXML.Namespace;
+                    root.Namespace = CommonConstXML.NamespaceURI;
                     var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(actiontype, root);
                     using (var stringReader = new StringReader(actionElement.ToString()))
                     {
@@ -281,7 +281,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         {
             try
             {
-                const string ns = CommonConstXML.Namespace;
+                const string ns = CommonConstXML.NamespaceURI;
                 XNamespace namespaces = ns;
                 var strActionType = actionElement?.Element(namespaces + "ActionType")?.Value;
                 int actionType = 0;
@@ -337,7 +337,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                 {
                     var root = new XmlRootAttribute();
                     root.ElementName = tagName;
-                    root.Namespace = CommonConstXML.Namespace;
+                    root.Namespace = CommonConstXML.NamespaceURI;
                     var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(property.PropertyType, root);
                     var setValue = xmlSerializer.Deserialize(stringReader);
                     property.SetMethod?.Invoke(this, new object[] { setValue });
@@ -357,7 +357,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
         public void WriteXml(XmlWriter writer)
         {
             var xmlSerializerNamespaces = new XmlSerializerNamespaces();
-            xmlSerializerNamespaces.Add("sv", CommonConstXML.Namespace);
+            xmlSerializerNamespaces.Add("sv", CommonConstXML.NamespaceURI);
             foreach (var item in GetType().GetProperties())
             {
                 if (item.IsDefined(typeof(XmlIgnoreAttribute), false) || !this.IsIgnoreSpecified(item))
@@ -376,7 +376,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
                     // 通常出力
                 XmlRootAttribute root = new XmlRootAttribute();
                 root.ElementName = this.GetElementName(item);
-                root.Namespace = CommonConstXML.Namespace;
+                root.Namespace = CommonConstXML.NamespaceURI;
                 var setValue = item.GetValue(this);
                 var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(setValue.GetType(), root);
                 xmlSerializer.Serialize(writer, setValue, xmlSerializerNamespaces);
@@ -437,11 +437,11 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
             String arrayItem = item.Name;
             this.GetArrayElementName(item, out arrayRoot, out arrayItem);
 
-            writer.WriteStartElement(arrayRoot, CommonConstXML.Namespace);
+            writer.WriteStartElement(arrayRoot, CommonConstXML.NamespaceURI);
             var actions = item.GetValue(this) as ObservableCollection<PushActionBase>;
             var root = new XmlRootAttribute();
             root.ElementName = arrayItem;
-            root.Namespace = CommonConstXML.Namespace;
+            root.Namespace = CommonConstXML.NamespaceURI;
             foreach (var action in actions)
             {
                 var xmlSerializer = XMLProfilesHelper.GetXmlSerializer(action.GetType(), root);

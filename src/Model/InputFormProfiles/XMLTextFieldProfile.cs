@@ -13,7 +13,7 @@ namespace CYBETO.FormDesigner.Model.InputFormProfiles
     /// 入力フォーム定義XMLのItemPorfileのTextfield設定
     /// </summary>
     [Serializable()]
-    [XmlRoot(Namespace = CommonConstXML.XMLURL, ElementName = CommonConstXML.XMLROOT_INPUTFORM)]
+    [XmlRoot(Namespace = CommonConstXML.NamespaceURI, ElementName = CommonConstXML.InputFormElementName)]
     public class XMLTextFieldProfile : XMLCommonProfile
     {
         /// <summary>
