@@ -48,7 +48,7 @@ namespace CYBETO.FormDesigner.Common.Utils
         /// <returns>フィールド名の頭に必ずつけるページ項目名</returns>
         public static string PageNumber(string pageFieldName)
         {
-            return Regex.Match(pageFieldName, PageFieldNameRegex).Value.ToString();
+            return Regex.Match(pageFieldName, PageFieldNameRegex).Value;
         }
     }
 }

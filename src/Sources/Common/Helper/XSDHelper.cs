@@ -12,7 +12,6 @@ namespace CYBETO.FormDesigner.Sources.Common.Helper
         static public Boolean checkXml(XmlDocument xml, String xmlPath, String xsdPath)
         {
             XmlSchema mySchema = null;
-            XmlSchemaSet schemas = new XmlSchemaSet();
 
             using (XmlReader file = XmlReader.Create(xsdPath))
             {
